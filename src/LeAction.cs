@@ -206,11 +206,21 @@ public abstract class LeAction
 
         LeActionDetectivePointSetting.AddMaker();
 
+        LeActionDetectivePointShow.AddMaker();
+
         LeActionDetectiveToggle.AddMaker();
         LeActionEnding.AddMaker();
         LeActionExit.AddMaker();
 
         LeActionFont.AddMaker();
+
+        LeActionFontBold.AddMaker();
+
+        LeActionFontColor.AddMaker();
+
+        LeActionFontShadow.AddMaker();
+
+        LeActionFontSize.AddMaker();
 
         LeActionHideTextWindow.AddMaker();
 
@@ -275,6 +285,8 @@ public abstract class LeAction
         LeActionSpaceBar.AddMaker();
 
         LeActionSpeechTarget.AddMaker();
+
+        LeActionStageMove.AddMaker();
 
         LeActionStageSetting.AddMaker();
 

@@ -69,7 +69,7 @@ public class LeActionMulti : LeAction
     {
     }
 
-    public override LeAction.ActionState OnAction()
+    public override ActionState OnAction()
     {
         // The true/false pair brackets ActionBust, so the handler must not be left in multi-action
         // mode; an exception inside ActionBust skips the closing call.

@@ -87,7 +87,7 @@ public class LeActionNewLine : LeAction
         }
     }
 
-    public override LeAction.ActionState OnAction()
+    public override ActionState OnAction()
     {
         // Recorded in the scene save before the handler shows it, so a save made during display
         // still includes the line.

@@ -68,7 +68,7 @@ public class LeActionPauseMusic : LeAction
     }
 
 
-    public override LeAction.ActionState OnAction()
+    public override ActionState OnAction()
     {
         // Looked up by name each time the action runs, not at parse time.
         LeSavedSoundObject sound = LeSaveManager.Instance.SoundSaveHelper.GetSoundObject(savedName.String);

@@ -176,7 +176,7 @@ public class LeActionPersonSetting : LeAction
         }
     }
 
-    public override LeAction.ActionState OnAction()
+    public override ActionState OnAction()
     {
         LePersonInfomation person = LePersonInfomationSaveHelper.Instance.GetPersonInfomation(personName.String);
         int newState = LeVisibility.NONE;

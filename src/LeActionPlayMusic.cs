@@ -102,7 +102,7 @@ public class LeActionPlayMusic : LeAction
     }
 
 
-    public override LeAction.ActionState OnAction()
+    public override ActionState OnAction()
     {
         // There is no null check here, unlike the pause action.
         LeSavedSoundObject sound = LeSaveManager.Instance.SoundSaveHelper.GetSoundObject(savedName.String);

@@ -173,7 +173,7 @@ public class LeActionPointOut : LeAction
         LEngine.Instance.HANDLER.OnPointOutEvent(PointOut, pointOutQuestion, ignorePersonList);
     }
 
-    public override LeAction.ActionState OnAction()
+    public override ActionState OnAction()
     {
         if (CurrentScript != null)
         {

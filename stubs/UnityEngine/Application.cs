@@ -1,0 +1,31 @@
+// Stand-in for the Unity engine's Application (not Unity's code). The game runs as on its real
+// target, Android. dataPath is the Assets folder of the current directory; persistentDataPath lies
+// under userdata/, or under the folder that the GAME_USERDATA setting names.
+using System;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        IPhonePlayer,
+        Android,
+    }
+
+    public static class Application
+    {
+        public static RuntimePlatform platform
+        {
+            get { return RuntimePlatform.Android; }
+        }
+
+        public static string dataPath
+        {
+            get { return "Assets"; }
+        }
+
+        public static string persistentDataPath
+        {
+            get { return (Environment.GetEnvironmentVariable("GAME_USERDATA") ?? "userdata") + "/files"; }
+        }
+    }
+}
