@@ -17,7 +17,7 @@ public class BtnDetective : MonoBehaviour
     if(WeldeniaTimer.Instance != null)
       WeldeniaTimer.Instance.Release();
     GameModule.Instance.Pause = true;
-    SceneMgr.Instance.PopScene(Scene.ID_TYPE.SCENE_DETECTIVE);
+    SceneMgr.Instance.PopScene(ID_TYPE.SCENE_DETECTIVE);
 
     SoundModule.Instance.PlayEffect("button01");
   }

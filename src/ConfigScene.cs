@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
-using GlobalDefine;
 
 /// <summary>
 /// Settings pop-up. Each slider is read back into the game and sound modules every frame while the
@@ -22,7 +21,7 @@ public class ConfigScene : PopScene
 	/// </summary>
 	ConfigScene () : base ()
 	{
-		id = GlobalDefine.ID_TYPE.SCENE_CONFIG;
+		id = ID_TYPE.SCENE_CONFIG;
 	}
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using GlobalDefine;
 
 /// <summary>
 /// Case-file pop-up with two tabs, evidence (clue) and characters (person). Only one content layer
@@ -23,7 +22,7 @@ public class DetectiveScene : PopScene
 		
 	private DetectiveScene() : base()
 	{
-		id = GlobalDefine.ID_TYPE.SCENE_DETECTIVE;
+		id = ID_TYPE.SCENE_DETECTIVE;
 	}
 
 	/// <summary>

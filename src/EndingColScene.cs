@@ -15,7 +15,7 @@ public class EndingColScene : CollectionScene
 
     private EndingColScene()
     {
-        id = Scene.ID_TYPE.SCENE_ENDINGCOL;
+        id = ID_TYPE.SCENE_ENDINGCOL;
     }
 
     public static EndingColScene Create(GameObject parent)

@@ -21,6 +21,15 @@ public class MessageBox : MonoBehaviour
     };
 
     /// <summary>
+    /// Font sizes of the shop's purchase boxes.
+    /// </summary>
+    public static class DEFINE
+    {
+        public const int MB_DRAGON_PURCHASE = 45;
+        public const int MB_DRAGON_PURCHASE_SUCCEED = 48;
+    }
+
+    /// <summary>
     /// Only one box may exist at a time: every Create overload returns null while Instance is set.
     /// </summary>
     public static MessageBox Create(int width, int height, int fontsize, string msg, TYPE type, MonoBehaviour point = null, string method = "", float closeTime = 0)

@@ -23,7 +23,7 @@ public class SuggestInfoLayer : MonoBehaviour
 	private float									effectTime			= .2f;
 
 	private WeldeniaSuggest						suggest				= null;
-	private WeldeniaSuggest.StateType			type				= WeldeniaSuggest.StateType.None;
+	private WeldeniaSuggest.StateType			type				= WeldeniaSuggest.StateType.UnSelected;
 	private GameObject						itemList			= null;
 	private GameObject						selectedItem		= null;
 	private UIPanel							panelItemList		= null;

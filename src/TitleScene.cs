@@ -627,7 +627,7 @@ public class TitleScene : Scene {
     void Opening()
     {
         // This entry only shows a message box. It opens no scene and plays no button sound.
-        MessageBox.Create("준비중입니다.");
+        MessageBox.Create("준비중입니다.", MessageBox.TYPE.OK);
     }
 
     void CGCol()
@@ -794,7 +794,7 @@ public class TitleScene : Scene {
                 else
                 {
                     // The message box leaves the player on this screen with no scene change.
-                    MessageBox.Create(45, "이전챕터를 클리어하셔야 합니다.");
+                    MessageBox.Create(45, "이전챕터를 클리어하셔야 합니다.", MessageBox.TYPE.OK);
                 }
             }
             else

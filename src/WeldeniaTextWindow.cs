@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using System;
-using LeAction;
-using LeAction.Interrupt;
 
 /// <summary>
 /// Dialogue window: types the current line into weldeniaLabelSerif one character per printSpeed

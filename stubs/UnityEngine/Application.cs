@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Application (not Unity's code). The game runs as on its real
 // target, Android. dataPath is the Assets folder of the current directory; persistentDataPath lies
-// under userdata/, or under the folder that the GAME_USERDATA setting names.
+// under userdata/, or under the folder that the GAME_USERDATA setting names. Quit ends the run
+// after the frame; OpenURL only prints the address.
 using System;
 
 namespace UnityEngine
@@ -26,6 +27,20 @@ namespace UnityEngine
         public static string persistentDataPath
         {
             get { return (Environment.GetEnvironmentVariable("GAME_USERDATA") ?? "userdata") + "/files"; }
+        }
+
+        public static int targetFrameRate { get; set; }
+
+        internal static bool HasQuit { get; set; }
+
+        public static void Quit()
+        {
+            HasQuit = true;
+        }
+
+        public static void OpenURL(string url)
+        {
+            Console.WriteLine("open " + url);
         }
     }
 }

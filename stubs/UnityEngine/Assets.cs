@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's art assets and device facts (not Unity's code). The art is not
-// in the repo: textures and sprites are blank placeholders of one pixel.
+// Stand-in for the Unity engine's art and sound assets (not Unity's code). The art and sound are
+// not in the repo: textures and sprites are blank placeholders of one pixel, fonts are blank, and
+// a sound clip is silent, with a length.
 namespace UnityEngine
 {
     public class Texture : Object
@@ -17,19 +18,11 @@ namespace UnityEngine
         public Texture2D texture { get; } = new Texture2D();
     }
 
-    public static class SystemInfo
+    public class Font : Object
     {
-        public static int systemMemorySize
-        {
-            get { return 2048; }
-        }
     }
 
-    public static class Time
+    public struct CharacterInfo
     {
-        public static float deltaTime
-        {
-            get { return 1f / 60f; }
-        }
     }
 }

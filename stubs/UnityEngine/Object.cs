@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Object (not Unity's code): the base of everything the engine
-// owns. A destroyed object compares equal to null and converts to false, as in Unity.
+// owns. A destroyed object compares equal to null and converts to false, as in Unity; Destroy is
+// carried out at the end of the frame, and a game object's children go with it.
 using System;
 
 namespace UnityEngine
@@ -7,8 +8,9 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
+        internal string assetPath;
 
-        public string name { get; set; }
+        public virtual string name { get; set; }
 
         public static Object FindObjectOfType(Type type)
         {
@@ -17,6 +19,21 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
+        }
+
+        public static void Destroy(Object obj)
+        {
+            if (obj) Player.DestroyAtFrameEnd(obj);
+        }
+
+        public static void DestroyImmediate(Object obj)
+        {
+            if (obj) obj.OnDestroyed();
+        }
+
+        internal virtual void OnDestroyed()
+        {
+            destroyed = true;
         }
 
         static bool IsNull(Object o)

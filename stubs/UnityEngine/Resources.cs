@@ -45,6 +45,7 @@ namespace UnityEngine
             if (type == typeof(TextAsset) || type == typeof(Object)) return Load(path);
             var blank = (Object)Activator.CreateInstance(type, true);
             blank.name = Path.GetFileName(path);
+            blank.assetPath = path;
             return blank;
         }
 

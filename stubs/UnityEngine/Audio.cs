@@ -1,0 +1,41 @@
+// Stand-in for the Unity engine's audio (not Unity's code): a source keeps its clip, volume, loop,
+// pitch and playing state and plays nothing, as there is no sound device.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length
+        {
+            get { return 60f; }
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool loop { get; set; }
+        public float pitch { get; set; } = 1f;
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = clip != null;
+        }
+
+        public void Pause()
+        {
+            isPlaying = false;
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+        }
+
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
+        {
+            Debug.Log("sound: " + clip.name);
+        }
+    }
+}
