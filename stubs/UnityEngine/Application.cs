@@ -3,6 +3,7 @@
 // under userdata/, or under the folder that the GAME_USERDATA setting names. Quit ends the run
 // after the frame; OpenURL only prints the address.
 using System;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -26,7 +27,13 @@ namespace UnityEngine
 
         public static string persistentDataPath
         {
-            get { return (Environment.GetEnvironmentVariable("GAME_USERDATA") ?? "userdata") + "/files"; }
+            get
+            {
+                // As on the device, the folder is there before the game first asks for it.
+                string path = (Environment.GetEnvironmentVariable("GAME_USERDATA") ?? "userdata") + "/files";
+                Directory.CreateDirectory(path);
+                return path;
+            }
         }
 
         public static int targetFrameRate { get; set; }

@@ -84,9 +84,16 @@ namespace UnityEngine
                 {
                     if (m.Name != method) continue;
                     ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length == 0) m.Invoke(this, null);
-                    else if (ps.Length == 1) m.Invoke(this, new[] { arg });
-                    else continue;
+                    if (ps.Length > 1) continue;
+                    try
+                    {
+                        m.Invoke(this, ps.Length == 0 ? null : new[] { arg });
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        // As in Unity, an exception in a message is logged and the frame goes on.
+                        Debug.LogError(e.InnerException);
+                    }
                     return true;
                 }
             }

@@ -1,0 +1,221 @@
+// The start (not Unity's code): the part of the Unity player and of the game's Unity scene that is
+// not here. Boot builds the scene's objects in code, as the scene held them, and runs the first
+// frame; Do runs one typed command: frames N, click NAME, drag NAME DX DY, key NAME, type TEXT,
+// tree, quit. The compile mode runs the editor's steps that build the game's data.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+public static class Launcher
+{
+    public static int Main(string[] args)
+    {
+        if (args.FirstOrDefault() == "compile")
+        {
+            Compile();
+            return 0;
+        }
+        Boot();
+        string line;
+        while (!Application.HasQuit && (line = Console.ReadLine()) != null)
+            Console.Write(Do(line));
+        return 0;
+    }
+
+    /// <summary>
+    /// The editor's steps: the object catalogue, the environment file, and each chapter of
+    /// LEngine's table whose text folder exists.
+    /// </summary>
+    public static void Compile()
+    {
+        Directory.CreateDirectory(Path.Combine(Application.dataPath, "Resources/objects"));
+        LeObjectManager.Instance.CreateObjectFile();
+        LeEnvironment.Instance.CreateFile();
+        foreach (int chapter in LEngine.ChapterList())
+        {
+            ChapterFileInfo info = LEngine.GetChapterFileInfo(chapter);
+            if (Directory.Exists(Path.Combine(Application.dataPath, "Resources", info.textFolder)))
+                LeScriptCompressor.Instance.Compress(info);
+        }
+    }
+
+    public static void Boot()
+    {
+        var root = new GameObject("UI Root");
+        UIRoot uiRoot = root.AddComponent<UIRoot>();
+        uiRoot.manualHeight = 1080;
+        var camera = new GameObject("Camera");
+        camera.transform.parent = root.transform;
+        camera.AddComponent<Camera>();
+        UICamera uiCamera = camera.AddComponent<UICamera>();
+        camera.AddComponent<UIDraggableCamera>();
+        var cameraUI = new GameObject("CameraUI");
+        cameraUI.transform.parent = root.transform;
+
+        foreach (Type type in new[] { typeof(SceneMgr), typeof(WeldeniaResources), typeof(SoundModule), typeof(Fonts),
+            typeof(TouchInput), typeof(NativeBridge), typeof(WeldeniaJsonKeyCashes) })
+            new GameObject(type.Name).AddComponent(type);
+
+        // The scene set these fields before GameModule woke up.
+        var module = new GameObject("GameModule");
+        module.SetActive(false);
+        GameModule game = module.AddComponent<GameModule>();
+        game.Root = uiRoot;
+        game.Camera = uiCamera;
+        game.CameraUI = cameraUI;
+        game.Test = false;
+        module.SetActive(true);
+        Player.Frame();
+    }
+
+    public static string Do(string line)
+    {
+        string[] words = line.Trim().Split(' ');
+        string rest = line.Trim().Length > words[0].Length ? line.Trim().Substring(words[0].Length + 1) : "";
+        switch (words[0])
+        {
+            case "":
+                return "";
+            case "frames":
+                Frames(int.Parse(rest));
+                return "";
+            case "click":
+            case "drag":
+                GameObject target = Find(words[0] == "drag" ? words[1] : rest);
+                if (target == null) return "nothing to " + words[0] + ": " + (words[0] == "drag" ? words[1] : rest) + "\n";
+                if (words[0] == "click") Click(target);
+                else Drag(target, float.Parse(words[2]), float.Parse(words[3]));
+                return "";
+            case "key":
+                if (!Enum.TryParse(rest, out KeyCode key)) return "no such key: " + rest + "\n";
+                Input.KeyDown(key);
+                Player.Frame();
+                Input.KeyUp(key);
+                Player.Frame();
+                return "";
+            case "type":
+                if (!AndroidDevice.Answer(rest)) return "nothing asks for text\n";
+                Player.Frame();
+                return "";
+            case "tree":
+                return Tree();
+            case "quit":
+                Application.Quit();
+                return "";
+        }
+        return "unknown command: " + words[0] + "\n";
+    }
+
+    static void Frames(int count)
+    {
+        for (int i = 0; i < count && !Application.HasQuit; i++) Player.Frame();
+    }
+
+    static Vector2 ScreenPoint(GameObject target)
+    {
+        Vector3 p = target.transform.position;
+        return new Vector2(p.x + Screen.width / 2f, p.y + Screen.height / 2f);
+    }
+
+    static void Click(GameObject target)
+    {
+        Vector2 at = ScreenPoint(target);
+        Input.touches.Add(new Touch { position = at, phase = TouchPhase.Began });
+        target.SendMessage("OnPress", true);
+        Player.Frame();
+        Input.touches.Clear();
+        Input.touches.Add(new Touch { position = at, phase = TouchPhase.Ended });
+        target.SendMessage("OnPress", false);
+        target.SendMessage("OnClick");
+        Player.Frame();
+    }
+
+    static void Drag(GameObject target, float dx, float dy)
+    {
+        const int steps = 5;
+        Vector2 at = ScreenPoint(target);
+        Input.touches.Add(new Touch { position = at, phase = TouchPhase.Began });
+        target.SendMessage("OnPress", true);
+        Player.Frame();
+        for (int i = 1; i <= steps; i++)
+        {
+            Input.touches.Clear();
+            Input.touches.Add(new Touch { position = new Vector2(at.x + dx * i / steps, at.y + dy * i / steps), phase = TouchPhase.Moved });
+            target.SendMessage("OnDrag", new Vector2(dx / steps, dy / steps));
+            Player.Frame();
+        }
+        Input.touches.Clear();
+        Input.touches.Add(new Touch { position = new Vector2(at.x + dx, at.y + dy), phase = TouchPhase.Ended });
+        target.SendMessage("OnPress", false);
+        Player.Frame();
+    }
+
+    /// <summary>
+    /// The active object of that name or '/'-path that was made last (the one on top), or its
+    /// first active descendant with a collider when it has none.
+    /// </summary>
+    static GameObject Find(string name)
+    {
+        string[] path = name.Split('/');
+        GameObject found = Player.objects.LastOrDefault(o => o && o.activeInHierarchy && PathEndsWith(o.transform, path));
+        if (found == null || found.GetComponent<BoxCollider>() != null) return found;
+        return found.GetComponentsInChildren<BoxCollider>().Select(c => c.gameObject).FirstOrDefault() ?? found;
+    }
+
+    static bool PathEndsWith(Transform t, string[] path)
+    {
+        for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+            if (t == null || t.gameObject.name != path[i]) return false;
+        return true;
+    }
+
+    static System.Collections.Generic.IEnumerable<UIWidget> Widgets(GameObject go)
+    {
+        return go.GetComponentsInChildren<UIWidget>();
+    }
+
+    /// <summary>
+    /// Whether the widget's rectangle, placed by its pivot, meets the camera's view.
+    /// </summary>
+    static bool OnScreen(UIWidget w)
+    {
+        Vector3 view = GameModule.Instance.Camera.transform.position, p = w.transform.position;
+        int col = (int)w.pivot % 3, row = (int)w.pivot / 3;
+        float left = p.x - w.width * col / 2f, bottom = p.y - w.height * (2 - row) / 2f;
+        return left < view.x + GameModule.Instance.width / 2f && left + w.width > view.x - GameModule.Instance.width / 2f
+            && bottom < view.y + GameModule.Instance.height / 2f && bottom + w.height > view.y - GameModule.Instance.height / 2f;
+    }
+
+    public static string Tree()
+    {
+        var text = new StringBuilder();
+        foreach (GameObject root in Player.objects.Where(o => o && o.activeInHierarchy && o.transform.parent == null))
+            Write(text, root.transform, 0);
+        return text.ToString();
+    }
+
+    static void Write(StringBuilder text, Transform t, int depth)
+    {
+        GameObject go = t.gameObject;
+        text.Append(' ', depth * 2).Append(go.name);
+        var weldeniaLabel = go.GetComponent<WeldeniaLabel>();
+        var label = go.GetComponent<UILabel>();
+        var sprite = go.GetComponent<UISprite>();
+        var button = go.GetComponent<UIButton>();
+        var audio = go.GetComponent<AudioSource>();
+        if (weldeniaLabel != null) text.Append(" \"").Append(weldeniaLabel.text.Replace("\n", "\\n")).Append('"');
+        if (label != null) text.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+        if (sprite != null) text.Append(" [").Append(sprite.spriteName).Append(']');
+        if (button != null && !button.isEnabled) text.Append(" (disabled)");
+        if (audio != null && audio.clip != null) text.Append(" <").Append(audio.clip.name).Append(audio.isPlaying ? " playing>" : " stopped>");
+        bool offScreen = Widgets(go).Any() && !Widgets(go).Any(OnScreen);
+        text.Append(offScreen ? " (off screen)\n" : "\n");
+        if (offScreen) return;
+        // A WeldeniaLabel draws its text one UILabel a character; its own text stands for them.
+        if (weldeniaLabel != null) return;
+        foreach (Transform child in t.Children.Where(c => c.gameObject.activeSelf))
+            Write(text, child, depth + 1);
+    }
+}
