@@ -1,6 +1,7 @@
 // Stand-in for NGUI's atlas and fonts (not NGUI's code): blank art, as the pictures are not in the
 // repo. A sprite's size comes from the frames JSON stored at the atlas's own path where there is
 // one (the list WeldeniaJsonKeyCashes reads), and is 100 by 100 otherwise; a font has no glyphs.
+using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
@@ -21,7 +22,7 @@ public class UIAtlas : Object
         var data = new UISpriteData { name = spriteName, width = 100, height = 100 };
         foreach (string key in new[] { spriteName, spriteName + ".png" })
         {
-            if (!frames.IsObject || !((IDictionary<string, JsonData>)frames).ContainsKey(key)) continue;
+            if (!frames.IsObject || !((IDictionary)frames).Contains(key)) continue;
             JsonData frame = frames[key]["frame"];
             data.width = (int)frame["w"];
             data.height = (int)frame["h"];

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
     public enum Movement
@@ -34,7 +35,6 @@ public class UIScrollView : MonoBehaviour
 
     void Awake()
     {
-        if (panel == null) gameObject.AddComponent<UIPanel>();
         startPosition = transform.localPosition;
         startOffset = panel.clipOffset;
     }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's editor attributes and the namespaces the game's files import
-// (not Unity's code); the attributes do nothing outside the editor.
+// (not Unity's code); but RequireComponent, the attributes do nothing outside the editor.
 using System;
 
 namespace UnityEngine
@@ -8,10 +8,17 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>
+    /// AddComponent adds the named component first when the object has none.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponentAttribute : Attribute
     {
+        public readonly Type required;
+
         public RequireComponentAttribute(Type type)
         {
+            required = type;
         }
     }
 

@@ -75,6 +75,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponentAttribute need in type.GetCustomAttributes(typeof(RequireComponentAttribute), true))
+                if (GetComponent(need.required) == null) AddComponent(need.required);
             Component.attaching = this;
             Component c;
             try
