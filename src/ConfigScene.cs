@@ -243,7 +243,7 @@ public class ConfigScene : PopScene
 
 		//글 넘기기 OFF---------------
 		UISprite btnBackAutoOff = NGUITools.AddChild<UISprite>(win.gameObject);
-		btnBackAutoOff.name = "BtnTextAutoOn";
+		btnBackAutoOff.name = "BtnTextAutoOff";
 		btnBackAutoOff.atlas = atlas;
 		btnBackAutoOff.spriteName = "scrollbar";
 		btnBackAutoOff.type = UIBasicSprite.Type.Sliced;

@@ -91,6 +91,11 @@ public class DrawableImageChange : DrawableChange
         drawable.color = new UnityEngine.Color(defaultRed, defaultGreen, defaultBlue, defaultAlpha);
         int defaultNinepatchWidth = imageInfoList[0].obj.defaultNinepatchWidth;
         int defaultNinepatchHeight = imageInfoList[0].obj.defaultNinepatchHeight;
+        // As with a target change, a drawable without a nine-patch gets one of the default size.
+        if (drawable.ninePatch == null && defaultNinepatchWidth != -1 && defaultNinepatchHeight != -1)
+        {
+            drawable.ninePatch = new LeNinePatch(defaultNinepatchWidth, defaultNinepatchHeight, 0, 0, 0, 0);
+        }
         if (defaultNinepatchWidth != -1 && drawable.ninePatch.width == -1)
         {
             drawable.ninePatch.width = defaultNinepatchWidth;

@@ -916,15 +916,24 @@ public void OnDrawStartEvent(string name)
 	{
 		if (GameModule.Instance.ListenerLogOn)
 			Debug.Log("OnLayerClearEvent : " + duration + ", " + layerNameList);
-		// An empty layer list clears every registered game object; a non-empty list clears none of
-		// them.
+		// An empty layer list clears every registered game object; a non-empty list clears those
+		// drawn on the named layers.
 		if (layerNameList.Length == 0)
 		{
 			WeldeniaGameObjMgr.Instance.Clear();
 		}
 		else
 		{
-			
+			// Only the objects drawn on the named layers are released.
+			foreach (string name in new System.Collections.Generic.List<string>(WeldeniaGameObjMgr.Instance.DicObjects.Keys))
+			{
+				LeDrawable drawable = LeSaveManager.Instance.DrawableSaveHelper.TryGetLeDrawable(name);
+				if (drawable != null && System.Array.IndexOf(layerNameList, drawable.Layer.ID) >= 0)
+				{
+					WeldeniaGameObjMgr.Instance.DicObjects[name].Release();
+					WeldeniaGameObjMgr.Instance.DicObjects.Remove(name);
+				}
+			}
 		}
 
 		// Shared resources are cleared in both cases, after the objects.

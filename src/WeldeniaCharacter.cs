@@ -506,6 +506,8 @@ public class WeldeniaCharacter : WeldeniaGameObject
             UIAtlas atlasTemp = spr.atlas;
             spr.atlas = sprNext.atlas;
             spr.spriteName = sprNext.spriteName;
+            spr.width = sprNext.width;
+            spr.height = sprNext.height;
 
             sprNext.atlas = null;
 

@@ -311,7 +311,9 @@ public class WeldeniaLabel : MonoBehaviour
 
 
             // 각 글자에 대한 객체 생성
-            for (int i = _listBMLabel.Count; i < str.Length; i++)
+            // Resumes after the characters already laid out: one label each, plus one line break
+            // for every line after the first.
+            for (int i = _listBMLabel.Count + listWordInfo.Count - 1; i < str.Length; i++)
             {
                 int nChrSize = 0;
 

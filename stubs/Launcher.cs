@@ -1,7 +1,7 @@
 // The start (not Unity's code): the part of the Unity player and of the game's Unity scene that is
 // not here. Boot builds the scene's objects in code, as the scene held them, and runs the first
-// frame; Do runs one typed command: frames N, click NAME, drag NAME DX DY, key NAME, type TEXT,
-// tree, quit. The compile mode runs the editor's steps that build the game's data.
+// frame; Do runs one typed command: frames N, click NAME, drag NAME DX DY, tap2, key NAME,
+// type TEXT, tree, quit. The compile mode runs the editor's steps that build the game's data.
 using System;
 using System.IO;
 using System.Linq;
@@ -95,6 +95,9 @@ public static class Launcher
                 Input.KeyUp(key);
                 Player.Frame();
                 return "";
+            case "tap2":
+                TwoFingerTap();
+                return "";
             case "type":
                 if (!AndroidDevice.Answer(rest)) return "nothing asks for text\n";
                 Player.Frame();
@@ -132,6 +135,21 @@ public static class Launcher
         Player.Frame();
     }
 
+    /// <summary>
+    /// Two fingers down for a frame and lifted the next, in the middle of the screen.
+    /// </summary>
+    static void TwoFingerTap()
+    {
+        foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Ended })
+        {
+            Input.touches.Clear();
+            for (int finger = 0; finger < 2; finger++)
+                Input.touches.Add(new Touch { position = new Vector2(Screen.width / 2f + finger * 100, Screen.height / 2f), phase = phase });
+            Player.Frame();
+        }
+        Player.Frame();
+    }
+
     static void Drag(GameObject target, float dx, float dy)
     {
         const int steps = 5;
@@ -156,7 +174,7 @@ public static class Launcher
     /// The active object of that name or '/'-path that was made last (the one on top), or its
     /// first active descendant with a collider when it has none.
     /// </summary>
-    static GameObject Find(string name)
+    public static GameObject Find(string name)
     {
         string[] path = name.Split('/');
         GameObject found = Player.objects.LastOrDefault(o => o && o.activeInHierarchy && PathEndsWith(o.transform, path));
@@ -209,10 +227,11 @@ public static class Launcher
         if (label != null) text.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
         if (sprite != null) text.Append(" [").Append(sprite.spriteName).Append(']');
         if (button != null && !button.isEnabled) text.Append(" (disabled)");
-        if (audio != null && audio.clip != null) text.Append(" <").Append(audio.clip.name).Append(audio.isPlaying ? " playing>" : " stopped>");
-        bool offScreen = Widgets(go).Any() && !Widgets(go).Any(OnScreen);
-        text.Append(offScreen ? " (off screen)\n" : "\n");
-        if (offScreen) return;
+        if (audio != null && audio.clip != null) text.Append(" <").Append(audio.clip.name).Append(audio.isPlaying ? " playing>" : audio.paused ? " paused>" : " stopped>");
+        var rect = go.GetComponent<UIRect>();
+        bool offScreen = Widgets(go).Any() && !Widgets(go).Any(OnScreen), transparent = rect != null && rect.finalAlpha <= 0;
+        text.Append(offScreen ? " (off screen)\n" : transparent ? " (transparent)\n" : "\n");
+        if (offScreen || transparent) return;
         // A WeldeniaLabel draws its text one UILabel a character; its own text stands for them.
         if (weldeniaLabel != null) return;
         foreach (Transform child in t.Children.Where(c => c.gameObject.activeSelf))

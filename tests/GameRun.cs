@@ -44,6 +44,11 @@ public sealed class GameRun : IDisposable
         return Do("tree");
     }
 
+    public Type Type(string name)
+    {
+        return game.GetType(name, true);
+    }
+
     public object Call(string type, string method, params object[] args)
     {
         try

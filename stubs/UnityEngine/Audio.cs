@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's audio (not Unity's code): a source keeps its clip, volume, loop,
-// pitch and playing state and plays nothing, as there is no sound device.
+// pitch and playing or paused state and plays nothing, as there is no sound device.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -17,20 +17,23 @@ namespace UnityEngine
         public bool loop { get; set; }
         public float pitch { get; set; } = 1f;
         public bool isPlaying { get; private set; }
+        internal bool paused;
 
         public void Play()
         {
             isPlaying = clip != null;
+            paused = false;
         }
 
         public void Pause()
         {
+            paused = isPlaying;
             isPlaying = false;
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            isPlaying = paused = false;
         }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Resources and TextAsset (not Unity's code). A text asset is the
 // file under Assets/Resources with that path and a .txt, .bytes or .json ending; art and sound
-// are not in the repo and come back as blank placeholders.
+// are not in the repo and come back as blank placeholders (what is asked for by type, and what
+// lies under Sound/).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,7 +38,9 @@ namespace UnityEngine
         public static Object Load(string path)
         {
             string file = endings.Select(e => Path.Combine(Root, path + e)).FirstOrDefault(File.Exists);
-            return file == null ? null : new TextAsset(file);
+            if (file != null) return new TextAsset(file);
+            // The game keeps its sounds under Sound/; they are not in the repo.
+            return path.StartsWith("Sound/") ? Load(path, typeof(AudioClip)) : null;
         }
 
         public static Object Load(string path, Type type)

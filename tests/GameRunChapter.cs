@@ -1,0 +1,31 @@
+using System;
+
+public static class GameRunChapter
+{
+    /// <summary>
+    /// From the title: the start button, a tap on the chapter's title card, and the first line.
+    /// </summary>
+    public static void StartChapterOne(this GameRun game)
+    {
+        game.Do("click Start", "frames 70", "click ChTitleScene", "frames 200");
+    }
+
+    /// <summary>
+    /// Taps the story on, a line at a time, until the screen shows the text; the screen then.
+    /// </summary>
+    public static string TapUntil(this GameRun game, string text, int taps = 40)
+    {
+        for (int i = 0; i < taps; i++)
+        {
+            game.Do("click ScreenBtn", "frames 120");
+            string tree = game.Tree();
+            if (tree.Contains(text)) return tree;
+        }
+        throw new Exception("never shown: " + text + "\n" + game.Tree());
+    }
+
+    public static dynamic Find(this GameRun game, string name)
+    {
+        return game.Call("Launcher", "Find", name);
+    }
+}
