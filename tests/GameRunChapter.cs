@@ -7,7 +7,7 @@ public static class GameRunChapter
     /// </summary>
     public static void StartChapterOne(this GameRun game)
     {
-        game.Do("click Start", "frames 70", "click ChTitleScene", "frames 200");
+        game.Do("click Start", "frames 70", "click ChTitleScene", "frames 300");
     }
 
     /// <summary>

@@ -19,4 +19,127 @@ public class PlayTests
 
         Assert.DoesNotContain("[minjun_", game.TapUntil("민준이 나가자"));
     }
+
+    [Fact]
+    public void ALineTypesOutAndATapCompletesIt()
+    {
+        using var game = new GameRun();
+        game.StartChapterOne();
+        game.Do("click ScreenBtn", "frames 26");
+        string typing = game.Tree();
+        Assert.Contains("WeldeniaLabel \"탐", typing);
+        Assert.DoesNotContain("조용하네요.", typing);
+        game.Do("click ScreenBtn");
+        string done = game.Tree();
+        Assert.Contains("WeldeniaLabel \"탐정님, 오늘 밤은 조용하네요.\"", done);
+        Assert.Contains("EndMark", done);
+    }
+
+    [Fact]
+    public void MusicPlaysPausesAndStops()
+    {
+        using var game = new GameRun();
+        game.StartChapterOne();
+        Assert.Contains("SoundModule <bgm_rain playing>", game.TapUntil("음악이 흐르기 시작했다."));
+        Assert.Contains("SoundModule <bgm_rain paused>", game.TapUntil("음악이 멈췄어."));
+        Assert.Contains("SoundModule <bgm_rain stopped>", game.TapUntil("민준이 나가자"));
+    }
+
+    [Fact]
+    public void ATapEndsRunningEffectsBeforeTheStoryGoesOn()
+    {
+        using var game = new GameRun();
+        game.StartChapterOne();
+        game.TapUntil("그럼 잠깐 앉을게.");
+        game.Do("click ScreenBtn", "frames 5");
+        float halfway = game.Find("민준").transform.parent.localPosition.x;
+        Assert.InRange(halfway, 101f, 299f);
+        game.Do("click ScreenBtn");
+        Assert.Equal(100f, (float)game.Find("민준").transform.parent.localPosition.x);
+        Assert.Contains("그럼 잠깐 앉을게.", game.Tree());
+        game.Do("frames 300");
+        Assert.Contains("방 안의 공기가 갑자기 무거워졌다.", game.Tree());
+    }
+
+    [Fact]
+    public void TappingADrawableRunsItsClickScript()
+    {
+        using var game = new GameRun();
+        game.StartChapterOne();
+        game.TapUntil("편지를 읽어 볼까?");
+        game.Do("click 편지", "frames 120");
+        Assert.Contains("편지에는 단 한 줄이 적혀 있었다.", game.Tree());
+    }
+
+    [Fact]
+    public void ClearingALayerRemovesOnlyItsCharacters()
+    {
+        using var game = new GameRun();
+        game.StartChapterOne();
+        string cleared = game.TapUntil("서재에는 다시 빗소리만 남았다.");
+        Assert.DoesNotContain("[hayoon_", cleared);
+        Assert.Contains("UISprite [study]", cleared);
+    }
+
+    [Fact]
+    public void SkipFromTheMenuRunsTheLinesOnByItself()
+    {
+        using var game = new GameRun();
+        game.StartChapterOne();
+        game.Do("click MenuBtn", "click SkipBtn", "frames 600");
+        Assert.Contains("모든 것은 이 밤에 시작되었다.", game.Tree());
+    }
+
+    [Fact]
+    public void AutoAdvancesEachFinishedLine()
+    {
+        using var game = new GameRun();
+        game.StartChapterOne();
+        game.Do("click MenuBtn", "click OptionBtn", "click BtnTextAutoOn", "click BtnClose", "click MenuBack", "frames 200");
+        Assert.Contains("탐정님, 오늘 밤은 조용하네요.", game.Tree());
+        game.Do("frames 200");
+        Assert.Contains("아무도 대답하지 않았다.", game.Tree());
+    }
+
+    [Fact]
+    public void TheBacklogListsTheLinesShown()
+    {
+        using var game = new GameRun();
+        game.StartChapterOne();
+        game.TapUntil("아무도 대답하지 않았다.");
+        game.Do("click MenuBtn", "click LogBtn");
+        string log = game.Tree();
+        Assert.Contains("UILabel \"비 오는 밤, 서재에는 나 혼자였다.\"", log);
+        Assert.Contains("UILabel \"탐정님, 오늘 밤은 조용하네요.\"", log);
+    }
+
+    [Fact]
+    public void ATwoFingerTapHidesTheInterfaceAndATapShowsIt()
+    {
+        using var game = new GameRun();
+        game.StartChapterOne();
+        game.Do("tap2");
+        string hidden = game.Tree();
+        Assert.DoesNotContain("TextWindow", hidden);
+        Assert.DoesNotContain("WeldeniaBtnsUI", hidden);
+        game.Do("click ScreenBtn");
+        string shown = game.Tree();
+        Assert.Contains("WeldeniaBtnsUI", shown);
+        Assert.Contains("비 오는 밤, 서재에는 나 혼자였다.", shown);
+    }
+
+    [Fact]
+    public void TypingAfterANewlineAddsEachCharacterOnce()
+    {
+        using var game = new GameRun();
+        var go = System.Activator.CreateInstance(game.Type("UnityEngine.GameObject"), "label");
+        dynamic label = ((dynamic)go).AddComponent(game.Type("WeldeniaLabel"));
+        label.width = 800;
+        label.height = 400;
+        foreach (string typed in new[] { "a", "ab", "ab\n", "ab\nc", "ab\ncd" }) label.text = typed;
+        game.Do("frames 1");
+        var labels = (System.Array)((object)label).GetType()
+            .GetMethod("GetComponentsInChildren").MakeGenericMethod(game.Type("UILabel")).Invoke(label, null);
+        Assert.Equal(4, labels.Length);
+    }
 }
