@@ -425,7 +425,7 @@ public class GameEventHandler : LeActionEventHandler
 
 			// The map button is offered only outside the area named "외부", only once, and only
 			// while the button bar exists to parent it.
-			if( !LeSaveManager.Instance.DictionarySaveHelper.GetStringValue(LeActionAreaSetting.AREA_NAME).Equals("외부")
+			if( !"외부".Equals(LeSaveManager.Instance.DictionarySaveHelper.GetStringValue(LeActionAreaSetting.AREA_NAME))
 			   && !WeldeniaUIMgr.Instance.DicUIs.ContainsKey("MapBtn") && WeldeniaUIMgr.Instance.DicUIs.ContainsKey("BtnUI"))
 			{
 

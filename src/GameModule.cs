@@ -516,7 +516,7 @@ public class GameModule : MonoBehaviour {
 				if (actionIdx == 1) {
 					(WeldeniaUIMgr.Instance.DicUIs ["TextWindow"] as WeldeniaTextWindow).InterruptPrev ();
 				}
-			} else if (!WeldeniaObjMgr.Instance.DicObjects.ContainsKey ("Selector")) {
+			} else if (!WeldeniaUIMgr.Instance.DicUIs.ContainsKey ("Selector")) {
 				if (WeldeniaUIMgr.Instance.DicUIs.ContainsKey ("Noticer")) {
 					(WeldeniaUIMgr.Instance.DicUIs ["Noticer"] as InfoChangeNoticer).Release ();
 					WeldeniaUIMgr.Instance.DicUIs.Remove ("Noticer");

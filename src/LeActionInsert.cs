@@ -30,7 +30,7 @@ public class LeActionInsert: LeAction
             if (this.scriptIndex == -1)
             {
                 UnityEngine.Debug.Log("scriptIndex -1. path : " + this.scriptPath);
-                int loaded = LeScriptContainer.Instance.GetFileScriptCode(this.scriptPath);
+                this.scriptIndex = LeScriptContainer.Instance.GetFileScriptCode(this.scriptPath);
                 UnityEngine.Debug.Log("GetFileScriptCode has not");
             }
             return LeScriptContainer.Instance[this.scriptIndex];

@@ -30,7 +30,7 @@ public class LeActionLink : LeAction
         if(scriptIndex == -1)
         {
             Debug.Log("scriptIndex -1. path : "+scriptPath);
-            int code = LeScriptContainer.Instance.GetFileScriptCode(scriptPath);
+            scriptIndex = LeScriptContainer.Instance.GetFileScriptCode(scriptPath);
             Debug.Log("GetFileScriptCode has not");
         }
 

@@ -172,14 +172,25 @@ public static class Launcher
 
     /// <summary>
     /// The active object of that name or '/'-path that was made last (the one on top), or its
-    /// first active descendant with a collider when it has none.
+    /// first active descendant with a collider when it has none; failing a name, the button that
+    /// shows that text.
     /// </summary>
     public static GameObject Find(string name)
     {
         string[] path = name.Split('/');
         GameObject found = Player.objects.LastOrDefault(o => o && o.activeInHierarchy && PathEndsWith(o.transform, path));
-        if (found == null || found.GetComponent<BoxCollider>() != null) return found;
+        if (found == null) return ShowingText(name);
+        if (found.GetComponent<BoxCollider>() != null) return found;
         return found.GetComponentsInChildren<BoxCollider>().Select(c => c.gameObject).FirstOrDefault() ?? found;
+    }
+
+    static GameObject ShowingText(string text)
+    {
+        GameObject label = Player.objects.LastOrDefault(o => o && o.activeInHierarchy
+            && ((o.GetComponent<UILabel>()?.text ?? o.GetComponent<WeldeniaLabel>()?.text)?.Trim() == text));
+        for (Transform t = label == null ? null : label.transform; t != null; t = t.parent)
+            if (t.gameObject.GetComponent<BoxCollider>() != null) return t.gameObject;
+        return null;
     }
 
     static bool PathEndsWith(Transform t, string[] path)

@@ -11,6 +11,15 @@ public static class GameRunChapter
     }
 
     /// <summary>
+    /// Skips from the start to the name request, answers it, skips on to the choice and picks.
+    /// </summary>
+    public static void PickInChapterOne(this GameRun game, string choice, string name = "한결")
+    {
+        game.StartChapterOne();
+        game.Do("click MenuBtn", "click SkipBtn", "frames 600", "type " + name, "frames 600", "click " + choice, "frames 120");
+    }
+
+    /// <summary>
     /// Taps the story on, a line at a time, until the screen shows the text; the screen then.
     /// </summary>
     public static string TapUntil(this GameRun game, string text, int taps = 40)

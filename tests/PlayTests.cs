@@ -87,7 +87,8 @@ public class PlayTests
         using var game = new GameRun();
         game.StartChapterOne();
         game.Do("click MenuBtn", "click SkipBtn", "frames 600");
-        Assert.Contains("모든 것은 이 밤에 시작되었다.", game.Tree());
+        // Skip runs on until something waits for the player: here, the name request.
+        Assert.Contains("탐정님, 이름을 다시 한번 알려 주시겠어요?", game.Tree());
     }
 
     [Fact]
