@@ -42,7 +42,7 @@ public class Map3F : Map {
 		UIDragScrollView dragView = sprMapBack.gameObject.AddComponent<UIDragScrollView>();
 
 		sprMapBack.atlas = Resources.Load<UIAtlas>("map/atlas0");
-		sprMapBack.spriteName = "2f";
+		sprMapBack.spriteName = "3f";
 		sprMapBack.width = 2048;
 		sprMapBack.height = 2048;
 		sprMapBack.ResizeCollider();

@@ -33,8 +33,8 @@ public class PersonAccessibleChange : PersonChange
 	}
 
 	/// <summary>
-	/// A person whose visibility is NONE takes any new value. Otherwise only NONE or 4 replaces the
-	/// current value. Returns whether anything changed.
+	/// A person whose visibility is NONE takes any new value. Otherwise only NONE or MEMORIZED
+	/// replaces the current value. Returns whether anything changed.
 	/// </summary>
 	public override bool OnChange(LePersonInfomation personInfomation)
 	{
@@ -42,7 +42,7 @@ public class PersonAccessibleChange : PersonChange
 			if (personInfomation.Visibility == LeVisibility.NONE) {
 				personInfomation.Visibility = Visibility;
 				return true;
-			} else if (Visibility == LeVisibility.NONE || Visibility == 4) {
+			} else if (Visibility == LeVisibility.NONE || Visibility == LeVisibility.MEMORIZED) {
 				personInfomation.Visibility = Visibility;
 				return true;
 			}

@@ -840,6 +840,10 @@ public class WeldeniaDetectivePt : WeldeniaGameObject
 
     public static WeldeniaDetectivePt Create(string name, WeldeniaCharacter parent)
     {
+        // A character holds one bar; asking again hands back the one it has.
+        if (parent.DP != null)
+            return parent.DP;
+
         WeldeniaDetectivePt instance = NGUITools.AddChild<WeldeniaDetectivePt>(parent.gameObject);
 
         if (!instance.Init(name, parent))
@@ -852,12 +856,10 @@ public class WeldeniaDetectivePt : WeldeniaGameObject
 
     private bool Init(string namem, WeldeniaCharacter parent)
     {
-        // This uses base.name, which is the object's current name, so the namem argument is not
-        // applied.
-        this.gameObject.name = base.name;
+        // The bar goes by the point's name, under which it is registered and removed.
+        this.gameObject.name = namem;
 
-        // A character can hold only one bar; a second Create returns null and leaves the existing
-        // bar in place.
+        // Create hands back an existing bar, so a character reaches here without one.
         if (parent.DP != null)
         {
             return false;

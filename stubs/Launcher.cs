@@ -178,7 +178,7 @@ public static class Launcher
     public static GameObject Find(string name)
     {
         string[] path = name.Split('/');
-        GameObject found = Player.objects.LastOrDefault(o => o && o.activeInHierarchy && PathEndsWith(o.transform, path));
+        GameObject found = Player.objects.LastOrDefault(o => o && o.activeInHierarchy && !Hidden(o.transform) && PathEndsWith(o.transform, path));
         if (found == null) return ShowingText(name);
         if (found.GetComponent<BoxCollider>() != null) return found;
         return found.GetComponentsInChildren<BoxCollider>().Select(c => c.gameObject).FirstOrDefault() ?? found;
@@ -186,10 +186,16 @@ public static class Launcher
 
     static GameObject ShowingText(string text)
     {
-        GameObject label = Player.objects.LastOrDefault(o => o && o.activeInHierarchy
+        GameObject label = Player.objects.LastOrDefault(o => o && o.activeInHierarchy && !Hidden(o.transform)
             && ((o.GetComponent<UILabel>()?.text ?? o.GetComponent<WeldeniaLabel>()?.text)?.Trim() == text));
+        // The button is the label itself or the nearest object above it with a collider, or one
+        // with a collider beside the label under the same parent.
         for (Transform t = label == null ? null : label.transform; t != null; t = t.parent)
+        {
             if (t.gameObject.GetComponent<BoxCollider>() != null) return t.gameObject;
+            Transform beside = t.Children.FirstOrDefault(c => c.gameObject.activeSelf && c.gameObject.GetComponent<BoxCollider>() != null);
+            if (beside != null) return beside.gameObject;
+        }
         return null;
     }
 
@@ -225,6 +231,32 @@ public static class Launcher
         return text.ToString();
     }
 
+    /// <summary>
+    /// Whether the object or one above it is fully transparent, or a panel behind its parent's.
+    /// </summary>
+    static bool Hidden(Transform t)
+    {
+        for (; t != null; t = t.parent)
+            if (Transparent(t.gameObject) || Behind(t)) return true;
+        return false;
+    }
+
+    static bool Transparent(GameObject go)
+    {
+        var rect = go.GetComponent<UIRect>();
+        return rect != null && rect.finalAlpha <= 0;
+    }
+
+    /// <summary>
+    /// NGUI draws a panel below one with a higher depth, so a panel under its parent's lies behind.
+    /// </summary>
+    static bool Behind(Transform t)
+    {
+        var panel = t.gameObject.GetComponent<UIPanel>();
+        UIPanel above = panel != null && t.parent != null ? NGUITools.FindInParents<UIPanel>(t.parent.gameObject) : null;
+        return above != null && panel.depth < above.depth;
+    }
+
     static void Write(StringBuilder text, Transform t, int depth)
     {
         GameObject go = t.gameObject;
@@ -239,10 +271,9 @@ public static class Launcher
         if (sprite != null) text.Append(" [").Append(sprite.spriteName).Append(']');
         if (button != null && !button.isEnabled) text.Append(" (disabled)");
         if (audio != null && audio.clip != null) text.Append(" <").Append(audio.clip.name).Append(audio.isPlaying ? " playing>" : audio.paused ? " paused>" : " stopped>");
-        var rect = go.GetComponent<UIRect>();
-        bool offScreen = Widgets(go).Any() && !Widgets(go).Any(OnScreen), transparent = rect != null && rect.finalAlpha <= 0;
-        text.Append(offScreen ? " (off screen)\n" : transparent ? " (transparent)\n" : "\n");
-        if (offScreen || transparent) return;
+        bool offScreen = Widgets(go).Any() && !Widgets(go).Any(OnScreen), transparent = Transparent(go), behind = Behind(t);
+        text.Append(offScreen ? " (off screen)\n" : transparent ? " (transparent)\n" : behind ? " (behind)\n" : "\n");
+        if (offScreen || transparent || behind) return;
         // A WeldeniaLabel draws its text one UILabel a character; its own text stands for them.
         if (weldeniaLabel != null) return;
         foreach (Transform child in t.Children.Where(c => c.gameObject.activeSelf))

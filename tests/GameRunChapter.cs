@@ -20,6 +20,16 @@ public static class GameRunChapter
     }
 
     /// <summary>
+    /// Past the choice and the message box, on to the records of the investigation.
+    /// </summary>
+    public static void ReachTheInvestigation(this GameRun game)
+    {
+        game.PickInChapterOne("창밖을 본다");
+        game.TapUntil("민준의 이름도 조용히 적어 두었다.");
+        game.Do("click ScreenBtn", "frames 10", "click 확인", "frames 300");
+    }
+
+    /// <summary>
     /// Taps the story on, a line at a time, until the screen shows the text; the screen then.
     /// </summary>
     public static string TapUntil(this GameRun game, string text, int taps = 40)
