@@ -322,8 +322,8 @@ public class LeActionInterrupt : LeAction
         {
             sceneList[sceneIndex].LoadState(reader,version);
 
-            // With 3 scenes, sceneIndex 2 gives hasNext true, as does every index up to 3.
-            bool hasNext = sceneIndex <= sceneList.Length;
+            // As OnNextAction reports it: a next scene, or the timeout script after the last one.
+            bool hasNext = sceneIndex < sceneList.Length - 1 || HasTimeOut;
             bool hasPrev = sceneIndex != 0;
             // The handler call is deferred through KeepEvent rather than run while loading.
             LeSceneSaveHelper.Instance.KeepEvent(()=>
@@ -381,7 +381,7 @@ public class LeActionInterrupt : LeAction
 
                     SelectedScript = null;
 
-                    bool hasNext = sceneIndex <= sceneList.Length;
+                    bool hasNext = sceneIndex < sceneList.Length - 1 || HasTimeOut;
                     bool hasPrev = sceneIndex != 0;
                     sceneList[sceneIndex].OnEntryFromNext();
 

@@ -225,8 +225,8 @@ public class LeActionPointOut : LeAction
 
             CurrentScript = EtcScript;
         }
-        // Drives the engine so the chosen branch starts without waiting for another tick.
-        LEngine.Instance.FireActionMethod();
+        // The branch starts on the panel's own step (WeldeniaSuggest.Suggest), as a presented
+        // clue's does; firing the engine here as well took a second step that skipped its typing.
     }
 
     public override void SaveState(BinaryWriter writer)

@@ -171,26 +171,49 @@ public static class Launcher
     }
 
     /// <summary>
-    /// The active object of that name or '/'-path that was made last (the one on top), or its
-    /// first active descendant with a collider when it has none; failing a name, the button that
-    /// shows that text.
+    /// What a tap on NAME reaches: of the shown objects named so (or by that '/'-path), the labels
+    /// showing that text and the sprites drawing that sprite, the one made last, which lies on
+    /// top. A named object without a collider passes the tap to its first descendant with one; a
+    /// label or sprite, to its button.
     /// </summary>
     public static GameObject Find(string name)
     {
-        string[] path = name.Split('/');
-        GameObject found = Player.objects.LastOrDefault(o => o && o.activeInHierarchy && !Hidden(o.transform) && PathEndsWith(o.transform, path));
-        if (found == null) return ShowingText(name);
-        if (found.GetComponent<BoxCollider>() != null) return found;
-        return found.GetComponentsInChildren<BoxCollider>().Select(c => c.gameObject).FirstOrDefault() ?? found;
+        // NAME#N is the N-th of the matches in the order tree prints them.
+        int hash = name.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int nth))
+        {
+            string matched = name.Substring(0, hash);
+            return Player.objects.Where(o => o && o.activeInHierarchy && o.transform.parent == null)
+                .SelectMany(root => root.GetComponentsInChildren<Transform>()).Select(t => Reached(t.gameObject, matched))
+                .Where(o => o != null).Skip(nth - 1).FirstOrDefault();
+        }
+        for (int i = Player.objects.Count - 1; i >= 0; i--)
+        {
+            GameObject reached = Reached(Player.objects[i], name);
+            if (reached != null) return reached;
+        }
+        return null;
     }
 
-    static GameObject ShowingText(string text)
+    static GameObject Reached(GameObject o, string name)
     {
-        GameObject label = Player.objects.LastOrDefault(o => o && o.activeInHierarchy && !Hidden(o.transform)
-            && ((o.GetComponent<UILabel>()?.text ?? o.GetComponent<WeldeniaLabel>()?.text)?.Trim() == text));
-        // The button is the label itself or the nearest object above it with a collider, or one
-        // with a collider beside the label under the same parent.
-        for (Transform t = label == null ? null : label.transform; t != null; t = t.parent)
+        if (!o || !o.activeInHierarchy || Hidden(o.transform)) return null;
+        if (PathEndsWith(o.transform, name.Split('/')))
+            return o.GetComponent<BoxCollider>() != null ? o
+                : o.GetComponentsInChildren<BoxCollider>().Select(c => c.gameObject).FirstOrDefault() ?? o;
+        if ((o.GetComponent<UILabel>()?.text ?? o.GetComponent<WeldeniaLabel>()?.text)?.Trim() == name
+            || o.GetComponent<UISprite>()?.spriteName == name)
+            return ButtonOf(o.transform);
+        return null;
+    }
+
+    /// <summary>
+    /// The label itself or the nearest object above it with a collider, or one with a collider
+    /// beside it under the same parent.
+    /// </summary>
+    static GameObject ButtonOf(Transform label)
+    {
+        for (Transform t = label; t != null; t = t.parent)
         {
             if (t.gameObject.GetComponent<BoxCollider>() != null) return t.gameObject;
             Transform beside = t.Children.FirstOrDefault(c => c.gameObject.activeSelf && c.gameObject.GetComponent<BoxCollider>() != null);

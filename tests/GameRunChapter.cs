@@ -30,6 +30,18 @@ public static class GameRunChapter
     }
 
     /// <summary>
+    /// Through the map to the second floor's corridor, where the confrontation begins.
+    /// </summary>
+    public static void ReachTheCorridor(this GameRun game)
+    {
+        game.ReachTheInvestigation();
+        game.TapUntil("이제 저택을 둘러봐요.");
+        game.Do("click ScreenBtn", "frames 60", "click WeldeniaUIBtnMap", "frames 150", "click ScreenBtn", "frames 60",
+            "click WeldeniaUIBtnMap", "frames 10", "click 2층", "frames 10", "click 0", "frames 10", "click 확인", "frames 150");
+        game.TapUntil("여기까지 무슨 일이야?");
+    }
+
+    /// <summary>
     /// Taps the story on, a line at a time, until the screen shows the text; the screen then.
     /// </summary>
     public static string TapUntil(this GameRun game, string text, int taps = 40)
