@@ -81,7 +81,8 @@ public class DetectivePoint : LeIOInterface
 
     public void Save(BinaryWriter writer)
     {
-        writer.Write(targetVariable);
+        // A point made for an unknown name has no variable yet.
+        writer.Write(targetVariable ?? string.Empty);
 
         int size = positionDict.Count;
         writer.Write(size);

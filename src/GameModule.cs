@@ -420,11 +420,18 @@ public class GameModule : MonoBehaviour {
             return false;
         }
 
+		// The save is replayed into a fresh game screen. The chapter's script file is the one the
+		// save names (LEngine.LoadScript), whatever scName says.
+		SceneMgr.Instance.ChangeScene(ID_TYPE.SCENE_GAME);
 		LeSaveManager.Instance.Load(idx);
-        LeSaveManager.Instance.SceneSaveHelper.SendEvent();
 
+        // The wait the save was made at is entered again before the screen is replayed; after
+        // the replay this step would only finish typing the replayed line, and the player's next
+        // tap would not go on.
         Pause = false;
         Action();
+
+        LeSaveManager.Instance.SceneSaveHelper.SendEvent();
 
         return true;
     }

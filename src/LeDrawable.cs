@@ -54,6 +54,7 @@ public class LeDrawable : LeIOInterface
         }
 
         layerKey = new LeObjectKey(reader);
+        if (layerKey.RAW_ID == null) layerKey = null;
         objectDepth = reader.ReadInt32();
 
         fadeIn = reader.ReadInt32();
@@ -277,13 +278,8 @@ public class LeDrawable : LeIOInterface
             info.Save(writer);
         }
 
-        // Only logs the id; the layerKey.Save call below still throws on a null key.
-        if (layerKey == null)
-        {
-            Debug.Log("id : " + id);
-        }
-
-        layerKey.Save(writer);
+        // A drawable without a layer is written with an empty key, which the reader takes as none.
+        (layerKey ?? new LeObjectKey(new LeValue((string)null), new LeValue((string)null))).Save(writer);
         writer.Write(objectDepth);
         writer.Write(fadeIn);
         writer.Write(fadeOut);

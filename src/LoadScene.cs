@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Load variant of the slot screen: clicking a used slot, the autosave included, asks for
-/// confirmation, then closes the popup and loads that slot into the game screen. An empty slot is
-/// refused, since LeSaveManager.Load can't read one.
+/// confirmation, then closes the popup and loads that slot into the game screen (GameLoad). An
+/// empty slot is refused, since LeSaveManager.Load can't read one.
 /// </summary>
 public class LoadScene : SaveLoadView
 {
@@ -66,7 +66,6 @@ public class LoadScene : SaveLoadView
 	private void LoadBySelectedIdx()
 	{
 		PopThisScene();
-		SceneMgr.Instance.ChangeScene(ID_TYPE.SCENE_GAME);
 		GameModule.Instance.GameLoad(curSelectedIdx);
 	}
 }

@@ -547,7 +547,8 @@ public class LeSceneSaveHelper : SaveHelper
     }
 
     /// <summary>
-    /// Clears the talk flag, music, line text and both lists.
+    /// Clears the talk flag, music, line text, both lists, the timer, the last speaker and text
+    /// window, and the kept events.
     /// </summary>
     public override void Reset()
     {
@@ -556,6 +557,10 @@ public class LeSceneSaveHelper : SaveHelper
         line = string.Empty;
         newLineList.Clear();
         showingDrawableList.Clear();
+        timerSave = null;
+        lastSpeechTarget = null;
+        lastTextWindowName = string.Empty;
+        keepedEventList.Clear();
     }
 
     public string[] GetShowingList()
@@ -799,7 +804,8 @@ public class LeSavedSoundObject
     public void Save(BinaryWriter writer)
     {
         writer.Write(isBGM);
-        writer.Write(path);
+        // An entry made for an unknown name has no path yet.
+        writer.Write(path ?? string.Empty);
         writer.Write(fadeIn);
         writer.Write(fadeOut);
         writer.Write(currentBGMState);

@@ -152,15 +152,15 @@ public class SaveScene : SaveLoadView
 		// its timestamp.
 		LeSaveManager.SaveInfomation[] saveInfos = LeSaveManager.Instance.GetSaveInfomationList();
 
-		labelTimeSlot[curSelectedIdx].text = saveInfos[curSelectedIdx].time.Year % 100 + "년 " + String.Format("{0:00}", saveInfos[curSelectedIdx].time.Month) + "월 " + String.Format("{0:00}", saveInfos[curSelectedIdx].time.Day) + "일\n" + 
-			String.Format("{0:00}", saveInfos[curSelectedIdx].time.Hour) + "시 " + String.Format("{0:00}", saveInfos[curSelectedIdx].time.Minute) + "분 " + String.Format("{0:00}", saveInfos[curSelectedIdx].time.Second) + "초";
-		
 		if (saveInfos[curSelectedIdx] == null)
 		{
 			labelMemoSlot[curSelectedIdx].text = "EMPTY";
 		}
 		else
 		{
+			labelTimeSlot[curSelectedIdx].text = saveInfos[curSelectedIdx].time.Year % 100 + "년 " + String.Format("{0:00}", saveInfos[curSelectedIdx].time.Month) + "월 " + String.Format("{0:00}", saveInfos[curSelectedIdx].time.Day) + "일\n" + 
+				String.Format("{0:00}", saveInfos[curSelectedIdx].time.Hour) + "시 " + String.Format("{0:00}", saveInfos[curSelectedIdx].time.Minute) + "분 " + String.Format("{0:00}", saveInfos[curSelectedIdx].time.Second) + "초";
+
 			if (saveInfos[curSelectedIdx].thumbPath == null || saveInfos[curSelectedIdx].thumbPath.Equals(string.Empty))
 			{
 				labelMemoSlot[curSelectedIdx].alignment = NGUIText.Alignment.Center;
