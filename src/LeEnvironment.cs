@@ -454,8 +454,9 @@ public class LeEnvironment {
 			writer.Write(this.endingNum);
 			writer.Write(this.endingName);
 			writer.Write(this.desc);
-			writer.Write(this.endingPath);
-			writer.Write(this.nextString);
+			// The ending path and the next step are optional in the environment script.
+			writer.Write(this.endingPath ?? string.Empty);
+			writer.Write(this.nextString ?? string.Empty);
 		}
 	}
 
@@ -501,7 +502,8 @@ public class LeEnvironment {
 			writer.Write(CURRENT_VERSION);
 			writer.Write(this.isOpen);
 			writer.Write(this.path);
-			writer.Write(this.atlasPath);
+			// A CG may be listed without an atlas.
+			writer.Write(this.atlasPath ?? string.Empty);
 			writer.Write(this.atlasCount);
 		}
 	}

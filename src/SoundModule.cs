@@ -95,8 +95,9 @@ public class SoundModule : MonoBehaviour
 						// Progress runs from 0 to 1 over m_fadeinTime and is scaled by bgmVol; for
 						// example 1 s into a 2 s fade at volume 0.8 gives 0.4.
 						float value = m_curFadeTime / m_fadeinTime;
-						if (value >= bgmVol) {
-								value = bgmVol;
+						// The progress stops at 1, so the fade ends at bgmVol.
+						if (value >= 1f) {
+								value = 1f;
 								m_isFadein = false;
 						}
 						m_bgmSrc.volume = value * bgmVol;

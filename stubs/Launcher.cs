@@ -173,8 +173,8 @@ public static class Launcher
     /// <summary>
     /// What a tap on NAME reaches: of the shown objects named so (or by that '/'-path), the labels
     /// showing that text and the sprites drawing that sprite, the one made last, which lies on
-    /// top. A named object without a collider passes the tap to its first descendant with one; a
-    /// label or sprite, to its button.
+    /// top. A named object without a collider passes the tap to its first descendant with one, or
+    /// else to its button as a label does; a label or sprite, to its button.
     /// </summary>
     public static GameObject Find(string name)
     {
@@ -199,8 +199,7 @@ public static class Launcher
     {
         if (!o || !o.activeInHierarchy || Hidden(o.transform)) return null;
         if (PathEndsWith(o.transform, name.Split('/')))
-            return o.GetComponent<BoxCollider>() != null ? o
-                : o.GetComponentsInChildren<BoxCollider>().Select(c => c.gameObject).FirstOrDefault() ?? o;
+            return o.GetComponentsInChildren<BoxCollider>().Select(c => c.gameObject).FirstOrDefault() ?? ButtonOf(o.transform) ?? o;
         if ((o.GetComponent<UILabel>()?.text ?? o.GetComponent<WeldeniaLabel>()?.text)?.Trim() == name
             || o.GetComponent<UISprite>()?.spriteName == name)
             return ButtonOf(o.transform);

@@ -42,6 +42,21 @@ public static class GameRunChapter
     }
 
     /// <summary>
+    /// Through the confrontation to the last choice, and the ending it picks.
+    /// </summary>
+    public static void ReachTheEnding(this GameRun game, string choice)
+    {
+        game.ReachTheCorridor();
+        game.Do("click ScreenBtn", "frames 30", "click 증거파일", "frames 10", "click 편지", "frames 10", "click 제시하기", "frames 120");
+        game.Do("click ScreenBtn", "frames 30", "click 닫기", "frames 120", "click ScreenBtn", "frames 30");
+        game.Do("click 민준", "frames 10", "click 제시하기", "frames 120");
+        game.TapUntil("그날 밤 나는 집에 있었어.");
+        game.Do("click arrow#1", "frames 120", "drag btnInter -900 0", "frames 120");
+        game.TapUntil("이제 어떻게 하실 건가요?");
+        game.Do("click ScreenBtn", "frames 60", "click " + choice, "frames 120", "click ScreenBtn", "frames 120");
+    }
+
+    /// <summary>
     /// Taps the story on, a line at a time, until the screen shows the text; the screen then.
     /// </summary>
     public static string TapUntil(this GameRun game, string text, int taps = 40)

@@ -1,12 +1,13 @@
 // Stand-in for the Unity engine's audio (not Unity's code): a source keeps its clip, volume, loop,
-// pitch and playing or paused state and plays nothing, as there is no sound device.
+// pitch and playing or paused state and plays nothing, as there is no sound device. A clip is a
+// silent placeholder, ten seconds long, as the sound is not in the repo.
 namespace UnityEngine
 {
     public class AudioClip : Object
     {
         public float length
         {
-            get { return 60f; }
+            get { return 10f; }
         }
     }
 
