@@ -544,17 +544,18 @@ public class ConfigScene : PopScene
 	void AutoOn()
 	{
 		SoundModule.Instance.PlayEffect ("button01");
-		btnTextAutoOn.isEnabled = false;
-		btnTextAutoOff.isEnabled = true;
 		GameModule.Instance.IsAuto = true;
+		// The switch shows what the setter took: it refuses without the story's screen button.
+		btnTextAutoOn.isEnabled = !GameModule.Instance.IsAuto;
+		btnTextAutoOff.isEnabled = GameModule.Instance.IsAuto;
 	}
 
 	//글넘기기 off
 	void AutoOff()
 	{
 		SoundModule.Instance.PlayEffect ("button01");
-		btnTextAutoOn.isEnabled = true;
-		btnTextAutoOff.isEnabled = false;
 		GameModule.Instance.IsAuto = false;
+		btnTextAutoOn.isEnabled = !GameModule.Instance.IsAuto;
+		btnTextAutoOff.isEnabled = GameModule.Instance.IsAuto;
 	}
 }

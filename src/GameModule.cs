@@ -285,6 +285,7 @@ public class GameModule : MonoBehaviour {
 		// Applying the loaded settings through the properties also pushes them to the text window
 		// and LeEnvironment.
 		Instance.PrintSpeed = LeEnvironment.Instance.LineSpeed;
+		Instance.AutoSpeed = LeEnvironment.Instance.AutoSpeed;
 		SoundModule.Instance.BGMVolume = LeEnvironment.Instance.MusicVolume;
 		SoundModule.Instance.EffectVolume = LeEnvironment.Instance.EffectVolume;
 
@@ -305,7 +306,12 @@ public class GameModule : MonoBehaviour {
 		// the quit prompt.
 		if (Input.GetKeyDown (KeyCode.Escape))
 		{
-            if (SceneMgr.Instance.CurScene is PopScene)
+            if (SceneMgr.Instance.CurScene is QuitScene)
+            {
+                // Escape on the quit popup answers it NO, which unpauses.
+                (SceneMgr.Instance.CurScene as QuitScene).EraseQuitScene();
+            }
+            else if (SceneMgr.Instance.CurScene is PopScene)
             {
                 SceneMgr.Instance.EndPopScene();
                 if (SceneMgr.Instance.CurScene is GameScene)

@@ -292,7 +292,11 @@ public static class Launcher
         if (label != null) text.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
         if (sprite != null) text.Append(" [").Append(sprite.spriteName).Append(']');
         if (button != null && !button.isEnabled) text.Append(" (disabled)");
-        if (audio != null && audio.clip != null) text.Append(" <").Append(audio.clip.name).Append(audio.isPlaying ? " playing>" : audio.paused ? " paused>" : " stopped>");
+        var bar = go.GetComponent<UIProgressBar>();
+        if (audio != null && audio.clip != null)
+            text.Append(" <").Append(audio.clip.name).Append(audio.isPlaying ? " playing" : audio.paused ? " paused" : " stopped")
+                .Append(audio.volume < 1 ? string.Format(", volume {0:0.00}>", audio.volume) : ">");
+        if (bar != null) text.AppendFormat(" (value {0:0.00})", bar.value);
         bool offScreen = Widgets(go).Any() && !Widgets(go).Any(OnScreen), transparent = Transparent(go), behind = Behind(t);
         text.Append(offScreen ? " (off screen)\n" : transparent ? " (transparent)\n" : behind ? " (behind)\n" : "\n");
         if (offScreen || transparent || behind) return;
