@@ -49,6 +49,11 @@ public class CaseTargetChange : CaseChange
         bool hasTarget = reader.ReadBoolean();
         if(hasTarget) targetKey = new LeObjectKey(reader);
     }
+
+    public override string ToString(int depth)
+    {
+        return "대상 " + targetKey.Tag + " " + targetKey.RAW_ID;
+    }
 }
 
 

@@ -444,6 +444,29 @@ public abstract class LeAction
         return stb.ToString();
     }
 
+    /// <summary>
+    /// The body lines every action's text carries: its number and, for a deleted action, where it
+    /// jumps and the script that recovers it.
+    /// </summary>
+    protected string GenericBodyString(int depth)
+    {
+        string tab = GetDepthTab(depth + 1);
+        var stb = new System.Text.StringBuilder();
+        stb.Append(tab).Append("액션번호 ").Append(actionCode).AppendLine();
+        if (IsDeletedAction)
+        {
+            stb.Append(tab).Append("액션삭제 ").Append(JumpActionCode);
+            if (JumpScriptCode != -1)
+                stb.Append(' ').Append(JumpScriptCode);
+            stb.AppendLine();
+            if (RecoverScriptCode != -1)
+                stb.Append(tab).Append('{').AppendLine()
+                    .Append(LeScriptContainer.Instance[RecoverScriptCode].ToString(depth + 2)).AppendLine()
+                    .Append(tab).Append('}').AppendLine();
+        }
+        return stb.ToString();
+    }
+
 
 
 

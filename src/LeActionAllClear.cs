@@ -78,7 +78,12 @@ public class LeActionAllClear : LeAction
 
         stb.Append(tab1);
         stb.Append('/');
-        stb.AppendLine(actionName);
+        stb.Append(actionName);
+        // The layers named, as the raw source gives them.
+        if (targetLayerList != null)
+            foreach (LeValue targetLayer in targetLayerList)
+                stb.Append(' ').Append(targetLayer.RawString);
+        stb.AppendLine();
 
         stb.Append(tab1 + '{');
         stb.AppendLine();

@@ -66,7 +66,20 @@ public class LeActionCaseSetting : LeAction {
 	}
     }
     public override string ToString (int depth) {
+	string tab = GetDepthTab (depth);
+	string inTab = GetDepthTab (depth + 1);
 	StringBuilder builder = new StringBuilder ();
+	builder.Append (tab).Append ('/').Append (actionName).AppendLine ();
+	builder.Append (tab).Append ('{').AppendLine ();
+	builder.Append (GenericBodyString (depth));
+	// The id is given only by 이름, outer arguments being ignored.
+	builder.Append (inTab).Append ("이름 ").Append (caseID.RawString).AppendLine ();
+	foreach (CaseChange change in changeList) {
+	    string line = change.ToString (0);
+	    if (line.Length > 0)
+		builder.Append (inTab).Append (line).AppendLine ();
+	}
+	builder.Append (tab).Append ('}').AppendLine ();
 	return builder.ToString ();
     }
     public static void AddMaker () {

@@ -111,8 +111,15 @@ public class LeActionPauseMusic : LeAction
     {
         string tab = GetDepthTab(depth);
         StringBuilder builder = new StringBuilder();
-
-
+        builder.Append(tab).Append('/').Append(actionName).Append(' ').Append(savedName.RawString);
+        // The fade-out is the second argument, as the raw source gives it.
+        foreach (SoundChange change in changeList)
+            if (change is SoundFadeOutChange)
+                builder.Append(' ').Append(((SoundFadeOutChange)change).FadeOut);
+        builder.AppendLine();
+        builder.Append(tab).Append('{').AppendLine();
+        builder.Append(GenericBodyString(depth));
+        builder.Append(tab).Append('}').AppendLine();
         return builder.ToString();
     }
 }

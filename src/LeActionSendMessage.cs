@@ -38,42 +38,17 @@ public class LeActionSendMessage : LeAction
 		sb.Append(depthTab);
 		sb.Append('/');
 		sb.Append(actionName);
-		sb.Append(' ');
-		sb.Append(message);
 		sb.AppendLine();
 		sb.Append(depthTab + "{");
 		sb.AppendLine();
-		
-		// --------- generic code ----------
-		sb.Append(depthInnerTab);
-		sb.Append("액션번호 ");
-		sb.Append(actionCode);
-		sb.AppendLine();
-
-		if (IsDeletedAction)
+		sb.Append(GenericBodyString(depth));
+		// The message is written as the body lines the maker reads it from, one a line.
+		foreach (string line in message.TrimEnd('\n').Split('\n'))
 		{
 			sb.Append(depthInnerTab);
-			sb.Append("액션삭제 ");
-			sb.Append(JumpActionCode);
-			if (JumpScriptCode != -1)
-			{
-				sb.Append(' ');
-				sb.Append(JumpScriptCode);
-			}
+			sb.Append(line);
 			sb.AppendLine();
-			
-			if (RecoverScriptCode != -1)
-			{
-				sb.Append(depthInnerTab + "{");
-				sb.AppendLine();
-				sb.Append(LeScriptContainer.Instance[RecoverScriptCode].ToString(depth + 2));
-				sb.AppendLine();
-				sb.Append(depthInnerTab + "}");
-				sb.AppendLine();
-			}
 		}
-	    // --------- generic code ----------
-		
 		sb.Append(depthTab + "}");
 		sb.AppendLine();
 		

@@ -52,8 +52,21 @@ public class LeActionTestifySetting : LeAction
 
     public override string ToString(int depth)
     {
-        // Returns an empty string, so this command writes no script text.
+        string tab = GetDepthTab(depth);
+        string inTab = GetDepthTab(depth + 1);
         StringBuilder builder = new StringBuilder();
+        builder.Append(tab).Append('/').Append(actionName).AppendLine();
+        builder.Append(tab).Append('{').AppendLine();
+        builder.Append(GenericBodyString(depth));
+        // The name is given only by 이름, outer arguments being ignored.
+        builder.Append(inTab).Append("이름 ").Append(testifyName.RawString).AppendLine();
+        foreach (TestifyChange change in changeList)
+        {
+            string line = change.ToString(0);
+            if (line.Length > 0)
+                builder.Append(inTab).Append(line).AppendLine();
+        }
+        builder.Append(tab).Append('}').AppendLine();
         return builder.ToString();
     }
 

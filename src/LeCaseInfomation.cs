@@ -47,6 +47,11 @@ public class CaseAccessibleChange : CaseChange
     {
         this.accessible = new LeValue(reader);
     }
+
+    public override string ToString(int depth)
+    {
+        return "해금 " + accessible.RawString;
+    }
 }
 
 public class CaseAddDescChange : CaseChange
@@ -85,6 +90,11 @@ public class CaseAddDescChange : CaseChange
     public override void Load(BinaryReader reader)
     {
         this.descName = new LeValue(reader);
+    }
+
+    public override string ToString(int depth)
+    {
+        return "+ " + descName.RawString;
     }
 }
 
@@ -147,11 +157,21 @@ public class CaseBoundChange : CaseChange
         width = new LeValue(reader);
         height = new LeValue(reader);
     }
+
+    public override string ToString(int depth)
+    {
+        return "크기 " + x.RawString + " " + y.RawString + " " + width.RawString + " " + height.RawString;
+    }
 }
 
 public abstract class CaseChange
 {
     public abstract void OnChange(LeCaseInfomation caseInfomation);
+
+    /// <summary>
+    /// The change as the line of a 사건설정 body that makes it.
+    /// </summary>
+    public abstract string ToString(int depth);
     public void Save(BinaryWriter writer)
     {
         writer.Write(this.Index);
@@ -262,6 +282,11 @@ public class CaseClearSetDescChange : CaseChange
     {
         this.descName = new LeValue(reader);
     }
+
+    public override string ToString(int depth)
+    {
+        return "-+ " + descName.RawString;
+    }
 }
 
 public class CaseImageChange : CaseChange
@@ -358,6 +383,14 @@ public class CaseImageChange : CaseChange
             this.faceName = new LeValue(reader);
         }
     }
+
+    /// <summary>
+    /// The images belong to the target's line, which this text form leaves without them.
+    /// </summary>
+    public override string ToString(int depth)
+    {
+        return string.Empty;
+    }
 }
 
 public class CaseNameChange : CaseChange
@@ -396,6 +429,11 @@ public class CaseNameChange : CaseChange
     public override void Load(BinaryReader reader)
     {
         this.name = new LeValue(reader);
+    }
+
+    public override string ToString(int depth)
+    {
+        return "사건이름 " + name.RawString;
     }
 }
 
@@ -436,6 +474,11 @@ public class CaseNumberChange : CaseChange
     {
         caseNumber = new LeValue(reader);
     }
+
+    public override string ToString(int depth)
+    {
+        return "사건번호 " + caseNumber.RawString;
+    }
 }
 
 public class CaseRemoveDescChange : CaseChange
@@ -473,5 +516,10 @@ public class CaseRemoveDescChange : CaseChange
     public override void Load(BinaryReader reader)
     {
         this.descName = new LeValue(reader);
+    }
+
+    public override string ToString(int depth)
+    {
+        return "- " + descName.RawString;
     }
 }

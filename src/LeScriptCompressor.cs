@@ -267,6 +267,8 @@ public class LeScriptCompressor
         foreach (string endingScene in endingFileList)
         {
             int index = AddOuterScript(endingScene, true);
+            // As Compress does, so the recompressed chapter keeps its table of endings.
+            EndingIndexDictionary.Add(endingScene, index);
         }
 
         // Forward references to simple scripts are resolved only after every file is loaded, and

@@ -48,4 +48,9 @@ public class TestifyAccessibleChange : TestifyChange {
     public override void Load(BinaryReader reader) {
         accessible = new LeValue(reader);
     }
+
+    public override string ToString(int depth)
+    {
+        return "해금 " + accessible.RawString;
+    }
 }

@@ -57,4 +57,8 @@ public class TestifyBoundChange : TestifyChange {
         height = new LeValue(reader);
     }
 
+    public override string ToString(int depth)
+    {
+        return "크기 " + x.RawString + " " + y.RawString + " " + width.RawString + " " + height.RawString;
+    }
 }

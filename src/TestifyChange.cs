@@ -15,6 +15,11 @@ public abstract class TestifyChange {
     public abstract void OnChange (LeTestifyInfomation testifyInfomation);
 
     /// <summary>
+    /// The change as the line of a 증언설정 body that makes it.
+    /// </summary>
+    public abstract string ToString(int depth);
+
+    /// <summary>
     /// The Index is written ahead of the body so that CreateChage can pick the subclass to read
     /// into.
     /// </summary>

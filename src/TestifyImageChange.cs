@@ -75,4 +75,11 @@ public class TestifyImageChange : TestifyChange {
         }
     }
 
+    /// <summary>
+    /// The images belong to the target's line, which this text form leaves without them.
+    /// </summary>
+    public override string ToString(int depth)
+    {
+        return string.Empty;
+    }
 }

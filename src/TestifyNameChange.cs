@@ -37,4 +37,9 @@ public class TestifyNameChange : TestifyChange {
     public override void Load(BinaryReader reader) {
         name = new LeValue(reader);
     }
+
+    public override string ToString(int depth)
+    {
+        return "증언이름 " + name.RawString;
+    }
 }

@@ -49,4 +49,8 @@ public class TestifyTargetChange : TestifyChange {
         }
     }
 
+    public override string ToString(int depth)
+    {
+        return "대상 " + targetKey.Tag + " " + targetKey.RAW_ID;
+    }
 }

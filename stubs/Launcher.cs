@@ -1,7 +1,8 @@
 // The start (not Unity's code): the part of the Unity player and of the game's Unity scene that is
 // not here. Boot builds the scene's objects in code, as the scene held them, and runs the first
 // frame; Do runs one typed command: frames N, click NAME, drag NAME DX DY, tap2, key NAME,
-// type TEXT, tree, quit. The compile mode runs the editor's steps that build the game's data.
+// type TEXT, tree, quit. The compile mode runs the editor's steps that build the game's data, and
+// the extract and recompress modes its script tools.
 using System;
 using System.IO;
 using System.Linq;
@@ -12,10 +13,19 @@ public static class Launcher
 {
     public static int Main(string[] args)
     {
-        if (args.FirstOrDefault() == "compile")
+        switch (args.FirstOrDefault())
         {
-            Compile();
-            return 0;
+            case "compile":
+                Compile();
+                return 0;
+            case "extract":
+                Extract(int.Parse(args[1]), args.Length > 2 ? args[2] : null);
+                return 0;
+            case "recompress":
+                // Scripts name catalogue objects that are looked up as they compile.
+                LeObjectManager.Instance.Load();
+                LeScriptCompressor.Instance.ReCompress(LEngine.GetChapterFileInfo(int.Parse(args[1])));
+                return 0;
         }
         Boot();
         string line;
@@ -39,6 +49,20 @@ public static class Launcher
             if (Directory.Exists(Path.Combine(Application.dataPath, "Resources", info.textFolder)))
                 LeScriptCompressor.Instance.Compress(info);
         }
+    }
+
+    /// <summary>
+    /// The editor's script tool: a chapter's compiled binary (or the binary named) written out as
+    /// text into the folder that ReCompress reads, Config.txt and a file a script.
+    /// </summary>
+    public static void Extract(int chapter, string binary = null)
+    {
+        ChapterFileInfo info = LEngine.GetChapterFileInfo(chapter);
+        int version = LEngine.CURRENT_VERSION - (info.IsPurchasedChapter ? 1 : 0);
+        string folder = Path.Combine(Application.dataPath, "Resources", info.RawTextFolder + "_v" + version);
+        Directory.CreateDirectory(folder);
+        LeScriptContainer.Instance.ScriptContain(binary ?? info.scriptFile);
+        LeScriptContainer.Instance.ExtractScript(folder);
     }
 
     public static void Boot()

@@ -18,7 +18,7 @@ public sealed class GameRun : IDisposable
     readonly Assembly game;
     public readonly string UserData;
 
-    public GameRun(string userData = null)
+    public GameRun(string userData = null, bool boot = true)
     {
         Directory.SetCurrentDirectory(repo);
         UserData = userData ?? Path.Combine(Path.GetTempPath(), "game-user-" + Guid.NewGuid().ToString("N"));
@@ -29,7 +29,21 @@ public sealed class GameRun : IDisposable
             Call("Launcher", "Compile");
             compiled = true;
         }
-        Call("Launcher", "Boot");
+        if (boot) Call("Launcher", "Boot");
+    }
+
+    /// <summary>
+    /// A run of the start in one of its modes (extract, recompress), as its command line gives it.
+    /// </summary>
+    public static void Mode(params string[] args)
+    {
+        using var run = new GameRun(boot: false);
+        run.Call("Launcher", "Main", (object)args);
+    }
+
+    public static string Resources
+    {
+        get { return Path.Combine(repo, "Assets/Resources"); }
     }
 
     public string Do(params string[] commands)
