@@ -22,12 +22,7 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
-        }
-
-        public void SetParent(Transform value)
-        {
-            SetParentQuietly(value);
+            set { SetParentQuietly(value); }
         }
 
         internal void SetParentQuietly(Transform value)
