@@ -25,18 +25,7 @@ public class LoadScene : SaveLoadView
 	{
 		base.BuildScene();
 
-		for (int i = 0; i < btnSlot.Length; i++)
-		{
-			// As in SaveScene, the slot container's name carries the slot index.
-			EventDelegate.Parameter eParam = new EventDelegate.Parameter();
-			eParam.obj = btnSlot[i].gameObject.transform.parent.gameObject;
-			eParam.expectedType = typeof(GameObject);
-			EventDelegate ed = new EventDelegate(this, "BtnClick");
-			ed.parameters[0] = eParam;
-			btnSlot[i].onClick.Add(ed);
-		}
-
-		InitPage();
+		WireSlots();
 
 		return true;
 	}

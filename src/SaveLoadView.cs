@@ -566,6 +566,28 @@ public abstract class SaveLoadView : PopScene
 	/// set, the scan never finds a page and the remembered page is reopened. If no manual slot
 	/// holds a save, page 0 opens.
 	/// </summary>
+	/// <summary>
+	/// Hands each slot's tap to the subclass's BtnClick, then opens the page.
+	/// </summary>
+	protected void WireSlots()
+	{
+		for (int i = 0; i < btnSlot.Length; i++)
+		{
+			EventDelegate.Parameter eParam = new EventDelegate.Parameter();
+			// The slot container, not the button sprite, carries the slot index in its name, so
+			// its parent is passed along.
+			eParam.obj = btnSlot[i].gameObject.transform.parent.gameObject;
+			eParam.expectedType = typeof(GameObject);
+			EventDelegate ed = new EventDelegate(this, "BtnClick");
+			ed.parameters[0] = eParam;
+			btnSlot[i].onClick.Add(ed);
+		}
+
+		// Runs after the handlers are wired, because it may switch pages and activate slot
+		// objects.
+		InitPage();
+	}
+
 	protected void InitPage()
 	{
 		LeSaveManager.SaveInfomation[] saveInfos = LeSaveManager.Instance.GetSaveInfomationList();

@@ -26,21 +26,7 @@ public class SaveScene : SaveLoadView
 		// The base builder fills btnSlot; the loop below depends on all 46 entries being set.
 		base.BuildScene();
 
-		for (int i = 0; i < btnSlot.Length; i++)
-		{
-			EventDelegate.Parameter eParam = new EventDelegate.Parameter();
-			// The slot container, not the button sprite, carries the slot index in its name, so
-			// its parent is passed along.
-			eParam.obj = btnSlot[i].gameObject.transform.parent.gameObject;
-			eParam.expectedType = typeof(GameObject);
-			EventDelegate ed = new EventDelegate(this, "BtnClick");
-			ed.parameters[0] = eParam;
-			btnSlot[i].onClick.Add(ed);
-		}
-
-		// Runs after the handlers are wired, because it may switch pages and activate slot
-		// objects.
-		InitPage();
+		WireSlots();
 		
 		return true;
 	}

@@ -252,11 +252,6 @@ public static class Launcher
         return true;
     }
 
-    static System.Collections.Generic.IEnumerable<UIWidget> Widgets(GameObject go)
-    {
-        return go.GetComponentsInChildren<UIWidget>();
-    }
-
     /// <summary>
     /// Whether the widget's rectangle, placed by its pivot, meets the camera's view.
     /// </summary>
@@ -321,7 +316,8 @@ public static class Launcher
             text.Append(" <").Append(audio.clip.name).Append(audio.isPlaying ? " playing" : audio.paused ? " paused" : " stopped")
                 .Append(audio.volume < 1 ? string.Format(", volume {0:0.00}>", audio.volume) : ">");
         if (bar != null) text.AppendFormat(" (value {0:0.00})", bar.value);
-        bool offScreen = Widgets(go).Any() && !Widgets(go).Any(OnScreen), transparent = Transparent(go), behind = Behind(t);
+        UIWidget[] widgets = go.GetComponentsInChildren<UIWidget>();
+        bool offScreen = widgets.Length > 0 && !widgets.Any(OnScreen), transparent = Transparent(go), behind = Behind(t);
         text.Append(offScreen ? " (off screen)\n" : transparent ? " (transparent)\n" : behind ? " (behind)\n" : "\n");
         if (offScreen || transparent || behind) return;
         // A WeldeniaLabel draws its text one UILabel a character; its own text stands for them.
