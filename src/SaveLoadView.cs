@@ -562,11 +562,6 @@ public abstract class SaveLoadView : PopScene
 	}
 	
 	/// <summary>
-	/// Hides every page, then opens the page with the newest save on first entry. Once curPage is
-	/// set, the scan never finds a page and the remembered page is reopened. If no manual slot
-	/// holds a save, page 0 opens.
-	/// </summary>
-	/// <summary>
 	/// Hands each slot's tap to the subclass's BtnClick, then opens the page.
 	/// </summary>
 	protected void WireSlots()
@@ -588,6 +583,11 @@ public abstract class SaveLoadView : PopScene
 		InitPage();
 	}
 
+	/// <summary>
+	/// Hides every page, then opens the page with the newest save on first entry. Once curPage is
+	/// set, the scan never finds a page and the remembered page is reopened. If no manual slot
+	/// holds a save, page 0 opens.
+	/// </summary>
 	protected void InitPage()
 	{
 		LeSaveManager.SaveInfomation[] saveInfos = LeSaveManager.Instance.GetSaveInfomationList();

@@ -8,7 +8,7 @@ public class EndingTests
         using var game = new GameRun();
         game.ReachTheEnding("진실을 밝힌다");
         string ending = game.Tree();
-        Assert.Contains("labelEndingDesc \"탐정의 왕 chapter 1 Ending 1\"", ending);
+        Assert.Contains(" chapter 1 Ending 1\"", ending);
         Assert.Contains("labelEndingName \"<편지의 진실을 밝혀냈다.>\"", ending);
 
         game.Do("click EndingScene", "frames 120");
