@@ -325,10 +325,12 @@ public class LeActionInterrupt : LeAction
             // As OnNextAction reports it: a next scene, or the timeout script after the last one.
             bool hasNext = sceneIndex < sceneList.Length - 1 || HasTimeOut;
             bool hasPrev = sceneIndex != 0;
-            // The handler call is deferred through KeepEvent rather than run while loading.
+            // The handler call is deferred through KeepEvent rather than run while loading; as on
+            // entry, the scene is then stepped into the wait it was saved at.
             LeSceneSaveHelper.Instance.KeepEvent(()=>
             {
                 LEngine.Instance.HANDLER.OnInterruptPhaseStart(OnInterrupt, OnNextAction, OnPrevAction, hasNext, hasPrev);
+                OnNextAction();
             });
         }
         // Read last because SaveState writes it after the script state.

@@ -61,6 +61,8 @@ public class SaveLoadTests
         string loaded = game.Tree();
         Assert.Contains("InterruptUI", loaded);
         Assert.Contains("그날 밤 나는 집에 있었어.", loaded);
+        game.Do("click arrow#2", "frames 120");
+        Assert.Contains("편지는 아침에야 처음 봤어.", game.Tree());
     }
 
     [Fact]
