@@ -23,7 +23,7 @@ public class SaveScene : SaveLoadView
 	
 	public override bool BuildScene()
 	{
-		// The base builder fills btnSlot; the loop below depends on all 46 entries being set.
+		// The base builder fills btnSlot; WireSlots below depends on all 46 entries being set.
 		base.BuildScene();
 
 		WireSlots();
