@@ -100,6 +100,7 @@ public class EndingScene : Scene
                         if (!NativeBridge.Instance.HasPermission(LEngine.Instance.CurrentChapterIndex + 1))
                         {
                             SceneMgr.Instance.PopScene(ID_TYPE.SCENE_SHOP);
+                            (SceneMgr.Instance.CurScene as ShopScene).SelectTap(ShopScene.Tap.Normal);
                         }
                     }
                 }

@@ -72,7 +72,7 @@ public class GameEventHandler : LeActionEventHandler
 	{
 		if (GameModule.Instance.ListenerLogOn)
 			Debug.Log("OnCameraScaleEvent : " + x + ", " + y + ", " + duration);
-	
+		GameModule.Instance.EffectExcute(Scale.Create(GameModule.Instance.Camera.gameObject, new Vector3(x,y,1), duration));
 	}
 	public void OnCameraMoveEvent(float x, float y, int duration, Interpolator.TimeInterpolator interpolator)
 	{
@@ -380,6 +380,18 @@ public class GameEventHandler : LeActionEventHandler
 	{
 		if (GameModule.Instance.ListenerLogOn)
 			Debug.Log("OnTextVisibilityEvent : " + toggle);
+		if (WeldeniaUIMgr.Instance.DicUIs.ContainsKey("TextWindow"))
+		{
+			var win = WeldeniaUIMgr.Instance.DicUIs["TextWindow"] as WeldeniaTextWindow;
+			// FadeIn fades up to the alpha the window has, which the hide left at zero.
+			if (toggle)
+			{
+				win.alpha = 1;
+				GameModule.Instance.EffectExcute(FadeIn.Create(win, 0));
+			}
+			else
+				GameModule.Instance.EffectExcute(FadeOut.Create(win, 0));
+		}
 	}
 
 	
@@ -841,6 +853,13 @@ public void OnDrawStartEvent(string name)
 					WeldeniaGameObjMgr.Instance.DicObjects.Remove(name2);
 					pixObj.DP = null;
 				}
+			}
+			else
+			{
+				// An image or a stage is drawn afresh with its new picture.
+				obj.Release();
+				WeldeniaGameObjMgr.Instance.DicObjects.Remove(name);
+				OnDrawStartEvent(name);
 			}
 				
 		}

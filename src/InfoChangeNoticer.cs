@@ -86,12 +86,12 @@ public class InfoChangeNoticer : WeldeniaUI
 			{
 				message = info.Name + "을 ";
 			}
-			// Other info types get only the particle and no verb.
+			// A case takes the persons' wording.
 			if(info is LeClueInfomation)
 			{
 				message += "획득하였습니다.";
 			}
-			else if(info is LePersonInfomation)
+			else if(info is LePersonInfomation || info is LeCaseInfomation)
 			{
 				message += "알게 되었습니다.";
 			}
@@ -110,7 +110,7 @@ public class InfoChangeNoticer : WeldeniaUI
 			{
 				message += "잃어버렸습니다.";
 			}
-			else if(info is LePersonInfomation)
+			else if(info is LePersonInfomation || info is LeCaseInfomation)
 			{
 				message += "잊어버렸습니다.";
 			}

@@ -61,9 +61,17 @@ public class LeActionCollector
     }
 
     /// <summary>
+    /// The actions of exactly this type, an empty list when none was added.
+    /// </summary>
+    List<LeAction> ActionsOf(Type type)
+    {
+        List<LeAction> list;
+        return actionDictionary.TryGetValue(type, out list) ? list : new List<LeAction>();
+    }
+
+    /// <summary>
     /// Diagnostic only: it builds name lists and logs the exceptions, and nothing is returned or
-    /// kept. Each of the seven action types read below must have been added at least once, since
-    /// the dictionary is indexed directly.
+    /// kept. An action type that was never added counts as none.
     /// </summary>
     public void AppearanceVerify()
     {
@@ -95,7 +103,7 @@ public class LeActionCollector
         Type showTextWindowSettingType = typeof(LeActionShowTextWindowSetting);
         Type hideTextWindowType = typeof(LeActionHideTextWindow);
 
-        foreach (LeAction a in actionDictionary[appearType])
+        foreach (LeAction a in ActionsOf(appearType))
         {
             LeActionApprearance appear = (LeActionApprearance)a;
             string name = appear.GetSavedName;
@@ -106,7 +114,7 @@ public class LeActionCollector
 
         }
 
-        foreach (LeAction a in actionDictionary[appearSettingType])
+        foreach (LeAction a in ActionsOf(appearSettingType))
         {
             LeActionApprearanceSetting appear = (LeActionApprearanceSetting)a;
             string name = appear.GetSavedName;
@@ -122,7 +130,7 @@ public class LeActionCollector
         // their order in the scripts.
         apprearedDrawableList.Sort();
 
-        foreach (LeAction a in actionDictionary[imgageChangedType])
+        foreach (LeAction a in ActionsOf(imgageChangedType))
         {
             LeActionImageChange appear = (LeActionImageChange)a;
             string name = appear.GetSavedName;
@@ -152,7 +160,7 @@ public class LeActionCollector
         }
 
 
-        foreach (LeAction a in actionDictionary[exitType])
+        foreach (LeAction a in ActionsOf(exitType))
         {
             LeActionExit appear = (LeActionExit)a;
             string name = appear.GetSavedName;
@@ -179,7 +187,7 @@ public class LeActionCollector
             Debug.Log("Exited Drawable : " + s);
         }
 
-        foreach (LeAction a in actionDictionary[showTextWindowType])
+        foreach (LeAction a in ActionsOf(showTextWindowType))
         {
             LeActionShowTextWindow appear = (LeActionShowTextWindow)a;
             string name = appear.GetSavedName;
@@ -190,7 +198,7 @@ public class LeActionCollector
             }
         }
 
-        foreach (LeAction a in actionDictionary[showTextWindowSettingType])
+        foreach (LeAction a in ActionsOf(showTextWindowSettingType))
         {
             LeActionShowTextWindowSetting appear = (LeActionShowTextWindowSetting)a;
             string name = appear.GetSavedName;
@@ -205,7 +213,7 @@ public class LeActionCollector
         // logged.
         List<LeActionHideTextWindow> tempList = new List<LeActionHideTextWindow>();
 
-        foreach (LeAction a in actionDictionary[hideTextWindowType])
+        foreach (LeAction a in ActionsOf(hideTextWindowType))
         {
             LeActionHideTextWindow appear = (LeActionHideTextWindow)a;
             string name = appear.GetSavedName;

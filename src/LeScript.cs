@@ -205,14 +205,12 @@ public class LeScript
     public void Save(BinaryWriter writer)
     {
         bool hasSetting = false;
-        // Always written as false. The setting always follows, created here if missing, which the
-        // reader relies on.
+        // Always written as false. The setting always follows, which the reader relies on. It
+        // carries the last action code reached, so the actions numbered since it was read keep
+        // their codes to themselves.
         writer.Write(hasSetting);
 
-        if (setting == null)
-        {
-            setting = LeActionScriptSetting.CreateScriptSetting(scriptCode, lastActionCode);
-        }
+        setting = LeActionScriptSetting.CreateScriptSetting(setting == null ? scriptCode : setting.ScriptCode, lastActionCode);
 
         setting.Save(writer);
 

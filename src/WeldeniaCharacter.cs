@@ -840,9 +840,14 @@ public class WeldeniaDetectivePt : WeldeniaGameObject
 
     public static WeldeniaDetectivePt Create(string name, WeldeniaCharacter parent)
     {
-        // A character holds one bar; asking again hands back the one it has.
+        // A character holds one bar; asking again hands back the one it has, moved to the
+        // point asked for, under whose name alone it is then registered.
         if (parent.DP != null)
+        {
+            WeldeniaGameObjMgr.Instance.DicObjects.Remove(parent.DP.name);
+            parent.DP.name = name;
             return parent.DP;
+        }
 
         WeldeniaDetectivePt instance = NGUITools.AddChild<WeldeniaDetectivePt>(parent.gameObject);
 

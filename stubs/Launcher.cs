@@ -253,11 +253,14 @@ public static class Launcher
     }
 
     /// <summary>
-    /// Whether the widget's rectangle, placed by its pivot, meets the camera's view.
+    /// Whether the widget's rectangle, placed by its pivot, meets the view of the camera it hangs
+    /// under: CameraUI for what lies under it, the game camera for the rest.
     /// </summary>
     static bool OnScreen(UIWidget w)
     {
-        Vector3 view = GameModule.Instance.Camera.transform.position, p = w.transform.position;
+        Transform ui = GameModule.Instance.CameraUI.transform, under = w.transform;
+        while (under != null && under != ui) under = under.parent;
+        Vector3 view = (under == ui ? ui : GameModule.Instance.Camera.transform).position, p = w.transform.position;
         int col = (int)w.pivot % 3, row = (int)w.pivot / 3;
         float left = p.x - w.width * col / 2f, bottom = p.y - w.height * (2 - row) / 2f;
         return left < view.x + GameModule.Instance.width / 2f && left + w.width > view.x - GameModule.Instance.width / 2f

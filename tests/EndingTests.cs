@@ -15,6 +15,7 @@ public class EndingTests
         string shop = game.Tree();
         Assert.Contains("IntermissionScene", shop);
         Assert.Contains("ShopScene", shop);
+        Assert.Contains("btnTotal [btnTotalPurchase]", shop);
         game.Do("click close", "frames 10", "click IntermissionScene", "frames 10");
         Assert.Contains("ShopScene", game.Tree());
 
@@ -64,14 +65,10 @@ public class EndingTests
     [Fact]
     public void TheGalleriesShowWhatWasOpenedInEarlierRuns()
     {
-        string userData;
-        using (var first = new GameRun())
-        {
-            userData = first.UserData;
-            first.ReachTheEnding("민준을 고발한다");
-            first.Do("quit");
-        }
-        using var game = new GameRun(userData);
+        using var first = new GameRun();
+        first.ReachTheEnding("민준을 고발한다");
+        first.Do("quit");
+        using var game = new GameRun(first.UserData);
         game.Do("click Extra", "frames 120", "click CGCollect", "frames 30");
         string cgs = game.Tree();
         Assert.Contains("서재의_편지 [cg_letter]", cgs);

@@ -7,7 +7,7 @@ using System.Runtime.Loader;
 /// One run of the game, as the README's start command makes it: the game's assembly loaded afresh
 /// in its own context (so every singleton starts new, as in a new process), the start's Boot, then
 /// typed commands through the start's own Do. Runs given the same data folder see what earlier
-/// runs saved.
+/// runs saved, so an earlier run stays undisposed until the later one is done.
 /// </summary>
 public sealed class GameRun : IDisposable
 {
@@ -75,9 +75,14 @@ public sealed class GameRun : IDisposable
         }
     }
 
+    /// <summary>
+    /// Unloads the run and removes its data folder, which a later run given the same folder
+    /// removes in its turn.
+    /// </summary>
     public void Dispose()
     {
         context.Unload();
+        if (Directory.Exists(UserData)) Directory.Delete(UserData, true);
     }
 
     static string FindRepo()

@@ -10,6 +10,7 @@ public class InvestigationTests
         Assert.Contains("WeldeniaLabel \"편지를 획득하였습니다.\"", game.TapUntil("InfoChangeNotice"));
         string next = game.TapUntil("편지를 증거로 챙겼다.", 1);
         Assert.DoesNotContain("InfoChangeNotice", next);
+        Assert.Contains("WeldeniaLabel \"자정의 편지를 알게 되었습니다.\"", game.TapUntil("InfoChangeNotice", 1));
     }
 
     [Fact]
@@ -47,6 +48,9 @@ public class InvestigationTests
         Assert.Contains("신뢰\n", three);
         Assert.Equal(3, Count(three, "UISprite [dp]"));
         Assert.Equal(4, Count(game.TapUntil("조금 더 믿어 주시는군요.", 1), "UISprite [dp]"));
+        // Moved to another point and back after an exit, the bar shows and follows the first.
+        Assert.Equal(1, Count(game.TapUntil("의심은 아직 조금뿐이에요.", 1), "UISprite [dp]"));
+        Assert.Equal(5, Count(game.TapUntil("믿음은 그대로예요.", 1), "UISprite [dp]"));
     }
 
     [Fact]

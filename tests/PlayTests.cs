@@ -17,7 +17,13 @@ public class PlayTests
         // The new pose takes its own size: 900 by 900 shown 1080 high.
         Assert.Equal(1080, (int)game.Find("민준").GetComponent(game.Type("UISprite")).width);
 
-        Assert.DoesNotContain("[minjun_", game.TapUntil("민준이 나가자"));
+        // The text window is toggled off for the camera's moves and on again; the stage meanwhile
+        // takes another picture, and its own back after the line.
+        game.TapUntil("UISprite [backSerif] (transparent)", 1);
+        Assert.Contains("UISprite [study_dark]", game.TapUntil("방 안의 공기가 갑자기 무거워졌다.", 1));
+        string left = game.TapUntil("민준이 나가자");
+        Assert.DoesNotContain("[minjun_", left);
+        Assert.Contains("UISprite [study]", left);
     }
 
     [Fact]
@@ -59,6 +65,7 @@ public class PlayTests
         Assert.Contains("그럼 잠깐 앉을게.", game.Tree());
         game.Do("frames 300");
         Assert.Contains("방 안의 공기가 갑자기 무거워졌다.", game.Tree());
+        Assert.Equal(1.1f, (float)game.Find("Camera").transform.localScale.x);
     }
 
     [Fact]
@@ -68,7 +75,9 @@ public class PlayTests
         game.StartChapterOne();
         game.TapUntil("편지를 읽어 볼까?");
         game.Do("click 편지", "frames 120");
-        Assert.Contains("편지에는 단 한 줄이 적혀 있었다.", game.Tree());
+        string opened = game.Tree();
+        Assert.Contains("편지에는 단 한 줄이 적혀 있었다.", opened);
+        Assert.Contains("UISprite [letter_open]", opened);
     }
 
     [Fact]

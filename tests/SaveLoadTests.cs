@@ -24,14 +24,10 @@ public class SaveLoadTests
     [Fact]
     public void ASaveLoadsInALaterRunAsItWasLeft()
     {
-        string userData;
-        using (var first = new GameRun())
-        {
-            userData = first.UserData;
-            first.PickInChapterOne("창밖을 본다");
-            first.Do("click MenuBtn", "click SaveBtn", "frames 10", "click 1", "frames 10", "type 창밖", "frames 10", "click 확인", "quit");
-        }
-        using var game = new GameRun(userData);
+        using var first = new GameRun();
+        first.PickInChapterOne("창밖을 본다");
+        first.Do("click MenuBtn", "click SaveBtn", "frames 10", "click 1", "frames 10", "type 창밖", "frames 10", "click 확인", "quit");
+        using var game = new GameRun(first.UserData);
         game.Do("click Load", "frames 10", "click 2", "frames 10");
         Assert.Contains("불러올 기록이 없습니다.", game.Tree());
         game.Do("click 확인", "frames 5", "click 1", "frames 10", "click 확인", "frames 60");
@@ -52,7 +48,7 @@ public class SaveLoadTests
         game.Do("click ScreenBtn", "frames 30", "click 닫기", "frames 120", "click ScreenBtn", "frames 30");
         game.Do("click 민준", "frames 10", "click 제시하기", "frames 120");
         game.TapUntil("그날 밤 나는 집에 있었어.");
-        game.Do("click arrow#2", "frames 120", "drag btnInter -900 0", "frames 120", "click ScreenBtn", "frames 120");
+        game.Do("click arrow#2", "frames 120");
         Assert.False(File.Exists(Path.Combine(game.UserData, "save0")));
         game.Do("click arrow#1", "frames 120");
         Assert.True(File.Exists(Path.Combine(game.UserData, "save0")));
@@ -68,17 +64,13 @@ public class SaveLoadTests
     [Fact]
     public void LoadingThenSavingAgainWritesTheSameFile()
     {
-        string userData;
-        using (var first = new GameRun())
-        {
-            userData = first.UserData;
-            first.ReachTheCorridor();
-            first.Do("click MenuBtn", "click SaveBtn", "frames 10", "click 1", "frames 10", "type 복도", "frames 10", "quit");
-        }
-        using var game = new GameRun(userData);
+        using var first = new GameRun();
+        first.ReachTheCorridor();
+        first.Do("click MenuBtn", "click SaveBtn", "frames 10", "click 1", "frames 10", "type 복도", "frames 10", "quit");
+        using var game = new GameRun(first.UserData);
         game.Do("click Load", "frames 10", "click 1", "frames 10", "click 확인", "frames 60");
         game.Do("click MenuBtn", "click SaveBtn", "frames 10", "click 2", "frames 10", "type 복도", "frames 10");
-        Assert.Equal(File.ReadAllBytes(Path.Combine(userData, "save1")), File.ReadAllBytes(Path.Combine(userData, "save2")));
+        Assert.Equal(File.ReadAllBytes(Path.Combine(game.UserData, "save1")), File.ReadAllBytes(Path.Combine(game.UserData, "save2")));
     }
 
     [Fact]

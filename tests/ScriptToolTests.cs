@@ -48,5 +48,11 @@ public class ScriptToolTests
         int lastCode = int.Parse(config.Split("최종스크립트번호 ")[1].Split('\n')[0].Trim());
         Assert.Contains("스크립트번호 " + lastCode + "\n", added);
         Assert.Contains("새로 덧붙인 장면이다.", added);
+
+        // A second round numbers its new line past the first round's, and the binary still loads.
+        File.WriteAllText(start, File.ReadAllText(start).Replace("/대사 아무도 대답하지 않았다.", "/대사 한 번 더 덧붙인 줄.\n/대사 아무도 대답하지 않았다."));
+        GameRun.Mode("recompress", "1");
+        GameRun.Mode("extract", "1", "objects/chapter1Script_v5");
+        Assert.Contains("/대사 한 번 더 덧붙인 줄.", File.ReadAllText(start));
     }
 }

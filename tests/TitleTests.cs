@@ -35,14 +35,10 @@ public class TitleTests
     [Fact]
     public void ABoughtChapterOpensOnceTheChapterBeforeHasItsEnding()
     {
-        string userData;
-        using (var first = new GameRun())
-        {
-            userData = first.UserData;
-            first.ReachTheEnding("진실을 밝힌다");
-            first.Do("quit");
-        }
-        using var game = new GameRun(userData);
+        using var first = new GameRun();
+        first.ReachTheEnding("진실을 밝힌다");
+        first.Do("quit");
+        using var game = new GameRun(first.UserData);
         game.Call("UnityEngine.AndroidDevice", "MarkBought", 0);
         game.Do("click ChStart", "frames 120", "click 2", "frames 70");
         Assert.Contains("labelEndingName \"Chapter 2\"", game.Tree());
@@ -80,17 +76,13 @@ public class TitleTests
     [Fact]
     public void SettingsReachTheModulesAndComeBackInTheNextRun()
     {
-        string userData;
-        using (var first = new GameRun())
-        {
-            userData = first.UserData;
-            first.Do("click Option", "frames 10", "click BtnTextAutoOn", "frames 5");
-            Assert.Contains("BtnTextAutoOff [scrollbar] (disabled)", first.Tree());
-            first.Do("drag BarBGM/Thumb -450 0", "drag BarSpeed/Thumb 450 0", "frames 5");
-            Assert.Contains("SoundModule <mainmenu playing, volume 0.36>", first.Tree());
-            first.Do("click BtnClose", "frames 5", "quit");
-        }
-        using var game = new GameRun(userData);
+        using var first = new GameRun();
+        first.Do("click Option", "frames 10", "click BtnTextAutoOn", "frames 5");
+        Assert.Contains("BtnTextAutoOff [scrollbar] (disabled)", first.Tree());
+        first.Do("drag BarBGM/Thumb -450 0", "drag BarSpeed/Thumb 450 0", "frames 5");
+        Assert.Contains("SoundModule <mainmenu playing, volume 0.36>", first.Tree());
+        first.Do("click BtnClose", "frames 5", "quit");
+        using var game = new GameRun(first.UserData);
         game.Do("click Option", "frames 10");
         string settings = game.Tree();
         Assert.Contains("BarSpeed [scrollframe] (value 1.00)", settings);
