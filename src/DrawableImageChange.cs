@@ -96,11 +96,11 @@ public class DrawableImageChange : DrawableChange
         {
             drawable.ninePatch = new LeNinePatch(defaultNinepatchWidth, defaultNinepatchHeight, 0, 0, 0, 0);
         }
-        if (defaultNinepatchWidth != -1 && drawable.ninePatch.width == -1)
+        if (defaultNinepatchWidth != -1 && drawable.ninePatch != null && drawable.ninePatch.width == -1)
         {
             drawable.ninePatch.width = defaultNinepatchWidth;
         }
-        if (defaultNinepatchHeight != -1 && drawable.ninePatch.height == -1)
+        if (defaultNinepatchHeight != -1 && drawable.ninePatch != null && drawable.ninePatch.height == -1)
         {
             drawable.ninePatch.height = defaultNinepatchHeight;
         }
