@@ -60,8 +60,8 @@ public class LeActionAlter : LeAction
         }
         else // 그냥 스트링이라면
         {
-            // With a single value, the name argument is the key. With several values, the key is
-            // all value tokens joined by spaces, and the name argument is not used.
+            // The name argument is the key. With several values, the stored value is all value
+            // tokens joined by spaces.
             if (values.Length == 1)
 			{
 				var val = valueName.String;
@@ -122,10 +122,10 @@ public class LeActionAlter : LeAction
 					sb.Append(' ');
 				}
                 // Trim removes only the trailing space added after the last token. Example:
-                // "a","b" becomes the key "a b".
-                var key = sb.ToString().Trim();
+                // "a","b" becomes the value "a b".
+                var joined = sb.ToString().Trim();
 
-				LeSaveManager.Instance.VariableSaveHelper.AddValue(key, valueString);
+				LeSaveManager.Instance.VariableSaveHelper.AddValue(valueName.String, joined);
 			}
         }
     }
