@@ -149,8 +149,11 @@ public class LeActionComposeSetting : LeAction
                     }
                 }
             }
-            // With no "결과" line resultPair stays null, and OnAction and _Save would then
-            // dereference it.
+            // A "결과" line is required, since OnAction and _Save both use the result pair.
+            if (actionComposeSetting.resultPair == null)
+            {
+                throw new LeParseError("결과가 없습니다.");
+            }
             actionComposeSetting.recipePairList = pairList.ToArray();
             return actionComposeSetting;
         }
