@@ -34,12 +34,15 @@ public class LeActionFontShadow : LeAction
         protected override LeAction _MakeFromRawFile(ActionStruct actionStruct, LeScriptCompressor indexer, bool needRaw)
         {
             var action = new LeActionFontShadow();
-            // With no arguments only the offsets are set, both to 0; the color channels stay
-            // unset.
+            // With no arguments the offsets and the color channels are all set to 0.
             if (actionStruct.outerArgList.Count == 0)
             {
                 action.fontShadowX = new LeValue("0");
                 action.fontShadowY = new LeValue("0");
+                action.r = new LeValue("0");
+                action.g = new LeValue("0");
+                action.b = new LeValue("0");
+                action.a = new LeValue("0");
             }
             else if (actionStruct.outerArgList.Count  == 6)
             {
