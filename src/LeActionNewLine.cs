@@ -66,11 +66,15 @@ public class LeActionNewLine : LeAction
         protected override LeAction _MakeFromRawFile(ActionStruct actionStruct, LeScriptCompressor indexer, bool needRaw)
         {
             LeActionNewLine action = new LeActionNewLine();
+            // With no outer arguments, line is set to an empty string, so _Save always writes a
+            // valid string.
             if (actionStruct.outerArgList.Count > 0)
             {
-                // With no outer arguments, line stays null. Then _Save writes null, and
-                // BinaryWriter.Write(string) throws ArgumentNullException.
                 action.line = actionStruct.fullOuterArgument.ToString();
+            }
+            else
+            {
+                action.line = string.Empty;
             }
 
             return action;
