@@ -107,9 +107,12 @@ public class LeActionTimer : LeAction
         strBuilder.AppendLine();
         strBuilder.Append(secondTab + "{");
         strBuilder.AppendLine();
-        // scriptIndex can be -1 when "두" had no actions; it is still used as an index here.
-        strBuilder.Append(LeScriptContainer.Instance[scriptIndex].ToString(depth + 2));
-        strBuilder.AppendLine();
+        // scriptIndex can be -1 when "두" had no actions; the block is then left empty.
+        if (scriptIndex != -1)
+        {
+            strBuilder.Append(LeScriptContainer.Instance[scriptIndex].ToString(depth + 2));
+            strBuilder.AppendLine();
+        }
         strBuilder.Append(secondTab + "}");
         strBuilder.AppendLine();
         strBuilder.Append(firstTab + "}");
