@@ -102,8 +102,9 @@ public class LeActionTriggerAdd : LeAction
         strBuilder.AppendLine();
         strBuilder.Append(secondTab + "{");
         strBuilder.AppendLine();
-        // Uses this.index without checking for -1.
-        strBuilder.AppendLine(LeScriptContainer.Instance[this.index].ToString(depth + 2));
+        // An index of -1 leaves the block empty.
+        if (this.index != -1)
+            strBuilder.AppendLine(LeScriptContainer.Instance[this.index].ToString(depth + 2));
         strBuilder.Append(secondTab + "}");
         strBuilder.AppendLine();
 
