@@ -19,8 +19,8 @@ public class LeLayer : LeObject {
 		sb.AppendLine("/오브젝트");
 		sb.AppendLine("{");
 		
-		// This writes the icon kind name, the same as LeIcon does.
-		sb.AppendLine("\t종류 아이콘");
+		// This writes the layer kind name.
+		sb.AppendLine("\t종류 레이어");
 		sb.Append("\t아이디 ").AppendLine(ID);
 		sb.Append("\t깊이 ").AppendLine( Depth.ToString() );
 		sb.Append("\t카메라가중치 ").AppendLine( Weight.ToString() );
