@@ -182,10 +182,11 @@ public class SelEpisodeScene : Scene {
     }
 
     public void BtnStartEpisode(GameObject obj) {
+        selectedContents = System.Array.IndexOf(contents, obj);
         SceneMgr.Instance.ChangeScene(ID_TYPE.SCENE_GAME);
         Debug.Log("SelectedCon : " + selectedContents);
-        // Episodes are numbered from 1, so card index 0 starts episode 1. The tapped object is not
-        // read; the episode comes from the card that was last centered.
+        // Episodes are numbered from 1, so card index 0 starts episode 1. The episode comes from
+        // the tapped card.
         GameModule.Instance.GameStart(selectedContents+1);
     }
 }
