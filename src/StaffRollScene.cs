@@ -215,6 +215,7 @@ public class StaffRollScene : Scene {
 	}
 
 	private void FadeOutAndEnd() {
+		this.Skip(false);
 		this.state = State.FADEOUT;
 	}
 }
