@@ -382,9 +382,10 @@ public class WeldeniaCharacter : WeldeniaGameObject
                             sprNextFace[i].MakePixelPerfect();
                             sprNextFace[i].width = (int)(sprNextFace[i].width * scale);
                             sprNextFace[i].height = (int)(sprNextFace[i].height * scale);
-                            // This copies the depth of the matching current face and so requires
-                            // at least as many current faces as new ones.
-                            sprNextFace[i].depth = this.sprFace[i].depth;
+                            // When current faces exist this copies the depth of the matching one and
+                            // so requires at least as many current faces as new ones; otherwise the
+                            // face sits one depth above the body.
+                            sprNextFace[i].depth = (this.sprFace != null) ? this.sprFace[i].depth : this.spr.depth + 1;
                             if (sprNextFace[i].height != 1080f)
                             {
                                 float rate = 1080f / sprNextFace[i].height;
