@@ -41,7 +41,7 @@ public class WeldeniaImage : WeldeniaGameObject
 
 	public void Set(LeDrawable _leObj)
 	{
-		// Non-atlas data leaves spr unset, and Release would then fail on spr.atlas.
+		// Non-atlas data leaves spr unset.
 		if(_leObj.obj.IsAtlasSprite == false) return;
 
 		this.leObj = _leObj;
@@ -189,8 +189,12 @@ public class WeldeniaImage : WeldeniaGameObject
 	/// </summary>
 	public override void Release()
 	{
-		UIAtlas atlas = spr.atlas;
-		DestroyImmediate(spr);
+		UIAtlas atlas = null;
+		if(null != spr)
+		{
+			atlas = spr.atlas;
+			DestroyImmediate(spr);
+		}
 		if(null == atlasAnimation)
 		{
 			if(null != atlas)
