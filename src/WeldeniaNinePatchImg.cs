@@ -41,7 +41,7 @@ public class WeldeniaNinePatchImg : WeldeniaGameObject
 		this.leObj = leObj;
 		
 		// With no atlas sprite or an empty atlas list, spr stays null and the collider step below
-		// fails.
+		// is skipped.
 		if(leObj.obj.IsAtlasSprite)
 		{
 			LeAtlas[] leAtlasArr = leObj.GetLeAtlasList();
@@ -74,6 +74,7 @@ public class WeldeniaNinePatchImg : WeldeniaGameObject
 		
 		SetColor(orgBeforeApplyColor);
 		
+		if(null == spr) return;
 		spr.gameObject.AddComponent<BoxCollider>();
 		spr.ResizeCollider();
 		// Always lets a drag move the scene camera, unlike WeldeniaImage, which skips the "UI" layer.
@@ -131,8 +132,8 @@ public class WeldeniaNinePatchImg : WeldeniaGameObject
 	/// </summary>
 	public override void Release()
 	{
-		UIAtlas atlas = spr.atlas;
-		DestroyImmediate(spr);
+		UIAtlas atlas = (null != spr) ? spr.atlas : null;
+		if(null != spr) DestroyImmediate(spr);
 		if(null == atlasAnimation)
 		{
 			if(null != atlas)
