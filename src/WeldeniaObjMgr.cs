@@ -63,7 +63,7 @@ public class WeldeniaObjMgr
 				foreach (WeldeniaObject obj in objList) {
 						// Entries whose game object is already destroyed are skipped but still
 						// dropped by the Clear below.
-						if (obj.gameObject == null) {
+						if (obj == null || obj.gameObject == null) {
 								continue;
 						}
 						obj.Release ();
