@@ -82,7 +82,7 @@ public class WeldeniaResources : MonoBehaviour
 				DontDestroyOnLoad (this);
 				
 				// 메모리 여유가능 사이즈 설정 ( 시스템 2기가 = 유닛이미지 3장, 백그라운드 이미지에 따라 다가 1장)
-				MarginByte = SystemInfo.systemMemorySize * 209715;
+				MarginByte = (int)System.Math.Min ((long)SystemInfo.systemMemorySize * 209715, 300000000L);
 				// systemMemorySize is in megabytes; for example 2048 MB times 209715 is
 				// 429,496,320, capped here at 300,000,000.
 				if (MarginByte > 300000000) {
