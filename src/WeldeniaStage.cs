@@ -58,6 +58,7 @@ public class WeldeniaStage : WeldeniaGameObject
 			}
 			spr.atlas = atlasAnimation.frames[0].Atlas;
 			spr.spriteName = atlasAnimation.frames[0].SpriteName;
+			spr.MakePixelPerfect();
 			
 			// Only when both sizes are -1 does it fit to height; otherwise both given values are
 			// applied as they are.
@@ -175,8 +176,8 @@ public class WeldeniaStage : WeldeniaGameObject
 	
 	public override void Release()
 	{
-		UIAtlas atlas = spr.atlas;
-		DestroyImmediate(spr);
+		UIAtlas atlas = (null != spr) ? spr.atlas : null;
+		if(null != spr) DestroyImmediate(spr);
 		if(null == atlasAnimation)
 		{
 			if(null != atlas)
