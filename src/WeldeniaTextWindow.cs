@@ -314,10 +314,12 @@ public class WeldeniaTextWindow : WeldeniaUI
                     weldeniaLabelSerif.text += printText[printedIdx];
                     ++printedIdx;
                 }
-                // After a tag, one more character is appended in the same tick, so a line that
-                // ends right after a tag indexes past the end.
-                weldeniaLabelSerif.text += printText[printedIdx];
-                ++printedIdx;
+                // After a tag, one more character is appended in the same tick when one remains.
+                if (IsPrinting())
+                {
+                    weldeniaLabelSerif.text += printText[printedIdx];
+                    ++printedIdx;
+                }
 
                 if (!IsPrinting())
                     PrintEndMark(true);
@@ -338,8 +340,11 @@ public class WeldeniaTextWindow : WeldeniaUI
                     weldeniaLabelSerif.text += printText[printedIdx];
                     ++printedIdx;
                 }
-                weldeniaLabelSerif.text += printText[printedIdx];
-                ++printedIdx;
+                if (IsPrinting())
+                {
+                    weldeniaLabelSerif.text += printText[printedIdx];
+                    ++printedIdx;
+                }
             }
 
             if (!IsPrinting())
