@@ -59,7 +59,7 @@ public class WeldeniaUIMgr
 				WeldeniaUI[] objList = GetObjectList ();
 				foreach (WeldeniaUI obj in objList) {
 						// Destroyed parts are skipped but still removed from the dictionary.
-						if (obj.gameObject == null) {
+						if (obj == null) {
 								continue;
 						}
 						Debug.Log ("Name : " + obj.name);
