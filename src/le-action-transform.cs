@@ -164,14 +164,19 @@ public class LeActionRotation : LeAction
 
                 if (key == "시간")
 				{
-					// A key without a value makes tokens[1] throw; a missing 시간 or 각도 line leaves
-					// that field null, with no default, unlike LeActionScale.
+					// A key without a value makes tokens[1] throw; a missing 각도 line leaves
+					// that field null, with no default.
 					action.duration = new LeValue(argStruct.tokens[1]);
 				}
                 else if (key == "각도")
 				{
 					action.angle = new LeValue(argStruct.tokens[1]);
 				}
+			}
+			// Time is optional, as for scale: a missing 시간 line means duration 0.
+			if(action.duration == null)
+			{
+				action.duration = new LeValue("0");
 			}
 			return action;
         }
