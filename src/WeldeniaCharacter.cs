@@ -161,6 +161,7 @@ public class WeldeniaCharacter : WeldeniaGameObject
 
                 spr.atlas = atlasAnimation.frames[0].Atlas;
                 spr.spriteName = atlasAnimation.frames[0].SpriteName;
+                spr.MakePixelPerfect();
                 // A width and height of -1 both mean "no explicit size"; only then is the sprite
                 // fitted to 1080 high. Any other pair is used as given, even if only one of them
                 // is -1.
