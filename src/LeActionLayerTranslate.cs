@@ -229,6 +229,11 @@ public class LeActionLayerTranslate : LeAction
                     }
                 }
             }
+            // A missing "시간" defaults to 0, as for a move.
+            if (action.duration == null)
+            {
+                action.duration = new LeValue("0");
+            }
 
             return action;
         }
