@@ -12,6 +12,8 @@ public class PlayTests
         Assert.Contains("UISprite [hayoon_stand]\n          UISprite [hayoon_normal]", first);
 
         Assert.Contains("UISprite [hayoon_smile]", game.TapUntil("탐정님, 오늘 밤은 조용하네요."));
+        // A line that ends with a markup tag types out whole, and its end mark shows.
+        Assert.Contains("EndMark", game.TapUntil("WeldeniaLabel \"둘 다 [b]모였네요.[/b]\""));
         string seated = game.TapUntil("그럼 잠깐 앉을게.");
         Assert.Contains("UISprite [minjun_sit]\n          UISprite [minjun_sit_normal]", seated);
         // The new pose takes its own size: 900 by 900 shown 1080 high.

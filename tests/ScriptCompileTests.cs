@@ -53,4 +53,16 @@ public class ScriptCompileTests
                 typeof(LeActionFontShadow), typeof(LeActionFontSize), typeof(LeActionStageMove) },
             ActionTypes(ReadBack(res, "start")));
     }
+
+    [Fact]
+    public void ShortFormsCompileAndPrintBack()
+    {
+        using var res = new TempResources();
+        res.Write("scripts/t/start.txt", "/>\n/글자그림자\n/회전 하윤 {\n\t각도 5\n}\n/레이어이동 배경 {\n\t위치 -50 0\n}\n"
+            + "/타이머 {\n\t시간 1000\n\t두 {\n\t}\n}\n");
+
+        string text = ReadBack(res, "start").ToString();
+        Assert.Equal(2, text.Split("시간 0").Length - 1);
+        Assert.Contains("시간 1000", text);
+    }
 }
