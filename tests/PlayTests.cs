@@ -23,6 +23,8 @@ public class PlayTests
         // takes another picture, and its own back after the line.
         game.TapUntil("UISprite [backSerif] (transparent)", 1);
         Assert.Contains("UISprite [study_dark]", game.TapUntil("방 안의 공기가 갑자기 무거워졌다.", 1));
+        // A value of several words is stored whole under the variable's name.
+        game.TapUntil("시계가 가리키는 시각은밤 12 시였다.", 1);
         string left = game.TapUntil("민준이 나가자");
         Assert.DoesNotContain("[minjun_", left);
         Assert.Contains("UISprite [study]", left);
