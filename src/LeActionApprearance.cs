@@ -433,9 +433,9 @@ public class LeActionApprearance : LeAction
                     }
                     else if (saveToken == "알파")
                     {
-                        var red = new LeValue(arg.tokens[1]);
+                        var alpha = new LeValue(arg.tokens[1]);
 
-                        var change = new DrawableAlphaChange(red);
+                        var change = new DrawableAlphaChange(alpha);
                         action.changeList.Add(change);
                     }
                     else if (saveToken == "클릭")

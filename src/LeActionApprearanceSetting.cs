@@ -413,9 +413,9 @@ public class LeActionApprearanceSetting : LeAction
                     }
                     else if (saveToken == "알파")
                     {
-                        var red = new LeValue(arg.tokens[1]);
+                        var alpha = new LeValue(arg.tokens[1]);
 
-                        var change = new DrawableAlphaChange(red);
+                        var change = new DrawableAlphaChange(alpha);
                         action.changeList.Add(change);
                     }
                     else if (saveToken == "클릭")

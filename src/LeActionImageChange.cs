@@ -389,13 +389,12 @@ public class LeActionImageChange: LeAction
 
                         case "색상":
                             {
-                                // Needs four tokens after the tag: intensity flag, then r, g and
-                                // b.
-                                LeValue doIntensityStr = new LeValue(argStruct.tokens[1]);
-                                LeValue rStr = new LeValue(argStruct.tokens[2]);
-                                LeValue gStr = new LeValue(argStruct.tokens[3]);
-                                LeValue bStr = new LeValue(argStruct.tokens[4]);
-                                DrawableColorChange change = new DrawableColorChange(doIntensityStr, rStr, gStr, bStr);
+                                // Needs four tokens after the tag: r, g, b and a.
+                                LeValue r = new LeValue(argStruct.tokens[1]);
+                                LeValue g = new LeValue(argStruct.tokens[2]);
+                                LeValue b = new LeValue(argStruct.tokens[3]);
+                                LeValue a = new LeValue(argStruct.tokens[4]);
+                                DrawableColorChange change = new DrawableColorChange(r, g, b, a);
                                 newAction.changeList.Add(change);
                             }
                             break;

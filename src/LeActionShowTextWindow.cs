@@ -233,11 +233,11 @@ public class LeActionShowTextWindow : LeAction
 				}
 				else if (token0 == "색상")
 				{
-					LeValue a = new LeValue(innerArg.tokens[1]);
-					LeValue r = new LeValue(innerArg.tokens[2]);
-					LeValue g = new LeValue(innerArg.tokens[3]);
-					LeValue b = new LeValue(innerArg.tokens[4]);
-					DrawableColorChange change = new DrawableColorChange(a, r, g, b);
+					LeValue r = new LeValue(innerArg.tokens[1]);
+					LeValue g = new LeValue(innerArg.tokens[2]);
+					LeValue b = new LeValue(innerArg.tokens[3]);
+					LeValue a = new LeValue(innerArg.tokens[4]);
+					DrawableColorChange change = new DrawableColorChange(r, g, b, a);
 					action.changeList.Add(change);
 				}
 			}

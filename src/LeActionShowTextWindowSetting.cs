@@ -222,12 +222,12 @@ public class LeActionShowTextWindowSetting : LeAction
 				}
 				else if (token0 == "색상")
 				{
-					// Colour takes four tokens in alpha, red, green, blue order.
-					LeValue a = new LeValue(innerArg.tokens[1]);
-					LeValue r = new LeValue(innerArg.tokens[2]);
-					LeValue g = new LeValue(innerArg.tokens[3]);
-					LeValue b = new LeValue(innerArg.tokens[4]);
-					DrawableColorChange change = new DrawableColorChange(a, r, g, b);
+					// Colour takes four tokens in red, green, blue, alpha order.
+					LeValue r = new LeValue(innerArg.tokens[1]);
+					LeValue g = new LeValue(innerArg.tokens[2]);
+					LeValue b = new LeValue(innerArg.tokens[3]);
+					LeValue a = new LeValue(innerArg.tokens[4]);
+					DrawableColorChange change = new DrawableColorChange(r, g, b, a);
 					action.changeList.Add(change);
 				}
 			}
