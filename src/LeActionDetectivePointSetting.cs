@@ -154,20 +154,20 @@ public class LeActionDetectivePointSetting : LeAction
                     }
                     else if (keyWord == "위치" )
                     {
-                        // "위치" lists y before x; a fourth token adds a ratio, and any other count
-                        // uses the two-value form.
-                        LeValue posY = new LeValue(arg.tokens[1]);
-                        LeValue posX = new LeValue(arg.tokens[2]);
+                        // "위치" lists x then y; a fourth token adds a stand name, and any other
+                        // count uses the two-value form.
+                        LeValue x = new LeValue(arg.tokens[1]);
+                        LeValue y = new LeValue(arg.tokens[2]);
                         DetectivePointPositionChange change = null;
 
                         if ( arg.tokens.Count == 4  )
                         {
-                            LeValue ratio = new LeValue(arg.tokens[3]);
-                            change = new DetectivePointPositionChange(ratio, posY, posX);
+                            LeValue standName = new LeValue(arg.tokens[3]);
+                            change = new DetectivePointPositionChange(standName, x, y);
                         }
                         else
                         {
-                            change = new DetectivePointPositionChange(posY, posX);
+                            change = new DetectivePointPositionChange(x, y);
                         }
                         
                         actionPointSetting.changeList.Add(change);

@@ -135,15 +135,14 @@ public class LeActionShowTextWindow : LeAction
 		protected override LeAction _MakeFromRawFile(ActionStruct actionStruct, LeScriptCompressor indexer, bool needRaw)
 		{
 			LeActionShowTextWindow action = new LeActionShowTextWindow();
-			// The second outer argument is wrapped as a fade-in change even though the local is
-			// named fadeOut.
+			// The second outer argument is wrapped as a fade-in change.
 			if (actionStruct.outerArgList.Count > 0)
 			{
 				action.savedName = new LeValue(actionStruct.outerArgList[0]);
 				if (actionStruct.outerArgList.Count > 1)
 				{
-					LeValue fadeOut = new LeValue(actionStruct.outerArgList[1]);
-					DrawableFadeInChange change = new DrawableFadeInChange(fadeOut);
+					LeValue fadeIn = new LeValue(actionStruct.outerArgList[1]);
+					DrawableFadeInChange change = new DrawableFadeInChange(fadeIn);
 					action.changeList.Add(change);
 				}
 			}

@@ -134,8 +134,8 @@ public class LeActionShowTextWindowSetting : LeAction
 				action.savedName = new LeValue(actionStruct.outerArgList[0]);
 				if (actionStruct.outerArgList.Count > 1)
 				{
-					LeValue fadeOut = new LeValue(actionStruct.outerArgList[1]);
-					DrawableFadeInChange change = new DrawableFadeInChange(fadeOut);
+					LeValue fadeIn = new LeValue(actionStruct.outerArgList[1]);
+					DrawableFadeInChange change = new DrawableFadeInChange(fadeIn);
 					action.changeList.Add(change);
 				}
 			}
