@@ -171,28 +171,28 @@ public class LeActionApprearance : LeAction
                 action.savedName = new LeValue(actionStruct.outerArgList[0]);
 
                 // The optional outer arguments after the name are: image, then the second image
-                // argument, then layer. They form an implicit first image change. Missing trailing
+                // argument, then choker. They form an implicit first image change. Missing trailing
                 // arguments become values built from null.
                 if (actionStruct.outerArgList.Count > 1)
                 {
-                    var sc = new LeValue(actionStruct.outerArgList[1]);
+                    var stand = new LeValue(actionStruct.outerArgList[1]);
 
-                    string rg = null;
-                    string layer = null;
+                    string face = null;
+                    string choker = null;
                     if (actionStruct.outerArgList.Count > 2)
                     {
-                        rg = actionStruct.outerArgList[2];
+                        face = actionStruct.outerArgList[2];
                     }
                     if (actionStruct.outerArgList.Count > 3)
                     {
-                        layer = actionStruct.outerArgList[3];
+                        choker = actionStruct.outerArgList[3];
                     }
 
-                    var rge = new LeValue(rg);
-                    var lr = new LeValue(layer);
+                    var faceValue = new LeValue(face);
+                    var chokerValue = new LeValue(choker);
 
 
-                    var change = new DrawableImageChange(sc, rge, lr);
+                    var change = new DrawableImageChange(stand, faceValue, chokerValue);
                     action.changeList.Add(change);
                 }
             }
@@ -207,42 +207,42 @@ public class LeActionApprearance : LeAction
                     // from null, as with the outer form.
                     if (saveToken == "교체")
                     {
-                        string sc = null;
-                        string rg = null;
-                        string layer = null;
+                        string stand = null;
+                        string face = null;
+                        string choker = null;
 
                         if (arg.tokens.Count > 1)
                         {
-                            sc = arg.tokens[1];
+                            stand = arg.tokens[1];
                         }
                         else
                         {
-                            sc = null;
+                            stand = null;
                         }
 
                         if (arg.tokens.Count > 2)
                         {
-                            rg = arg.tokens[2];
+                            face = arg.tokens[2];
                         }
                         else
                         {
-                            rg = null;
+                            face = null;
                         }
 
                         if (arg.tokens.Count > 3)
                         {
-                            layer = arg.tokens[3];
+                            choker = arg.tokens[3];
                         }
                         else
                         {
-                            layer = null;
+                            choker = null;
                         }
 
-                        var s = new LeValue(sc);
-                        var re = new LeValue(rg);
-                        var lr = new LeValue(layer);
+                        var standValue = new LeValue(stand);
+                        var faceValue = new LeValue(face);
+                        var chokerValue = new LeValue(choker);
 
-                        var change = new DrawableImageChange(s, re, lr);
+                        var change = new DrawableImageChange(standValue, faceValue, chokerValue);
                         action.changeList.Add(change);
                     }
                     else if (saveToken == "대상")
@@ -260,12 +260,12 @@ public class LeActionApprearance : LeAction
                                 {
                                     // In array entries the two key tokens start at index 0,
                                     // because the entry has no leading "대상" keyword.
-                                    var t = new LeValue(innerArg.tokens[0]);
-                                    var s = new LeValue(innerArg.tokens[1]);
+                                    var tag = new LeValue(innerArg.tokens[0]);
+                                    var id = new LeValue(innerArg.tokens[1]);
                                     
-                                    string sc = null;
-                                    string rg = null;
-                                    string layer = null;
+                                    string stand = null;
+                                    string face = null;
+                                    string choker = null;
                                     
                                     
                                     // The optional tokens are at indices 2..4 here, but at 3..5 in
@@ -273,40 +273,40 @@ public class LeActionApprearance : LeAction
                                     // single form by one.
                                     if (innerArg.tokens.Count >= 3)
                                     {
-                                        sc = innerArg.tokens[2];
+                                        stand = innerArg.tokens[2];
                                     }
                                     else
                                     {
-                                        sc = null;
+                                        stand = null;
                                     }
                                 
                                     if (innerArg.tokens.Count >= 4)
                                     {
-                                        rg = innerArg.tokens[3];
+                                        face = innerArg.tokens[3];
                                     }
                                     else
                                     {
-                                        rg = null;
+                                        face = null;
                                     }
                                     
                                     if (innerArg.tokens.Count >= 5)
                                     {
-                                        layer = innerArg.tokens[4];
+                                        choker = innerArg.tokens[4];
                                     }
                                     else
                                     {
-                                        layer = null;
+                                        choker = null;
                                     }
                                     
                                     
-                                    var sct = new LeValue(sc);
-                                    var rgt = new LeValue(rg);
-                                    var lrt = new LeValue(layer);
+                                    var standValue = new LeValue(stand);
+                                    var faceValue = new LeValue(face);
+                                    var chokerValue = new LeValue(choker);
                                     
                                     
                                     
-                                    var key = new LeObjectKey(t, s);
-                                    var info = new LeDrawable.ImageInfo(key, sct, rgt, lrt);
+                                    var key = new LeObjectKey(tag, id);
+                                    var info = new LeDrawable.ImageInfo(key, standValue, faceValue, chokerValue);
                                     imageInfoList.Add(info);
                                 }
 
@@ -318,49 +318,49 @@ public class LeActionApprearance : LeAction
                         {
                             // The single-line form needs at least the two key tokens after "대상";
                             // fewer throws an index error.
-                            var t = new LeValue(arg.tokens[1]);
-                            var s = new LeValue(arg.tokens[2]);
+                            var tag = new LeValue(arg.tokens[1]);
+                            var id = new LeValue(arg.tokens[2]);
 
-                            string sc = null;
-                            string rg = null;
-                            string layer = null;
+                            string stand = null;
+                            string face = null;
+                            string choker = null;
 
 
                             if (arg.tokens.Count >= 4)
                             {
-                                sc = arg.tokens[3];
+                                stand = arg.tokens[3];
                             }
                             else
                             {
-                                sc = null;
+                                stand = null;
                             }
 
                             if (arg.tokens.Count >= 5)
                             {
-                                rg = arg.tokens[4];
+                                face = arg.tokens[4];
                             }
                             else
                             {
-                                rg = null;
+                                face = null;
                             }
 
                             if (arg.tokens.Count >= 6)
                             {
-                                layer = arg.tokens[5];
+                                choker = arg.tokens[5];
                             }
                             else
                             {
-                                layer = null;
+                                choker = null;
                             }
 
 
-                            var sct = new LeValue(sc);
-                            var rgt = new LeValue(rg);
-                            var lrt = new LeValue(layer);
+                            var standValue = new LeValue(stand);
+                            var faceValue = new LeValue(face);
+                            var chokerValue = new LeValue(choker);
 
 
-                            var key = new LeObjectKey(t, s);
-                            var info = new LeDrawable.ImageInfo(key, sct, rgt, lrt);
+                            var key = new LeObjectKey(tag, id);
+                            var info = new LeDrawable.ImageInfo(key, standValue, faceValue, chokerValue);
                             imageInfoList.Add(info);
                         }
                     }
@@ -370,19 +370,19 @@ public class LeActionApprearance : LeAction
                     }
                     else if (saveToken == "레이어")
                     {
-                        var i = new LeValue(arg.tokens[1]);
-                        var layer = new LeValue(arg.tokens[2]);
+                        var layerID = new LeValue(arg.tokens[1]);
+                        var objectDepth = new LeValue(arg.tokens[2]);
 
 
-                        var change = new DrawableLayerChange(i, layer);
+                        var change = new DrawableLayerChange(layerID, objectDepth);
                         action.changeList.Add(change);
                     }
                     else if (saveToken == "위치")
                     {
-                        var pos = new LeValue(arg.tokens[1]);
-                        var sc = new LeValue(arg.tokens[2]);
+                        var x = new LeValue(arg.tokens[1]);
+                        var y = new LeValue(arg.tokens[2]);
 
-                        var change = new DrawablePositionChange(pos, sc);
+                        var change = new DrawablePositionChange(x, y);
                         action.changeList.Add(change);
                     }
                     else if (saveToken == "스케일")

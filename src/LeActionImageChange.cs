@@ -338,27 +338,27 @@ public class LeActionImageChange: LeAction
 
                         case "레이어":
                             {
-                                LeValue depthDistinguish = new LeValue(argStruct.tokens[1]);
-                                LeValue layerName = new LeValue(argStruct.tokens[2]);
-                                DrawableLayerChange change = new DrawableLayerChange(depthDistinguish, layerName);
+                                LeValue layerID = new LeValue(argStruct.tokens[1]);
+                                LeValue objectDepth = new LeValue(argStruct.tokens[2]);
+                                DrawableLayerChange change = new DrawableLayerChange(layerID, objectDepth);
                                 newAction.changeList.Add(change);
                             }
                             break;
 
                         case "위치":
                             {
-                                LeValue widthDistinguish = new LeValue(argStruct.tokens[1]);
-                                LeValue heightDistinguish = new LeValue(argStruct.tokens[2]);
-                                DrawablePositionChange change = new DrawablePositionChange(widthDistinguish, heightDistinguish);
+                                LeValue x = new LeValue(argStruct.tokens[1]);
+                                LeValue y = new LeValue(argStruct.tokens[2]);
+                                DrawablePositionChange change = new DrawablePositionChange(x, y);
                                 newAction.changeList.Add(change);
                             }
                             break;
 
                         case "스케일":
                             {
-                                LeValue widthDistinguish = new LeValue(argStruct.tokens[1]);
-                                LeValue heightDistinguish = new LeValue(argStruct.tokens[2]);
-                                DrawableScaleChange change = new DrawableScaleChange(widthDistinguish, heightDistinguish);
+                                LeValue x = new LeValue(argStruct.tokens[1]);
+                                LeValue y = new LeValue(argStruct.tokens[2]);
+                                DrawableScaleChange change = new DrawableScaleChange(x, y);
                                 newAction.changeList.Add(change);
                             }
                             break;
