@@ -169,17 +169,15 @@ public class LeActionShowTextWindow : LeAction
 					}
 					
 					LeTextWindow window = LeObjectManager.Instance.GetObject<LeTextWindow>(targetName);
-					string _RESOURCE = null;
-					string _SHADER = null;
 					
-					// Resource, shader and colour are all null values, so the target change
+					// Stand, face and choker are all null values, so the target change
 					// carries only the window's key.
-					LeValue empty = new LeValue(_RESOURCE);
-					LeValue emptyShader = new LeValue(_SHADER);
-					LeValue transparent = new LeValue((string)null);
+					LeValue stand = new LeValue((string)null);
+					LeValue face = new LeValue((string)null);
+					LeValue choker = new LeValue((string)null);
 					
 					LeObjectKey key = window.GetKey();
-					LeDrawable.ImageInfo info = new LeDrawable.ImageInfo(key, empty, emptyShader, transparent);
+					LeDrawable.ImageInfo info = new LeDrawable.ImageInfo(key, stand, face, choker);
 					DrawableTargetChange change = new DrawableTargetChange(info);
 					action.changeList.Add(change);
 				}

@@ -163,16 +163,14 @@ public class LeActionShowTextWindowSetting : LeAction
 					}
 					
 					LeTextWindow window = LeObjectManager.Instance.GetObject<LeTextWindow>(targetName);
-					string _RESOURCE = null;
-					string _SHADER = null;
 					
 					// All image fields are null so only the target key of the window is applied.
-					LeValue empty = new LeValue(_RESOURCE);
-					LeValue emptyShader = new LeValue(_SHADER);
-					LeValue transparent = new LeValue((string)null);
+					LeValue stand = new LeValue((string)null);
+					LeValue face = new LeValue((string)null);
+					LeValue choker = new LeValue((string)null);
 					
 					LeObjectKey key = window.GetKey();
-					LeDrawable.ImageInfo info = new LeDrawable.ImageInfo(key, empty, emptyShader, transparent);
+					LeDrawable.ImageInfo info = new LeDrawable.ImageInfo(key, stand, face, choker);
 					DrawableTargetChange change = new DrawableTargetChange(info);
 					action.changeList.Add(change);
 				}
