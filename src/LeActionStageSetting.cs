@@ -174,20 +174,20 @@ public class LeActionStageSetting : LeAction {
 
                     if (type == "대상") {
 
-                        LeValue target = new LeValue(argument.tokens[1]);
-                        LeValue behavior = new LeValue(argument.tokens[2]);
-                        LeValue arg1 = null;
-                        LeValue arg2 = null;
+                        LeValue tag = new LeValue(argument.tokens[1]);
+                        LeValue id = new LeValue(argument.tokens[2]);
+                        LeValue standName = null;
+                        LeValue faceName = null;
 
                         // The third and fourth extra values are optional and stay null when
                         // absent.
                         if (argument.tokens.Count >= 4)
-                            arg1 = new LeValue(argument.tokens[3]);
+                            standName = new LeValue(argument.tokens[3]);
                         if (argument.tokens.Count >= 5)
-                            arg2 = new LeValue(argument.tokens[4]);
+                            faceName = new LeValue(argument.tokens[4]);
 
-                        LeObjectKey target_key = new LeObjectKey(target, behavior);
-                        action.changeList.Add(new StageTargetChange(target_key, arg1, arg2));
+                        LeObjectKey target_key = new LeObjectKey(tag, id);
+                        action.changeList.Add(new StageTargetChange(target_key, standName, faceName));
 
                     } else if (type == "이름") {
 
@@ -244,23 +244,23 @@ public class LeActionStageSetting : LeAction {
                         action.changeList.Add(change);
                     } else if (type == "층") {
 
-                        LeValue visib = new LeValue(argument.tokens[1]);
-                        StageLevelChange change = new StageLevelChange(visib);
+                        LeValue level = new LeValue(argument.tokens[1]);
+                        StageLevelChange change = new StageLevelChange(level);
                         action.changeList.Add(change);
                     } else if (type == "+") {
 
-                        LeValue visib = new LeValue(argument.tokens[1]);
-                        StageAddDescChange change = new StageAddDescChange(visib);
+                        LeValue descName = new LeValue(argument.tokens[1]);
+                        StageAddDescChange change = new StageAddDescChange(descName);
                         action.changeList.Add(change);
                     } else if (type == "-") {
 
-                        LeValue visib = new LeValue(argument.tokens[1]);
-                        StageRemoveDescChange change = new StageRemoveDescChange(visib);
+                        LeValue descName = new LeValue(argument.tokens[1]);
+                        StageRemoveDescChange change = new StageRemoveDescChange(descName);
                         action.changeList.Add(change);
                     } else if (type == "-+") {
 
-                        LeValue visib = new LeValue(argument.tokens[1]);
-                        StageClearSetDescChange change = new StageClearSetDescChange(visib);
+                        LeValue descName = new LeValue(argument.tokens[1]);
+                        StageClearSetDescChange change = new StageClearSetDescChange(descName);
                         action.changeList.Add(change);
                     }
                 }

@@ -107,29 +107,29 @@ public class LeActionTestifySetting : LeAction
 
                 string key = arg.tokens[0];
 
-                // Index 1 is the image name and 2 the category; 3 and 4 are optional and stay null
-                // when absent. Two changes are added, target first and then image.
+                // Index 1 is the object's tag and 2 its id; 3 and 4, the stand and face, are
+                // optional and stay null when absent. Two changes are added, target first and then image.
                 if(key == "대상")
                 {
-                    LeValue imageName = new LeValue(arg.tokens[1]);
-                    LeValue categoryName = new LeValue(arg.tokens[2]);
+                    LeValue tag = new LeValue(arg.tokens[1]);
+                    LeValue id = new LeValue(arg.tokens[2]);
 
-                    LeValue nameX = null;
-                    LeValue nameY = null;
+                    LeValue standName = null;
+                    LeValue faceName = null;
 
                     if(arg.tokens.Count >= 4)
                     {
-                        nameX = new LeValue(arg.tokens[3]);
+                        standName = new LeValue(arg.tokens[3]);
                     }
                     if(arg.tokens.Count >= 5)
                     {
-                        nameY = new LeValue(arg.tokens[4]);
+                        faceName = new LeValue(arg.tokens[4]);
                     }
 
-                    LeObjectKey objectKey = new LeObjectKey(imageName, categoryName);
+                    LeObjectKey objectKey = new LeObjectKey(tag, id);
 
                     action.changeList.Add(new TestifyTargetChange(objectKey));
-                    action.changeList.Add(new TestifyImageChange(nameX, nameY));
+                    action.changeList.Add(new TestifyImageChange(standName, faceName));
                 }
                 else if(key == "이름")
                 {
