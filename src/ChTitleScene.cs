@@ -11,8 +11,8 @@ public class ChTitleScene : Scene
 		IN, STAY, OUT, END
 	};
 
-	UILabel labelEndingDesc;
-	UILabel labelEndingName;
+	UILabel labelChapterDesc;
+	UILabel labelChapterName;
 	UIButton btnScreen;
 
 	private float curTime;
@@ -100,21 +100,21 @@ public class ChTitleScene : Scene
 		backImg.height = GameModule.Instance.height;
 		backImg.depth = 0;
 
-		labelEndingDesc = NGUITools.AddChild<UILabel>(backImg.gameObject);
-		labelEndingDesc.name = "labelEndingDesc";
-		labelEndingDesc.trueTypeFont = Fonts.Instance.Get(Fonts.Type.NANUM_GOTHIC_BOLD);
-		labelEndingDesc.overflowMethod = UILabel.Overflow.ResizeFreely;
-		labelEndingDesc.fontSize = 50;
-		labelEndingDesc.transform.localPosition = new Vector3(0, 100);
-		labelEndingDesc.depth = 1;
+		labelChapterDesc = NGUITools.AddChild<UILabel>(backImg.gameObject);
+		labelChapterDesc.name = "labelEndingDesc";
+		labelChapterDesc.trueTypeFont = Fonts.Instance.Get(Fonts.Type.NANUM_GOTHIC_BOLD);
+		labelChapterDesc.overflowMethod = UILabel.Overflow.ResizeFreely;
+		labelChapterDesc.fontSize = 50;
+		labelChapterDesc.transform.localPosition = new Vector3(0, 100);
+		labelChapterDesc.depth = 1;
 
 
-		labelEndingName = NGUITools.AddChild<UILabel>(backImg.gameObject);
-		labelEndingName.name = "labelEndingName";
-		labelEndingName.trueTypeFont = Fonts.Instance.Get(Fonts.Type.NANUM_GOTHIC_BOLD);
-		labelEndingName.overflowMethod = UILabel.Overflow.ResizeFreely;
-		labelEndingName.fontSize = 100;
-		labelEndingName.depth = 1;
+		labelChapterName = NGUITools.AddChild<UILabel>(backImg.gameObject);
+		labelChapterName.name = "labelEndingName";
+		labelChapterName.trueTypeFont = Fonts.Instance.Get(Fonts.Type.NANUM_GOTHIC_BOLD);
+		labelChapterName.overflowMethod = UILabel.Overflow.ResizeFreely;
+		labelChapterName.fontSize = 100;
+		labelChapterName.depth = 1;
 
 		// Starts fully transparent so the first IN frame fades up from zero.
 		panel.alpha = 0;
@@ -130,44 +130,44 @@ public class ChTitleScene : Scene
 	/// </summary>
 	public void SetChapterID(int idx)
 	{
-		labelEndingDesc.text = "탐정의 왕 ";
+		labelChapterDesc.text = "탐정의 왕 ";
 		switch (idx)
 		{
 		case 1:
-			labelEndingDesc.text += " 서막 ~prelude~";
-			labelEndingName.text = "Chapter 1";
+			labelChapterDesc.text += " 서막 ~prelude~";
+			labelChapterName.text = "Chapter 1";
 			break;
 		case 2:
-			labelEndingDesc.text += " 상편 ~탐정의 장~";
-			labelEndingName.text = "Chapter 2";
+			labelChapterDesc.text += " 상편 ~탐정의 장~";
+			labelChapterName.text = "Chapter 2";
 			break;
 		case 3:
-			labelEndingDesc.text += " 중편 ~절망의 장~";
-			labelEndingName.text = "Chapter 3";
+			labelChapterDesc.text += " 중편 ~절망의 장~";
+			labelChapterName.text = "Chapter 3";
 			break;
 		case 4:
-			labelEndingDesc.text += " 하편 ~각성의 장~";
-			labelEndingName.text = "Chapter 4";
+			labelChapterDesc.text += " 하편 ~각성의 장~";
+			labelChapterName.text = "Chapter 4";
 			break;
 		case 5:
-			labelEndingDesc.text += " 하편 ~각성의 장~";
-			labelEndingName.text = "Chapter 5";
+			labelChapterDesc.text += " 하편 ~각성의 장~";
+			labelChapterName.text = "Chapter 5";
 			break;
 		case 101:
-			labelEndingDesc.text = "Mini Case.01";
-			labelEndingName.text = "빵 통조림 도난사건";
+			labelChapterDesc.text = "Mini Case.01";
+			labelChapterName.text = "빵 통조림 도난사건";
 			break;
 		case 102:
-			labelEndingDesc.text = "Mini Case.02";
-			labelEndingName.text = "탐정 실격";
+			labelChapterDesc.text = "Mini Case.02";
+			labelChapterName.text = "탐정 실격";
 			break;
 		case 103:
-			labelEndingDesc.text = "Mini Case.03";
-			labelEndingName.text = "나의 작은 악어";
+			labelChapterDesc.text = "Mini Case.03";
+			labelChapterName.text = "나의 작은 악어";
 			break;
 		case 104:
-			labelEndingDesc.text = "Mini Case.04";
-			labelEndingName.text = "잠자는 한울님이여";
+			labelChapterDesc.text = "Mini Case.04";
+			labelChapterName.text = "잠자는 한울님이여";
 			break;
 		}
 

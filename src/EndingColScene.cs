@@ -310,7 +310,7 @@ public class EndingColScene : CollectionScene
     }
 
     //수집 아닌 엔딩.
-    void CanOpenEnding()
+    void CantOpenEnding()
     {
         SoundModule.Instance.PlayEffect("button01");
 

@@ -97,9 +97,9 @@ public class LeTriggerSaveHelper : SaveHelper {
     /// </summary>
     public LeTrigger[] GetTriggerList(int triggerConditionType) {
         List<LeTrigger> result = new List<LeTrigger>();
-        foreach (LeTrigger var in triggerDictionary.Values) {
-            if (var.Condition.Index == triggerConditionType) {
-                result.Add(var);
+        foreach (LeTrigger trigger in triggerDictionary.Values) {
+            if (trigger.Condition.Index == triggerConditionType) {
+                result.Add(trigger);
             }
         }
         return result.ToArray();

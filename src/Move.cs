@@ -60,15 +60,15 @@ public class Move : Effect
       percent = interpolator.getInterpolation(percent);
 
     // Linear blend of start and end; an interpolator may reshape percent first.
-    Vector3 arrivePos = percent * this.arrivePos + (1.0f - percent) * originPos;
+    Vector3 curPos = percent * this.arrivePos + (1.0f - percent) * originPos;
     // The last frame can overshoot the duration, so the position snaps to the exact target.
     if (curTime > effectTime)
     {
-      arrivePos = this.arrivePos;
+      curPos = this.arrivePos;
     }
 
     if (gameObject != null)
-      gameObject.transform.localPosition = arrivePos;
+      gameObject.transform.localPosition = curPos;
   }
   
 	public override void End ()

@@ -1500,9 +1500,9 @@ public class StageAddDescChange : StageChange
         }
     }
 
-    public override void OnChange(LeStageInfomation stageifyInfomation)
+    public override void OnChange(LeStageInfomation stageInfomation)
     {
-        stageifyInfomation.AddDescription(descName.String);
+        stageInfomation.AddDescription(descName.String);
     }
 
     protected override void _Save(BinaryWriter writer)
@@ -1559,9 +1559,9 @@ public class StageBoundChange : StageChange
         }
     }
 
-    public override void OnChange(LeStageInfomation stageifyInfomation)
+    public override void OnChange(LeStageInfomation stageInfomation)
     {
-        stageifyInfomation.Bound = Bound;
+        stageInfomation.Bound = Bound;
     }
 
     protected override void _Save(BinaryWriter writer)

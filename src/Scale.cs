@@ -53,14 +53,14 @@ public class Scale : Effect
     curTime += Time.deltaTime;
     float percent = curTime / effectTime;
 
-    Vector3 arriveScale = percent * this.arriveScale + (1.0f - percent) * originScale;
+    Vector3 curScale = percent * this.arriveScale + (1.0f - percent) * originScale;
     if (curTime > effectTime)
     {
       // Overshoot on the last frame snaps to the exact target scale.
-      arriveScale = this.arriveScale;
+      curScale = this.arriveScale;
     }
 
-    gameObject.transform.localScale = arriveScale;
+    gameObject.transform.localScale = curScale;
   }
   
 	public override void End ()

@@ -170,25 +170,24 @@ public class SoundColScene : CollectionScene {
 
 		UIScrollBar scrollBar = NGUITools.AddChild<UIScrollBar>(this.window.gameObject);
 		scrollBar.transform.localPosition = new Vector3(GameModule.Instance.width * 0.463f, 0);
-		UISprite scrollBarBase = NGUITools.AddChild<UISprite>(scrollBar.gameObject);
-		scrollBarBase.atlas = Resources.Load<UIAtlas>("UI/atlas0");
-		scrollBarBase.spriteName = "scrollbar";
-		scrollBarBase.type = UIBasicSprite.Type.Sliced;
-		scrollBarBase.width = 14;
-		scrollBarBase.height = 784;
-		scrollBarBase.depth = 5;
-		UISprite foregound = NGUITools.AddChild<UISprite>(scrollBar.gameObject);
-		foregound.atlas = Resources.Load<UIAtlas>("UI/atlas0");
-		foregound.spriteName = "scrollframe";
-		foregound.type = UIBasicSprite.Type.Sliced;
-		foregound.width = 30;
-		foregound.height = 800;
-		foregound.depth = 6;
+		UISprite barForeground = NGUITools.AddChild<UISprite>(scrollBar.gameObject);
+		barForeground.atlas = Resources.Load<UIAtlas>("UI/atlas0");
+		barForeground.spriteName = "scrollbar";
+		barForeground.type = UIBasicSprite.Type.Sliced;
+		barForeground.width = 14;
+		barForeground.height = 784;
+		barForeground.depth = 5;
+		UISprite barBackground = NGUITools.AddChild<UISprite>(scrollBar.gameObject);
+		barBackground.atlas = Resources.Load<UIAtlas>("UI/atlas0");
+		barBackground.spriteName = "scrollframe";
+		barBackground.type = UIBasicSprite.Type.Sliced;
+		barBackground.width = 30;
+		barBackground.height = 800;
+		barBackground.depth = 6;
 
-		// Foreground and background are deliberately assigned crosswise: the thin track sprite is
-		// the moving thumb and the wider frame is the background.
-		scrollBar.foregroundWidget = scrollBarBase;
-		scrollBar.backgroundWidget = foregound;
+		// The thin track sprite is the moving thumb and the wider frame is the background.
+		scrollBar.foregroundWidget = barForeground;
+		scrollBar.backgroundWidget = barBackground;
 		scrollBar.fillDirection = UIProgressBar.FillDirection.TopToBottom;
 
 		tempScrollView.verticalScrollBar = scrollBar;

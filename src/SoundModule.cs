@@ -254,13 +254,13 @@ public class SoundModule : MonoBehaviour
 		}
 	
 		// 노래 재생 배속 조절
-		public void SetBGMPitch (float time = 1f)
+		public void SetBGMPitch (float pitch = 1f)
 		{
 				if (null == m_bgmSrc) {
 						m_bgmSrc = gameObject.AddComponent<AudioSource> ();
 						m_bgmSrc.loop = true;
 				}
 				
-				m_bgmSrc.pitch = time;
+				m_bgmSrc.pitch = pitch;
 		}
 }

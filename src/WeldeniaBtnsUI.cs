@@ -45,42 +45,42 @@ public class WeldeniaBtnsUI : WeldeniaUI
 		Menu menu = NGUITools.AddChild<Menu>(panel.gameObject);
 		menu.name = "Menu";
 		//메뉴 버튼
-		UISprite sprMap = NGUITools.AddChild<UISprite>(panel.gameObject);
-		sprMap.gameObject.AddComponent<BoxCollider>();
-		UIButton btnMap = sprMap.gameObject.AddComponent<UIButton>();
-		btnMap.pressed = new Color(1,1,1);
-		sprMap.gameObject.AddComponent<UIButtonScale>();
-		sprMap.gameObject.AddComponent<BtnMenu>().menu = menu;
+		UISprite sprMenu = NGUITools.AddChild<UISprite>(panel.gameObject);
+		sprMenu.gameObject.AddComponent<BoxCollider>();
+		UIButton btnMenu = sprMenu.gameObject.AddComponent<UIButton>();
+		btnMenu.pressed = new Color(1,1,1);
+		sprMenu.gameObject.AddComponent<UIButtonScale>();
+		sprMenu.gameObject.AddComponent<BtnMenu>().menu = menu;
 		
-		sprMap.name = "MenuBtn";
+		sprMenu.name = "MenuBtn";
 		
-		sprMap.atlas = WeldeniaResources.Instance.Load<UIAtlas>("UI/atlas0");
-		sprMap.spriteName = "button0";
-		sprMap.width = 380;
-		sprMap.height = 84;
+		sprMenu.atlas = WeldeniaResources.Instance.Load<UIAtlas>("UI/atlas0");
+		sprMenu.spriteName = "button0";
+		sprMenu.width = 380;
+		sprMenu.height = 84;
 		// The y scale of -1 flips the button sprite, and the label below flips again so its text
 		// reads upright.
-		sprMap.gameObject.transform.localScale = new Vector3(1,-1);
-		sprMap.type = UIBasicSprite.Type.Sliced;
-		sprMap.ResizeCollider();
+		sprMenu.gameObject.transform.localScale = new Vector3(1,-1);
+		sprMenu.type = UIBasicSprite.Type.Sliced;
+		sprMenu.ResizeCollider();
 		// Anchors the button to the top-right corner: half the screen size minus half the button
 		// size.
-		sprMap.transform.localPosition = new Vector3(GameModule.Instance.width / 2f - sprMap.width / 2f, GameModule.Instance.height / 2f - sprMap.height / 2f);
+		sprMenu.transform.localPosition = new Vector3(GameModule.Instance.width / 2f - sprMenu.width / 2f, GameModule.Instance.height / 2f - sprMenu.height / 2f);
 		// The menu opens at the same spot as its button.
-		menu.transform.localPosition = sprMap.transform.localPosition;
-		sprMap.depth = 5;
+		menu.transform.localPosition = sprMenu.transform.localPosition;
+		sprMenu.depth = 5;
 		//label메뉴 텍스트
-		WeldeniaLabel lblMap = NGUITools.AddChild<WeldeniaLabel>(sprMap.gameObject);
-		lblMap.font = WeldeniaLabel.WeldeniaFont.GOTHIC;
-		lblMap.fontSize = 34;
-		lblMap.width = sprMap.width;
-		lblMap.height = sprMap.height;
-		lblMap.spacingX = 8;
-		lblMap.depth = 6;
-		lblMap.color = new Color(1.0f, 0.65882355f, 0.0f);
-		lblMap.transform.localScale = new Vector3(1, -1);
-		lblMap.maxLineCount = 2;
-		lblMap.text = "MENU";
+		WeldeniaLabel lblMenu = NGUITools.AddChild<WeldeniaLabel>(sprMenu.gameObject);
+		lblMenu.font = WeldeniaLabel.WeldeniaFont.GOTHIC;
+		lblMenu.fontSize = 34;
+		lblMenu.width = sprMenu.width;
+		lblMenu.height = sprMenu.height;
+		lblMenu.spacingX = 8;
+		lblMenu.depth = 6;
+		lblMenu.color = new Color(1.0f, 0.65882355f, 0.0f);
+		lblMenu.transform.localScale = new Vector3(1, -1);
+		lblMenu.maxLineCount = 2;
+		lblMenu.text = "MENU";
 
 
 		//탐정 버튼
