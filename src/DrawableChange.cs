@@ -148,7 +148,7 @@ public abstract class DrawableChange
                 }
                 else if(rand <= threeRange)
                 {
-                    targetS = TargetThreeWeight;
+                    targetS = 3;
                     interval = NoiseInterval;
                 }
                 else

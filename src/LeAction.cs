@@ -78,7 +78,7 @@ public abstract class LeAction
             int actionId = -1;
             int jumpAction = -1; int jumpScriptCode = -1; int recoveryScriptCode = -1;
             bool isDeletedAction = false;
-            bool shouldAddInnerAction = true;
+            bool clickDelayEnabled = true;
 
             List<ArgumentStruct> removeArgList = new List<ArgumentStruct>();
             foreach(var val in  actionStruct.innerArgList)
@@ -101,7 +101,7 @@ public abstract class LeAction
                     // only disables a click-delay action.
                     if(2 > val.tokens.Count)
                     {
-                        shouldAddInnerAction = false;
+                        clickDelayEnabled = false;
                         continue;
                     }
 
@@ -134,8 +134,8 @@ public abstract class LeAction
 
             if(_action is LeActionClickDelay)
             {
-                LeActionClickDelay input = (LeActionClickDelay)_action;
-                input.SetEnable(shouldAddInnerAction);
+                LeActionClickDelay clickDelay = (LeActionClickDelay)_action;
+                clickDelay.SetEnable(clickDelayEnabled);
             }
 
             return _action;

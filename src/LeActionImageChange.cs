@@ -248,7 +248,7 @@ public class LeActionImageChange: LeAction
                         // parsing they become a single DrawableTargetChange.
                         case "대상":
                             {
-                                bool singleTarget = false;
+                                bool isArray = false;
                                 // An array-form inner action supplies many targets. Without one,
                                 // the tokens of this argument describe a single target.
                                 foreach (ActionStruct innerAction in argStruct.actionList)
@@ -258,7 +258,7 @@ public class LeActionImageChange: LeAction
                                     {
                                         // This flag marks that the array form was found, so the
                                         // single-token form below is skipped.
-                                        singleTarget = true;
+                                        isArray = true;
                                         foreach (ArgumentStruct arrayArgStruct in innerAction.innerArgList)
                                         {
                                             // Each array entry needs at least two tokens,
@@ -294,7 +294,7 @@ public class LeActionImageChange: LeAction
                                         break;
                                     }
                                 }
-                                if (!singleTarget)
+                                if (!isArray)
                                 {
                                     // Single form: tokens 1 and 2 are required here, and tokens 3
                                     // to 5 are optional.
