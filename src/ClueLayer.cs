@@ -29,7 +29,7 @@ public class ClueLayer : DetectiveLayer {
         for (int i = 0; i < ids.Length; ++i) {
             LeClueInfomation info = LeClueInfomationSaveHelper.Instance.GetClueInfomation(ids[i]);
             if (info.Visibility == 0) continue;
-            listInfo.Add((LeAbstractInfomation)info);
+            listInfo.Add(info);
         }
         MakeMoreUI();
 

@@ -61,7 +61,7 @@ public class ConfigScene : PopScene
 		SoundModule.Instance.EffectVolume = sliderEffect.value;
 
 		//글 넘기기 속도(=auto 속도)
-		GameModule.Instance.AutoSpeed = ((1.0f - (float)sliderTextAutoSpeed.value) * 3.5f) + 0.5f;
+		GameModule.Instance.AutoSpeed = ((1.0f - sliderTextAutoSpeed.value) * 3.5f) + 0.5f;
 	}
 
 	/// <summary>

@@ -108,8 +108,8 @@ public class Map3F : Map {
 				WeldeniaLabel label = NGUITools.AddChild<WeldeniaLabel>(area);
 				label.font = WeldeniaLabel.WeldeniaFont.GOTHIC;
 				label.fontSize = 30;
-				label.width = (int)(sprBack.width) - 10;
-				label.height = (int)(sprBack.height) - 10;
+				label.width = sprBack.width - 10;
+				label.height = sprBack.height - 10;
 				label.depth = sprBack.depth + 1;
 
 				// The name shows only from Visibility 3. At 1 or 2 the label reads "?".

@@ -99,8 +99,8 @@ public class MapB1F : Map {
 				WeldeniaLabel label = NGUITools.AddChild<WeldeniaLabel>(sprBack.gameObject);
 				label.font = WeldeniaLabel.WeldeniaFont.GOTHIC;
 				label.fontSize = 35;
-				label.width = (int)(sprBack.width) - 10;
-				label.height = (int)(sprBack.height) - 10;
+				label.width = sprBack.width - 10;
+				label.height = sprBack.height - 10;
 				label.depth = sprBack.depth + 1;
 
 				// Names appear only from Visibility 3. Below that the area shows "?".

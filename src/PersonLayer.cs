@@ -28,7 +28,7 @@ public class PersonLayer : DetectiveLayer {
         for (int i = 0; i < ids.Length; ++i) {
             LePersonInfomation info = LePersonInfomationSaveHelper.Instance.GetPersonInfomation(ids[i]);
             if (info.Visibility == 0) continue;
-            listInfo.Add((LeAbstractInfomation)info);
+            listInfo.Add(info);
         }
         MakeMoreUI();
 

@@ -82,7 +82,7 @@ public class ShopScene : PopScene
         }
 
 		// The panel is needed before BuildScene adds any widgets under this object.
-		panel = (UIPanel)gameObject.AddComponent<UIPanel>();
+		panel = gameObject.AddComponent<UIPanel>();
 
 		return true;
 	}

@@ -570,10 +570,10 @@ public class SuggestInfoLayer : MonoBehaviour
 			// Each block is centered half its height below the running cursor, and the cursor then
 			// moves past the other half. There is a 10-unit gap on each side. For example, a
 			// 110-high block is centered at -65 and the next one starts at -130.
-			currPosIdx -= (int)(infoBack.height / 2) + 10;
+			currPosIdx -= infoBack.height / 2 + 10;
 			infoBack.transform.localPosition = new Vector3( 0 , currPosIdx );
 
-			currPosIdx -= (int)(infoBack.height / 2) + 10;
+			currPosIdx -= infoBack.height / 2 + 10;
 		}
 		//-------------------------------------------------------------
 

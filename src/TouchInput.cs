@@ -18,7 +18,7 @@ public class TouchInput : MonoBehaviour
     /// <summary>
     /// Found once by FindObjectOfType and cached until the application quits.
     /// </summary>
-    private static TouchInput instance = (TouchInput)null;
+    private static TouchInput instance = null;
     private float MTTime = 0.1f;
     private float curMTTime;
     public bool IsMTOn;
@@ -33,11 +33,11 @@ public class TouchInput : MonoBehaviour
     {
         get
         {
-            if (TouchInput.instance != (Object)null)
+            if (TouchInput.instance != null)
                 return TouchInput.instance;
             TouchInput.instance = Object.FindObjectOfType(typeof(TouchInput)) as TouchInput;
-            if ((Object)null == TouchInput.instance)
-                Debug.Log((object)"Fail to get Instance");
+            if (null == TouchInput.instance)
+                Debug.Log("Fail to get Instance");
             return TouchInput.instance;
         }
     }
@@ -46,19 +46,19 @@ public class TouchInput : MonoBehaviour
     {
         // Clears the cache so no destroyed instance is handed out while the application shuts
         // down.
-        TouchInput.instance = (TouchInput)null;
+        TouchInput.instance = null;
     }
 
     public void Foo()
     {
-        Debug.Log((object)("Foo " + (object)this._count + " times"));
+        Debug.Log("Foo " + this._count + " times");
         ++this._count;
     }
 
     private void Awake()
     {
         // Keeps the one instance across scene loads, so input state survives scene changes.
-        Object.DontDestroyOnLoad((Object)this);
+        Object.DontDestroyOnLoad(this);
     }
 
     /// <summary>
@@ -115,7 +115,7 @@ public class TouchInput : MonoBehaviour
             else
                 this.State = TouchInput.TouchState.IDLE;
             this.UpdateTitleSwipe();
-            if ((object)SceneMgr.Instance.CurScene is GameScene)
+            if (SceneMgr.Instance.CurScene is GameScene)
             {
                 this.UpdateGameSwipe();
                 // IsMTOn is only cleared by a single finger while the timer is zero, so it stays
@@ -165,7 +165,7 @@ public class TouchInput : MonoBehaviour
             else if (this.State == TouchInput.TouchState.MOVE)
                 this.CurPosition = vector2;
             this.UpdateTitleSwipe();
-            if ((object)SceneMgr.Instance.CurScene is GameScene)
+            if (SceneMgr.Instance.CurScene is GameScene)
                 this.UpdateGameSwipe();
             // On non-touch platforms the D key stands in for a two-finger tap.
             if (Input.GetKeyUp(KeyCode.D))
@@ -179,7 +179,7 @@ public class TouchInput : MonoBehaviour
     /// </summary>
     private void UpdateTitleSwipe()
     {
-        if (!((object)SceneMgr.Instance.CurScene is TitleScene))
+        if (!(SceneMgr.Instance.CurScene is TitleScene))
             return;
         if (this.State == TouchInput.TouchState.MOVE)
         {
@@ -187,12 +187,12 @@ public class TouchInput : MonoBehaviour
             // changes carries over.
             if (!this.switchST)
                 this.switchST = true;
-            ((object)SceneMgr.Instance.CurScene as TitleScene).AddRotationSpeed(Time.deltaTime * this.titleSpeed);
+            (SceneMgr.Instance.CurScene as TitleScene).AddRotationSpeed(Time.deltaTime * this.titleSpeed);
         }
         else if (this.State == TouchInput.TouchState.IDLE && this.switchST)
         {
             this.switchST = false;
-            ((object)SceneMgr.Instance.CurScene as TitleScene).SpeedReset();
+            (SceneMgr.Instance.CurScene as TitleScene).SpeedReset();
         }
     }
 
@@ -224,7 +224,7 @@ public class TouchInput : MonoBehaviour
             && !GameModule.Instance.IsAuto
             && WeldeniaUIMgr.Instance.DicUIs.ContainsKey("ScreenBtn")
             && WeldeniaUIMgr.Instance.DicUIs.ContainsKey("TextWindow")
-            && !((object)WeldeniaUIMgr.Instance.DicUIs["TextWindow"] as WeldeniaTextWindow).IsShowBackLog;
+            && !(WeldeniaUIMgr.Instance.DicUIs["TextWindow"] as WeldeniaTextWindow).IsShowBackLog;
     }
 
     public enum TouchState

@@ -179,8 +179,8 @@ public class WeldeniaCharacter : WeldeniaGameObject
                 }
                 else
                 {
-                    spr.height = (int)leObj.position.height;
-                    spr.width = (int)leObj.position.width;
+                    spr.height = leObj.position.height;
+                    spr.width = leObj.position.width;
                 }
 
                 atlasAnimation.frameSpeed = leObj.frameDelay;
@@ -494,8 +494,8 @@ public class WeldeniaCharacter : WeldeniaGameObject
             }
             else
             {
-                spr.height = (int)nextLeObj.position.height;
-                spr.width = (int)nextLeObj.position.width;
+                spr.height = nextLeObj.position.height;
+                spr.width = nextLeObj.position.width;
             }
 
             atlasAnimation.frameSpeed = nextLeObj.frameDelay;

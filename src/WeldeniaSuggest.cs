@@ -365,7 +365,7 @@ public class WeldeniaSuggest : WeldeniaUI
             btnClue.isEnabled = true;
             btnClue.transform.localPosition = new Vector3(btnClue.transform.localPosition.x, -20);
             UILabel label1 = btnClue.gameObject.GetComponentInChildren<UILabel>();
-            label1.color = new Color((float)44 / 255, (float)203 / 255, (float)(float)175 / 255);
+            label1.color = new Color((float)44 / 255, (float)203 / 255, (float)175 / 255);
             // Removes the two-character "▶ " prefix only if it is present. Without this check,
             // switching tabs repeatedly would keep cutting text off the label. This assumes the
             // label text is never empty, because text[0] would throw on an empty string.
@@ -384,7 +384,7 @@ public class WeldeniaSuggest : WeldeniaUI
             btnPerson.isEnabled = true;
             btnPerson.transform.localPosition = new Vector3(btnPerson.transform.localPosition.x, -20);
             UILabel label0 = btnPerson.gameObject.GetComponentInChildren<UILabel>();
-            label0.color = new Color((float)44 / 255, (float)203 / 255, (float)(float)175 / 255);
+            label0.color = new Color((float)44 / 255, (float)203 / 255, (float)175 / 255);
             if (label0.text[0].Equals('▶'))
             {
                 label0.text = label0.text.Substring(2, label0.text.Length - 2);
