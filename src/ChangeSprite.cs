@@ -31,8 +31,7 @@ public class ChangeSprite : Effect
 	{
     objName = obj.name;
 
-    WeakReference ref_obj = new WeakReference(obj);
-    shanobj = ref_obj.Target as WeldeniaObject;
+    shanobj = obj;
 
     firstAlpha = shanobj.alpha;
     targetAlpha = firstAlpha;

@@ -28,8 +28,7 @@ public class DrawablePointNameChange : DrawableChange
     {
         // The resolved string is stored as the hotspot ID, so it can be null when the value holds
         // no string.
-        string pointName = this.pointName.String;
-        drawable.DetectivePointID = pointName;
+        drawable.DetectivePointID = pointName.String;
     }
     protected override void _Save(BinaryWriter writer)
     {

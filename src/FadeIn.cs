@@ -26,8 +26,7 @@ public class FadeIn : Effect
 	{
     objName = obj.name;
 
-    WeakReference ref_obj = new WeakReference(obj);
-    shanobj = ref_obj.Target as WeldeniaObject;
+    shanobj = obj;
 
     // The current alpha is taken as the target before it is reset to zero.
     targetAlpha = shanobj.alpha;

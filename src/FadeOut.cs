@@ -26,8 +26,7 @@ public class FadeOut : Effect
 	{
     objName = obj.name;
 
-    WeakReference ref_obj = new WeakReference(obj);
-    shanobj = ref_obj.Target as WeldeniaObject;
+    shanobj = obj;
 
     firstAlpha = shanobj.alpha;
     effectTime = time / 1000f;

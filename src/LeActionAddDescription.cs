@@ -140,8 +140,7 @@ public class LeActionAddDescription : LeAction
             // Each inner line keeps its own line break, so the stored text ends with a newline.
             foreach (ArgumentStruct argStruct in actionStruct.innerArgList)
             {
-                string ll = argStruct.fullArgument.ToString();
-                stb.AppendLine(ll);
+                stb.AppendLine(argStruct.fullArgument.ToString());
             }
             result.desc = stb.ToString();
 

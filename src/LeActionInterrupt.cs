@@ -594,8 +594,7 @@ public class LeActionInterrupt : LeAction
         // scene's; the list is then reversed back to script order.
         int beforeSelectedScriptIndex = -1;
         List<string> reversedList = new List<string>();
-        int c = sceneList.Length;
-        for (int i = c - 1; i >= 0; i--)
+        for (int i = sceneList.Length - 1; i >= 0; i--)
         {
             JustScene scene = sceneList[i];
             reversedList.Add(scene.ToString(depth + 1,returnableScriptIndexList, beforeSelectedScriptIndex));

@@ -23,7 +23,6 @@ public class LeActionSimpleScriptLink : LeAction
 	
 	public override ActionState OnAction()
 	{
-		LeScript Script = LeScriptContainer.Instance[scriptIndex];
 		LEngine.Instance.SetScript(Script);
 		// Returns Next after SetScript so execution continues in the new script.
 		return ActionState.Next;

@@ -29,8 +29,7 @@ public class Move : Effect
 	{
     objName = obj.name;
 
-    WeakReference ref_obj = new WeakReference(obj);
-    gameObject = ref_obj.Target as GameObject;
+    gameObject = obj;
 
     originPos = gameObject.transform.localPosition;
 		this.arrivePos = arrivePos;

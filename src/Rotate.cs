@@ -27,8 +27,7 @@ public class Rotate : Effect
 	{
     objName = obj.name;
 
-    WeakReference ref_obj = new WeakReference(obj);
-    gameObject = ref_obj.Target as GameObject;
+    gameObject = obj;
 
     originRot = gameObject.transform.eulerAngles.z;
 		this.arriveRot = arriveRot;

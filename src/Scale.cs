@@ -27,8 +27,7 @@ public class Scale : Effect
 	{
     objName = obj.name;
 
-    WeakReference ref_obj = new WeakReference(obj);
-    gameObject = ref_obj.Target as GameObject;
+    gameObject = obj;
 
     originScale = gameObject.transform.localScale;
 		this.arriveScale = arriveScale;
