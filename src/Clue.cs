@@ -42,13 +42,13 @@ public class ClueAccessibleChange : ClueChange
     {
         if(clueInfomation.Visibility != Visibility)
         {
-            if(clueInfomation.Visibility == 0)
+            if(clueInfomation.Visibility == LeVisibility.GONE)
             {
                 clueInfomation.Visibility = Visibility;
                 return true;
             }
 
-            if(Visibility == 0)
+            if(Visibility == LeVisibility.GONE)
             {
                 clueInfomation.Visibility = Visibility;
                 return true;

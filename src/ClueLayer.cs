@@ -28,7 +28,7 @@ public class ClueLayer : DetectiveLayer {
         string[] ids = LeClueInfomationSaveHelper.Instance.GetClueIdList();
         for (int i = 0; i < ids.Length; ++i) {
             LeClueInfomation info = LeClueInfomationSaveHelper.Instance.GetClueInfomation(ids[i]);
-            if (info.Visibility == 0) continue;
+            if (info.Visibility == LeVisibility.GONE) continue;
             listInfo.Add(info);
         }
         MakeMoreUI();

@@ -195,10 +195,10 @@ public abstract class DetectiveLayer : MonoBehaviour {
             spriteNew.transform.localPosition = new Vector3(buttonWidth * 0.11695f, 36);
             // Visibility 2 shows the mark and 3 hides it. Any other value keeps the default active
             // state.
-            if (listInfo[i].Visibility == 2) // new
+            if (listInfo[i].Visibility == LeVisibility.VISIBLE) // new
             {
                 spriteNew.gameObject.SetActive(true);
-            } else if (listInfo[i].Visibility == 3) {
+            } else if (listInfo[i].Visibility == LeVisibility.MEMORIZED) {
                 spriteNew.gameObject.SetActive(false);
             }
             spriteNew.depth = 0;
@@ -226,9 +226,9 @@ public abstract class DetectiveLayer : MonoBehaviour {
 
         selectedIdx = int.Parse(gobj.name);
         LeAbstractInfomation info = listInfo[selectedIdx];
-        if (info.Visibility == 2) // new
+        if (info.Visibility == LeVisibility.VISIBLE) // new
         {
-            info.Visibility = 3;    // read
+            info.Visibility = LeVisibility.MEMORIZED;    // read
         }
 
         UIAtlas atlas = WeldeniaResources.Instance.Load<UIAtlas>("UI/atlas0");
@@ -368,10 +368,10 @@ public abstract class DetectiveLayer : MonoBehaviour {
             descNew.transform.localPosition = new Vector3(-396, 0);
 
             // update NEW mark and color
-            if (info.GetDescription(i).Visibility < 3) {
+            if (info.GetDescription(i).Visibility < LeVisibility.MEMORIZED) {
                 descNew.color = new Color(1.0f, 0.65882353f, 0.0f);    // 아직 읽지 않았으면 주황색으로
-                info.GetDescription(i).Visibility = 3;  // 읽음 처리
-            } else if (info.GetDescription(i).Visibility == 3) {
+                info.GetDescription(i).Visibility = LeVisibility.MEMORIZED;  // 읽음 처리
+            } else if (info.GetDescription(i).Visibility == LeVisibility.MEMORIZED) {
                 descNew.color = new Color(44.0f / 255.0f, 203.0f / 255.0f, 175.0f / 255.0f);   // 이미 읽었으면 다른 색으로
             }
 

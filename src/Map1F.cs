@@ -60,7 +60,7 @@ public class Map1F : Map
         {
             LeStageInfomation stageInfo = LeStageInfomationSaveHelper.Instance.GetStageInfomation(id);
 
-            if (stageInfo.Visibility < 1)
+            if (stageInfo.Visibility < LeVisibility.INVISIBLE)
                 continue;
 
             if (stageInfo.Level == null)
@@ -84,7 +84,7 @@ public class Map1F : Map
                 childBtn.height = (int)(stageInfo.Location.height * 2);
                 childBtn.depth = 1;
 
-                if (stageInfo.Visibility > 0)
+                if (stageInfo.Visibility > LeVisibility.GONE)
                 {
                     childBtn.gameObject.AddComponent<BoxCollider>();
                     childBtn.ResizeCollider();
@@ -96,7 +96,7 @@ public class Map1F : Map
 
                     // Only Visibility 2 and 3 open the move prompt; 1 and 4 or above show the
                     // closed-area notice instead.
-                    if (stageInfo.Visibility > 1 && stageInfo.Visibility < 4)
+                    if (stageInfo.Visibility > LeVisibility.INVISIBLE && stageInfo.Visibility < 4)
                     {
                         EventDelegate.Parameter param = new EventDelegate.Parameter();
 
@@ -120,7 +120,7 @@ public class Map1F : Map
                 lbl.height = childBtn.height - 10;
                 lbl.depth = childBtn.depth + 1;
 
-                if (stageInfo.Visibility > 2)
+                if (stageInfo.Visibility > LeVisibility.VISIBLE)
                 {
                     lbl.text = stageInfo.Name;
 
@@ -186,8 +186,8 @@ public class Map1F : Map
     {
         // Visibility 2 becomes 3 once the area is entered, so from then on the label shows the
         // stage name instead of "?".
-        if (listStageInfo[infoIdx].Visibility == 2)
-            listStageInfo[infoIdx].Visibility = 3;
+        if (listStageInfo[infoIdx].Visibility == LeVisibility.VISIBLE)
+            listStageInfo[infoIdx].Visibility = LeVisibility.MEMORIZED;
 
         GameModule.Instance.Camera.transform.localPosition = new Vector3(0f, 0f);
         GameModule.Instance.LoadScript(LeScriptContainer.Instance[listStageInfo[infoIdx].ScriptCode]);

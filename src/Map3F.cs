@@ -59,7 +59,7 @@ public class Map3F : Map {
 			LeStageInfomation tmpInfo = LeStageInfomationSaveHelper.Instance.GetStageInfomation(strID[i]);
 			// Visibility below 1 keeps the stage off the map. Both filters run before
 			// Level.Equals, so a null Level is skipped before it is read.
-			if (tmpInfo.Visibility < 1) continue;
+			if (tmpInfo.Visibility < LeVisibility.INVISIBLE) continue;
 			if (tmpInfo.Level == null) continue;
 			if (tmpInfo.Level.Equals("3층") == true) {
 				GameObject area = NGUITools.AddChild(sprMapBack.gameObject);
@@ -79,7 +79,7 @@ public class Map3F : Map {
 				sprBack.height = (int)(tmpInfo.Location.height * 2.0f);
 				sprBack.depth = 1;
 
-				if (tmpInfo.Visibility > 0) {
+				if (tmpInfo.Visibility > LeVisibility.GONE) {
 					sprBack.gameObject.AddComponent<BoxCollider>();
 					sprBack.ResizeCollider();
 					UIButton btn = sprBack.gameObject.AddComponent<UIButton>();
@@ -91,7 +91,7 @@ public class Map3F : Map {
 
 					// Visibility 2 or 3 opens the move prompt. Any higher value only shows the
 					// "closed area" notice.
-					if (tmpInfo.Visibility > 1 && tmpInfo.Visibility < 4) {
+					if (tmpInfo.Visibility > LeVisibility.INVISIBLE && tmpInfo.Visibility < 4) {
 						EventDelegate.Parameter param = new EventDelegate.Parameter();
 						param.obj = sprBack.gameObject;
 						param.expectedType = typeof (GameObject);
@@ -113,7 +113,7 @@ public class Map3F : Map {
 				label.depth = sprBack.depth + 1;
 
 				// The name shows only from Visibility 3. At 1 or 2 the label reads "?".
-				if(tmpInfo.Visibility > 2) {
+				if(tmpInfo.Visibility > LeVisibility.VISIBLE) {
 					label.text = tmpInfo.Name;
 					
 					// A backslash in the stage name marks a line break. For example "A\B" becomes
@@ -162,8 +162,8 @@ public class Map3F : Map {
 	void Move() {
 		// The first move to a stage at Visibility 2 raises it to 3, so its name shows on later
 		// visits.
-		if (listStageInfo [infoIdx].Visibility == 2)
-			listStageInfo [infoIdx].Visibility = 3;
+		if (listStageInfo [infoIdx].Visibility == LeVisibility.VISIBLE)
+			listStageInfo [infoIdx].Visibility = LeVisibility.MEMORIZED;
 		// The camera is reset before the script loads. The popped map scene is then closed, and
 		// the game is unpaused and resumed.
 		GameModule.Instance.Camera.transform.localPosition = new Vector3 (0.0f, 0.0f);

@@ -54,7 +54,7 @@ public class MapB1F : Map {
 			LeStageInfomation tmpInfo = LeStageInfomationSaveHelper.Instance.GetStageInfomation(id);
 			// Stages below Visibility 1 are dropped first, and a null Level is skipped before
 			// Equals is called on it.
-			if (tmpInfo.Visibility < 1) continue;
+			if (tmpInfo.Visibility < LeVisibility.INVISIBLE) continue;
 			if (tmpInfo.Level == null) continue;
 			if (tmpInfo.Level.Equals("지하") == true) {
 				UISprite sprBack = NGUITools.AddChild<UISprite>(sprMapBack.gameObject);
@@ -71,7 +71,7 @@ public class MapB1F : Map {
 				sprBack.height = (int)(tmpInfo.Location.height * 2.0f);
 				sprBack.depth = 1;
 
-				if (tmpInfo.Visibility > 0) {
+				if (tmpInfo.Visibility > LeVisibility.GONE) {
 					sprBack.gameObject.AddComponent<BoxCollider>();
 					sprBack.ResizeCollider();
 					UIButton btn = sprBack.gameObject.AddComponent<UIButton>();
@@ -80,7 +80,7 @@ public class MapB1F : Map {
 
 					// Visibility 2 or 3 asks for confirmation. Above 3 only the closed-area
 					// message shows.
-					if (tmpInfo.Visibility > 1 && tmpInfo.Visibility < 4) {
+					if (tmpInfo.Visibility > LeVisibility.INVISIBLE && tmpInfo.Visibility < 4) {
 						EventDelegate.Parameter param = new EventDelegate.Parameter();
 						param.obj = sprBack.gameObject;
 						param.expectedType = typeof (GameObject);
@@ -104,7 +104,7 @@ public class MapB1F : Map {
 				label.depth = sprBack.depth + 1;
 
 				// Names appear only from Visibility 3. Below that the area shows "?".
-				if(tmpInfo.Visibility > 2) {
+				if(tmpInfo.Visibility > LeVisibility.VISIBLE) {
 					label.text = tmpInfo.Name;
 
 					// A backslash marks a line break, so "A\B" is shown on two lines.
@@ -149,8 +149,8 @@ public class MapB1F : Map {
 	}
 	
 	void Move() {
-		if (listStageInfo [infoIdx].Visibility == 2)
-			listStageInfo [infoIdx].Visibility = 3;
+		if (listStageInfo [infoIdx].Visibility == LeVisibility.VISIBLE)
+			listStageInfo [infoIdx].Visibility = LeVisibility.MEMORIZED;
 		GameModule.Instance.Camera.transform.localPosition = new Vector3 (0.0f, 0.0f);
 		GameModule.Instance.LoadScript (LeScriptContainer.Instance [listStageInfo [infoIdx].ScriptCode]);
 		SceneMgr.Instance.EndPopScene ();

@@ -113,7 +113,7 @@ public class MapScene : PopScene
 
         // A floor button stays active only when its area's Visibility is exactly 2; any other
         // value hides it, but it is still registered in dicBtns and still toggled by SelectMap.
-        if (LeAreaInfomationSaveHelper.Instance.GetAreaInfomation(label3F.text).Visibility != 2)
+        if (LeAreaInfomationSaveHelper.Instance.GetAreaInfomation(label3F.text).Visibility != LeVisibility.VISIBLE)
             btn.gameObject.SetActive(false);
 
         dicBtns.Add(label3F.text, btn);
@@ -153,7 +153,7 @@ public class MapScene : PopScene
         del.parameters[0] = param;
         btn.onClick.Add(del);
 
-        if (LeAreaInfomationSaveHelper.Instance.GetAreaInfomation(label2F.text).Visibility != 2)
+        if (LeAreaInfomationSaveHelper.Instance.GetAreaInfomation(label2F.text).Visibility != LeVisibility.VISIBLE)
             btn.gameObject.SetActive(false);
 
         dicBtns.Add(label2F.text, btn);
@@ -193,7 +193,7 @@ public class MapScene : PopScene
         del.parameters[0] = param;
         btn.onClick.Add(del);
 
-        if (LeAreaInfomationSaveHelper.Instance.GetAreaInfomation(label1F.text).Visibility != 2)
+        if (LeAreaInfomationSaveHelper.Instance.GetAreaInfomation(label1F.text).Visibility != LeVisibility.VISIBLE)
             btn.gameObject.SetActive(false);
 
         dicBtns.Add(label1F.text, btn);
@@ -233,7 +233,7 @@ public class MapScene : PopScene
         del.parameters[0] = param;
         btn.onClick.Add(del);
 
-        if (LeAreaInfomationSaveHelper.Instance.GetAreaInfomation(labelB1F.text).Visibility != 2)
+        if (LeAreaInfomationSaveHelper.Instance.GetAreaInfomation(labelB1F.text).Visibility != LeVisibility.VISIBLE)
             btn.gameObject.SetActive(false);
 
         dicBtns.Add(labelB1F.text, btn);

@@ -1399,8 +1399,8 @@ public class StageAccessibleChange : StageChange
     /// </summary>
     public override void OnChange(LeStageInfomation stageInfomation)
     {
-        if (Visibility == 2
-            && stageInfomation.Visibility == 3)
+        if (Visibility == LeVisibility.VISIBLE
+            && stageInfomation.Visibility == LeVisibility.MEMORIZED)
         {
             return;
         }

@@ -27,7 +27,7 @@ public class PersonLayer : DetectiveLayer {
         string[] ids = LePersonInfomationSaveHelper.Instance.GetPersonIDList();
         for (int i = 0; i < ids.Length; ++i) {
             LePersonInfomation info = LePersonInfomationSaveHelper.Instance.GetPersonInfomation(ids[i]);
-            if (info.Visibility == 0) continue;
+            if (info.Visibility == LeVisibility.GONE) continue;
             listInfo.Add(info);
         }
         MakeMoreUI();

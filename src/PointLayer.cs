@@ -129,7 +129,7 @@ public class PointLayer : MonoBehaviour
             foreach (string personId in personIdArr)
             {
                 LePersonInfomation person = LePersonInfomationSaveHelper.Instance.GetPersonInfomation(personId);
-                if (person.Visibility < 2)
+                if (person.Visibility < LeVisibility.VISIBLE)
                     continue;
 
                 UISprite back = NGUITools.AddChild<UISprite>(grid.gameObject);
@@ -184,7 +184,7 @@ public class PointLayer : MonoBehaviour
             foreach (string caseID in caseArr)
             {
                 LeCaseInfomation caseInfo = LeCaseInfomationSaveHelper.Instance.GetCaseInfomation(caseID);
-                if (caseInfo.Visibility < 2)
+                if (caseInfo.Visibility < LeVisibility.VISIBLE)
 					continue;
 
                 UISprite back = NGUITools.AddChild<UISprite>(grid.gameObject);
@@ -231,7 +231,7 @@ public class PointLayer : MonoBehaviour
             foreach (string clueID in clueArr)
             {
                 LeClueInfomation clue = LeClueInfomationSaveHelper.Instance.GetClueInfomation(clueID);
-                if (clue.Visibility < 2)
+                if (clue.Visibility < LeVisibility.VISIBLE)
                     continue;
 
                 UISprite back = NGUITools.AddChild<UISprite>(grid.gameObject);
@@ -278,7 +278,7 @@ public class PointLayer : MonoBehaviour
             foreach (string stageID in stageArr)
             {
                 LeStageInfomation stage = LeStageInfomationSaveHelper.Instance.GetStageInfomation(stageID);
-                if (stage.Visibility < 2)
+                if (stage.Visibility < LeVisibility.VISIBLE)
 					continue;
 
                 UISprite back = NGUITools.AddChild<UISprite>(grid.gameObject);

@@ -178,7 +178,7 @@ public class SuggestInfoLayer : MonoBehaviour
 				// Visibility below 2 means the entry has not been revealed yet, so it never
 				// appears in the list. Exactly 2 shows it with the new mark, and above 2 means it
 				// has already been read.
-				if( clue.Visibility < 2 )	
+				if( clue.Visibility < LeVisibility.VISIBLE )	
 					continue;
 
 				listInfo.Add( clue );
@@ -213,7 +213,7 @@ public class SuggestInfoLayer : MonoBehaviour
 				if(isSkip)
 					continue;
 
-				if( person.Visibility < 2 )	
+				if( person.Visibility < LeVisibility.VISIBLE )	
 					continue;
 
 				listInfo.Add( person );
@@ -284,7 +284,7 @@ public class SuggestInfoLayer : MonoBehaviour
 					// title height.
 					newMark.transform.localPosition = new Vector3( 70,itemTitle.height / 2f + newMark.height / 2f + 2);
 
-					if( listInfo[ inc ].Visibility > 2 )
+					if( listInfo[ inc ].Visibility > LeVisibility.VISIBLE )
 						newMark.gameObject.SetActive( false );
 						
 					// listNewObj, listInfoBtn and listInfo are filled in the same order. Select
@@ -395,9 +395,9 @@ public class SuggestInfoLayer : MonoBehaviour
 		listInfoBtn[ selectdIdx ].isEnabled = false;
 		
 		// Opening an entry marks it as read: Visibility goes to 3 and its new mark is hidden.
-		if( listInfo[ selectdIdx ].Visibility <= 2 )
+		if( listInfo[ selectdIdx ].Visibility <= LeVisibility.VISIBLE )
 		{
-			listInfo[ selectdIdx ].Visibility = 3;
+			listInfo[ selectdIdx ].Visibility = LeVisibility.MEMORIZED;
 			listNewObj[ selectdIdx ].SetActive( false );
 		}
 
@@ -558,11 +558,11 @@ public class SuggestInfoLayer : MonoBehaviour
 
 					// Unread notes get an orange bar and are marked read at once, so they show as
 					// new only on the first view. Already-read notes (3) get a teal bar.
-					if( listInfo[ selectdIdx ].GetDescription( descInc ).Visibility < 3 )
+					if( listInfo[ selectdIdx ].GetDescription( descInc ).Visibility < LeVisibility.MEMORIZED )
 					{
 						newInfoMark.color = new Color( 255 / 255f, 168 / 255f, 0 / 255f );
-						listInfo[ selectdIdx ].GetDescription( descInc ).Visibility = 3;
-					}else if( listInfo[ selectdIdx ].GetDescription( descInc ).Visibility == 3 )
+						listInfo[ selectdIdx ].GetDescription( descInc ).Visibility = LeVisibility.MEMORIZED;
+					}else if( listInfo[ selectdIdx ].GetDescription( descInc ).Visibility == LeVisibility.MEMORIZED )
 					{
 						newInfoMark.color = new Color( 44 / 255f, 203 / 255f, 175 / 255f );
 					}
