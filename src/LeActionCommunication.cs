@@ -117,8 +117,8 @@ public class LeActionCommunication : LeAction
             if ( actionStruct.outerArgList.Count > 0)
             {
                 string boolStr = actionStruct.outerArgList[0];
-                LeBool beg = LeActionUtility.ParseBoolString(boolStr);
-                switch(beg)
+                LeBool result = LeActionUtility.ParseBoolString(boolStr);
+                switch(result)
                 {
                     case LeBool.True:
                         {

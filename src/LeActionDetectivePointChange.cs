@@ -8,7 +8,7 @@ using System.Text;
 public class LeActionDetectivePointChange : LeAction
 {
     private LeValue id;
-    private LeValue targetValue;
+    private LeValue delta;
 
     private static string actionName = "포인트증감";
 
@@ -38,9 +38,9 @@ public class LeActionDetectivePointChange : LeAction
         int value = vari.IntValue;
         // New value equals current plus delta; for example, 5 plus -2 stores 3. Values are stored
         // as strings.
-        int targetValue = value + this.targetValue.Int;
+        int newValue = value + this.delta.Int;
 
-        LeSaveManager.Instance.VariableSaveHelper.AddValue(point.targetVariable, targetValue.ToString());
+        LeSaveManager.Instance.VariableSaveHelper.AddValue(point.targetVariable, newValue.ToString());
 
         LEngine.Instance.HANDLER.OnDetectivePointChangeEvent(strID);
 
@@ -50,7 +50,7 @@ public class LeActionDetectivePointChange : LeAction
     protected override void _Save(BinaryWriter writer)
     {
         id.Save(writer);
-        targetValue.Save(writer);
+        delta.Save(writer);
     }
 
     public override string ToString(int depth)
@@ -67,7 +67,7 @@ public class LeActionDetectivePointChange : LeAction
         builder.Append(' ');
         // The amount is printed before the id to match the raw argument order read by
         // _MakeFromRawFile.
-        builder.Append(targetValue.RawString);
+        builder.Append(delta.RawString);
         builder.Append(' ');
         builder.Append(id.RawString);
         builder.AppendLine();
@@ -120,7 +120,7 @@ public class LeActionDetectivePointChange : LeAction
         {
             LeActionDetectivePointChange action = new LeActionDetectivePointChange();
             action.id = new LeValue(reader);
-            action.targetValue = new LeValue(reader);
+            action.delta = new LeValue(reader);
             return action;
         }
 
@@ -130,7 +130,7 @@ public class LeActionDetectivePointChange : LeAction
 
             // Argument order is amount first, then id; fewer than two outer arguments throws out
             // of range.
-            action.targetValue = new LeValue(actionStruct.outerArgList[0]);
+            action.delta = new LeValue(actionStruct.outerArgList[0]);
             action.id = new LeValue(actionStruct.outerArgList[1]);
             return action;
         }

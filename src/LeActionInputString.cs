@@ -12,7 +12,7 @@ public class LeActionInputString: LeAction
     /// <summary>
     /// Reset to Wait on entry and set to WaitEnd by the input callback. OnAction only reports it.
     /// </summary>
-    ActionState isContinue = ActionState.Wait;
+    ActionState state = ActionState.Wait;
 
     public LeActionInputString() : base() { }
 
@@ -28,13 +28,13 @@ public class LeActionInputString: LeAction
     /// </summary>
     protected override void _OnEntry()
     {
-        isContinue = ActionState.Wait;
+        state = ActionState.Wait;
         LEngine.Instance.HANDLER.OnInputStringEvent(new InputStringHandler(InputString));
     }
 
     public override ActionState OnAction()
     {
-        return isContinue;
+        return state;
     }
 
     /// <summary>
@@ -43,7 +43,7 @@ public class LeActionInputString: LeAction
     void InputString(string str)
     {
         LeSaveManager.Instance.VariableSaveHelper.AddValue(valueName.String, str);
-        isContinue = ActionState.WaitEnd;
+        state = ActionState.WaitEnd;
     }
 
     protected override void _Save(BinaryWriter writer)

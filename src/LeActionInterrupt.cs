@@ -715,13 +715,13 @@ public class LeActionInterrupt : LeAction
                     {
                         // The forward script gets an inserted action whose target is set later by
                         // fromNextDelegate, once the content script's index is known.
-                        LeActionInsert co = LeActionInsert.GetDirect(out fromNextDelegate);
-                        currentFromNextIndex = indexer.AddInnerScript(item.actionList,needRaw,co);
+                        LeActionInsert insertAction = LeActionInsert.GetDirect(out fromNextDelegate);
+                        currentFromNextIndex = indexer.AddInnerScript(item.actionList,needRaw,insertAction);
                     }
                     else if (currentToken.Equals("백"))
                     {
-                        LeActionInsert co = LeActionInsert.GetDirect(out fromPrevDelegate);
-                        currentFromPrevIndex = indexer.AddInnerScript(item.actionList, needRaw, co);
+                        LeActionInsert insertAction = LeActionInsert.GetDirect(out fromPrevDelegate);
+                        currentFromPrevIndex = indexer.AddInnerScript(item.actionList, needRaw, insertAction);
                     }
                     else if (currentToken.Equals("내용"))
                     {

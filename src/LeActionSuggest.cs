@@ -213,9 +213,9 @@ public class LeActionSuggest : LeAction {
 
             bool isReturnScript = false;
 
-            foreach (int indexx in returnableScriptIndexList) {
+            foreach (int returnableIndex in returnableScriptIndexList) {
 
-                if (si.scriptIndex == indexx) {
+                if (si.scriptIndex == returnableIndex) {
 
                     isReturnScript = true;
                     break;
@@ -259,9 +259,9 @@ public class LeActionSuggest : LeAction {
 
             bool isReturnScript = false;
 
-            foreach (int indexx in returnableScriptIndexList) {
+            foreach (int returnableIndex in returnableScriptIndexList) {
 
-                if (etcScriptIndex == indexx) {
+                if (etcScriptIndex == returnableIndex) {
 
                     isReturnScript = true;
                     break;
@@ -404,9 +404,9 @@ public class LeActionSuggest : LeAction {
 
                 if (argument.tokens != null && argument.tokens.Count > 0) {
 
-                    string tag1 = argument.tokens[0];
+                    string keyword = argument.tokens[0];
 
-                    if (tag1.Equals("기타")) {
+                    if (keyword.Equals("기타")) {
 
                         action.etcScriptIndex = indexer.AddInnerScript(argument.actionList, needRaw, new LeAction[0]);
 
@@ -426,15 +426,15 @@ public class LeActionSuggest : LeAction {
                             }
                         }
 
-                    } else if (tag1.Equals("스킵")) {
+                    } else if (keyword.Equals("스킵")) {
 
                         action.skipScriptIndex = indexer.AddInnerScript(argument.actionList, needRaw, new LeAction[0]);
-                    } else if (tag1.Equals("리턴")) {
+                    } else if (keyword.Equals("리턴")) {
 
                         // A return line marks the branch defined just before it; before any branch
                         // it records -1.
                         returnList.Add(currentScriptIndex);
-                    } else if (tag1.Equals("인물제거")) {
+                    } else if (keyword.Equals("인물제거")) {
 
                         for (int i = 1; i < argument.tokens.Count; i++) {
 

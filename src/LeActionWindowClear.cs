@@ -45,7 +45,7 @@ public class LeActionWindowClear : LeAction
     public override string ToString(int depth)
     {
         string depthString = GetDepthTab(depth);
-        string saveObjectDepthString = GetDepthTab(depth + 1);
+        string innerTab = GetDepthTab(depth + 1);
 
         System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
         stringBuilder.Append(depthString);
@@ -54,13 +54,13 @@ public class LeActionWindowClear : LeAction
         stringBuilder.AppendLine();
         stringBuilder.Append(depthString + "{");
         stringBuilder.AppendLine();
-        stringBuilder.Append(saveObjectDepthString);
+        stringBuilder.Append(innerTab);
         stringBuilder.Append("액션번호 ");
         stringBuilder.Append(actionCode);
         stringBuilder.AppendLine();
         if (IsDeletedAction == true)
         {
-            stringBuilder.Append(saveObjectDepthString);
+            stringBuilder.Append(innerTab);
             stringBuilder.Append("액션삭제 ");
             stringBuilder.Append(JumpActionCode);
             if (JumpScriptCode != -1)
@@ -71,13 +71,13 @@ public class LeActionWindowClear : LeAction
             stringBuilder.AppendLine();
             if (RecoverScriptCode != -1)
             {
-                stringBuilder.Append(saveObjectDepthString + "{");
+                stringBuilder.Append(innerTab + "{");
                 stringBuilder.AppendLine();
                 // The recovered script is printed two levels deeper so that it nests inside the
                 // braces written around it.
                 stringBuilder.Append(LeScriptContainer.Instance[RecoverScriptCode].ToString(depth + 2));
                 stringBuilder.AppendLine();
-                stringBuilder.Append(saveObjectDepthString + "}");
+                stringBuilder.Append(innerTab + "}");
                 stringBuilder.AppendLine();
             }
         }
