@@ -19,8 +19,8 @@ public class LePersonInfomation : LeAbstractInfomation
 	/// </summary>
 	public LePersonInfomation(BinaryReader reader) : base(reader)
 	{
-		int localPersonTestifyNames = reader.ReadInt32();
-		for (int n = 0; n < localPersonTestifyNames; n++)
+		int testifyCount = reader.ReadInt32();
+		for (int n = 0; n < testifyCount; n++)
 		{
 			string str = reader.ReadString();
 			this.testifyNameList.Add(str);

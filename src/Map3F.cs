@@ -52,21 +52,21 @@ public class Map3F : Map {
 		UIAtlas atlas = WeldeniaResources.Instance.Load<UIAtlas>("UI/atlas0");
 		Font font = Fonts.Instance.Get(Fonts.Type.NANUM_GOTHIC_BOLD);
 
-		string[] strID = LeStageInfomationSaveHelper.Instance.GetStageIDList();
-		Debug.Log("Stage Length : " + strID.Length);
+		string[] stageIDs = LeStageInfomationSaveHelper.Instance.GetStageIDList();
+		Debug.Log("Stage Length : " + stageIDs.Length);
 
-		for(int i = 0; i < strID.Length; ++i) {
-			LeStageInfomation tmpInfo = LeStageInfomationSaveHelper.Instance.GetStageInfomation(strID[i]);
+		for(int i = 0; i < stageIDs.Length; ++i) {
+			LeStageInfomation stageInfo = LeStageInfomationSaveHelper.Instance.GetStageInfomation(stageIDs[i]);
 			// Visibility below 1 keeps the stage off the map. Both filters run before
 			// Level.Equals, so a null Level is skipped before it is read.
-			if (tmpInfo.Visibility < LeVisibility.INVISIBLE) continue;
-			if (tmpInfo.Level == null) continue;
-			if (tmpInfo.Level.Equals("3층") == true) {
+			if (stageInfo.Visibility < LeVisibility.INVISIBLE) continue;
+			if (stageInfo.Level == null) continue;
+			if (stageInfo.Level.Equals("3층") == true) {
 				GameObject area = NGUITools.AddChild(sprMapBack.gameObject);
 
 				// Stage locations are stored at half scale. Position and size are doubled onto the
 				// 2048 x 2048 background, so x = 100 lands at 200.
-				area.transform.localPosition = new Vector3(tmpInfo.Location.x * 2.0f, tmpInfo.Location.y * 2.0f);
+				area.transform.localPosition = new Vector3(stageInfo.Location.x * 2.0f, stageInfo.Location.y * 2.0f);
 
 				UISprite sprBack = NGUITools.AddChild<UISprite>(area);
 				sprBack.atlas = atlas;
@@ -75,11 +75,11 @@ public class Map3F : Map {
 				// Alpha is 1/255, so the area is almost invisible but still takes taps. Only the
 				// pressed and disabled colours show it fully.
 				sprBack.color = new Color(0.17254902f, 0.79607844f, 0.6862745f, 0.003921569f);
-				sprBack.width = (int)(tmpInfo.Location.width * 2.0f);
-				sprBack.height = (int)(tmpInfo.Location.height * 2.0f);
+				sprBack.width = (int)(stageInfo.Location.width * 2.0f);
+				sprBack.height = (int)(stageInfo.Location.height * 2.0f);
 				sprBack.depth = 1;
 
-				if (tmpInfo.Visibility > LeVisibility.GONE) {
+				if (stageInfo.Visibility > LeVisibility.GONE) {
 					sprBack.gameObject.AddComponent<BoxCollider>();
 					sprBack.ResizeCollider();
 					UIButton btn = sprBack.gameObject.AddComponent<UIButton>();
@@ -91,7 +91,7 @@ public class Map3F : Map {
 
 					// Visibility 2 or 3 opens the move prompt. Any higher value only shows the
 					// "closed area" notice.
-					if (tmpInfo.Visibility > LeVisibility.INVISIBLE && tmpInfo.Visibility < 4) {
+					if (stageInfo.Visibility > LeVisibility.INVISIBLE && stageInfo.Visibility < 4) {
 						EventDelegate.Parameter param = new EventDelegate.Parameter();
 						param.obj = sprBack.gameObject;
 						param.expectedType = typeof (GameObject);
@@ -113,17 +113,17 @@ public class Map3F : Map {
 				label.depth = sprBack.depth + 1;
 
 				// The name shows only from Visibility 3. At 1 or 2 the label reads "?".
-				if(tmpInfo.Visibility > LeVisibility.VISIBLE) {
-					label.text = tmpInfo.Name;
+				if(stageInfo.Visibility > LeVisibility.VISIBLE) {
+					label.text = stageInfo.Name;
 					
 					// A backslash in the stage name marks a line break. For example "A\B" becomes
 					// "A" and "B" on two lines.
-					string[] tmpStrings = label.text.Split(new char[] { '\\' });
-					if(tmpStrings.Length > 1) {
+					string[] arText = label.text.Split(new char[] { '\\' });
+					if(arText.Length > 1) {
 						label.text = string.Empty;
-						for(int j = 0; j < tmpStrings.Length; j++) {
-							label.text += tmpStrings[j];
-							if(j == tmpStrings.Length - 1) break;
+						for(int j = 0; j < arText.Length; j++) {
+							label.text += arText[j];
+							if(j == arText.Length - 1) break;
 							else label.text += '\n';
 						}
 					}
@@ -134,7 +134,7 @@ public class Map3F : Map {
 				// The name must equal the list index before Add, so int.Parse in Click maps back
 				// to this entry.
 				sprBack.name = (listStageInfo.Count).ToString();
-				listStageInfo.Add(tmpInfo);
+				listStageInfo.Add(stageInfo);
 			}
 		}
 

@@ -48,15 +48,15 @@ public class MapB1F : Map {
 		UIAtlas atlas = WeldeniaResources.Instance.Load<UIAtlas>("UI/atlas0");
 		Font font = Fonts.Instance.Get(Fonts.Type.NANUM_GOTHIC_BOLD);
 
-		string[] strID = LeStageInfomationSaveHelper.Instance.GetStageIDList();
+		string[] stageIDs = LeStageInfomationSaveHelper.Instance.GetStageIDList();
 		
-		foreach (string id in strID) {
-			LeStageInfomation tmpInfo = LeStageInfomationSaveHelper.Instance.GetStageInfomation(id);
+		foreach (string id in stageIDs) {
+			LeStageInfomation stageInfo = LeStageInfomationSaveHelper.Instance.GetStageInfomation(id);
 			// Stages below Visibility 1 are dropped first, and a null Level is skipped before
 			// Equals is called on it.
-			if (tmpInfo.Visibility < LeVisibility.INVISIBLE) continue;
-			if (tmpInfo.Level == null) continue;
-			if (tmpInfo.Level.Equals("지하") == true) {
+			if (stageInfo.Visibility < LeVisibility.INVISIBLE) continue;
+			if (stageInfo.Level == null) continue;
+			if (stageInfo.Level.Equals("지하") == true) {
 				UISprite sprBack = NGUITools.AddChild<UISprite>(sprMapBack.gameObject);
 				sprBack.atlas = atlas;
 				sprBack.spriteName = "white";
@@ -66,12 +66,12 @@ public class MapB1F : Map {
 				sprBack.color = new Color(0.4509804f, 0.5137255f, 0.6078432f);
 
 				// Stored locations are half scale and are doubled onto the 2048 x 2048 background.
-				sprBack.transform.localPosition = new Vector3(tmpInfo.Location.x * 2.0f, tmpInfo.Location.y * 2.0f);
-				sprBack.width = (int)(tmpInfo.Location.width * 2.0f);
-				sprBack.height = (int)(tmpInfo.Location.height * 2.0f);
+				sprBack.transform.localPosition = new Vector3(stageInfo.Location.x * 2.0f, stageInfo.Location.y * 2.0f);
+				sprBack.width = (int)(stageInfo.Location.width * 2.0f);
+				sprBack.height = (int)(stageInfo.Location.height * 2.0f);
 				sprBack.depth = 1;
 
-				if (tmpInfo.Visibility > LeVisibility.GONE) {
+				if (stageInfo.Visibility > LeVisibility.GONE) {
 					sprBack.gameObject.AddComponent<BoxCollider>();
 					sprBack.ResizeCollider();
 					UIButton btn = sprBack.gameObject.AddComponent<UIButton>();
@@ -80,7 +80,7 @@ public class MapB1F : Map {
 
 					// Visibility 2 or 3 asks for confirmation. Above 3 only the closed-area
 					// message shows.
-					if (tmpInfo.Visibility > LeVisibility.INVISIBLE && tmpInfo.Visibility < 4) {
+					if (stageInfo.Visibility > LeVisibility.INVISIBLE && stageInfo.Visibility < 4) {
 						EventDelegate.Parameter param = new EventDelegate.Parameter();
 						param.obj = sprBack.gameObject;
 						param.expectedType = typeof (GameObject);
@@ -104,16 +104,16 @@ public class MapB1F : Map {
 				label.depth = sprBack.depth + 1;
 
 				// Names appear only from Visibility 3. Below that the area shows "?".
-				if(tmpInfo.Visibility > LeVisibility.VISIBLE) {
-					label.text = tmpInfo.Name;
+				if(stageInfo.Visibility > LeVisibility.VISIBLE) {
+					label.text = stageInfo.Name;
 
 					// A backslash marks a line break, so "A\B" is shown on two lines.
-					string[] tmpStrings = label.text.Split(new char[] { '\\' });
-					if(tmpStrings.Length > 1) {
+					string[] arText = label.text.Split(new char[] { '\\' });
+					if(arText.Length > 1) {
 						label.text = string.Empty;
-						for(int i = 0; i < tmpStrings.Length; i++) {
-							label.text += tmpStrings[i];
-							if(i == tmpStrings.Length - 1) break;
+						for(int i = 0; i < arText.Length; i++) {
+							label.text += arText[i];
+							if(i == arText.Length - 1) break;
 							else label.text += '\n';
 						}
 					}
@@ -124,7 +124,7 @@ public class MapB1F : Map {
 				// Must be assigned before Add so the name matches this entry's list index for
 				// Click.
 				sprBack.name = (listStageInfo.Count).ToString();
-				listStageInfo.Add(tmpInfo);
+				listStageInfo.Add(stageInfo);
 			}
 		}
 		
