@@ -10,12 +10,12 @@ public class ClueLayer : DetectiveLayer {
     }
 
     public static ClueLayer Create(GameObject gobj, DetectiveScene scene) {
-        ClueLayer a = NGUITools.AddChild<ClueLayer>(gobj);
-        if (a.Init(gobj, scene) == false) {
-            a = null;
+        ClueLayer layer = NGUITools.AddChild<ClueLayer>(gobj);
+        if (layer.Init(gobj, scene) == false) {
+            layer = null;
         }
 
-        return a;
+        return layer;
     }
 
     /// <summary>

@@ -117,16 +117,16 @@ public class LeDrawable : LeIOInterface
         {
             if (detectivePointID != null)
             {
-                DetectivePoint pp = LeDetectivePointSaveHelper.Instance.GetDetectivePoint(detectivePointID);
-                pp.targetDrawable = null;
+                DetectivePoint oldPoint = LeDetectivePointSaveHelper.Instance.GetDetectivePoint(detectivePointID);
+                oldPoint.targetDrawable = null;
             }
 
             detectivePointID = value;
 
             if (detectivePointID != null)
             {
-                DetectivePoint p = LeDetectivePointSaveHelper.Instance.GetDetectivePoint(detectivePointID);
-                p.targetDrawable = this.ID;
+                DetectivePoint newPoint = LeDetectivePointSaveHelper.Instance.GetDetectivePoint(detectivePointID);
+                newPoint.targetDrawable = this.ID;
             }
            
         }

@@ -316,9 +316,9 @@ public class LeObjectManager
     {
         string scriptName = actionStruct.outerArgList[0];
 
-        string p = folderName + '/' + scriptName;
+        string path = folderName + '/' + scriptName;
 
-        Parse(p);
+        Parse(path);
     }
 
     /// <summary>

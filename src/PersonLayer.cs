@@ -10,12 +10,12 @@ public class PersonLayer : DetectiveLayer {
     }
 
     public static PersonLayer Create(GameObject gobj, DetectiveScene scene) {
-        PersonLayer a = NGUITools.AddChild<PersonLayer>(gobj);
-        if (a.Init(gobj, scene) == false) {
-            a = null;
+        PersonLayer layer = NGUITools.AddChild<PersonLayer>(gobj);
+        if (layer.Init(gobj, scene) == false) {
+            layer = null;
         }
 
-        return a;
+        return layer;
     }
 
     /// <summary>
