@@ -72,14 +72,14 @@ public class GameScene : Scene
   /// </summary>
   protected override void ResetScene()
   {
-    WeldeniaBtnsUI sh = WeldeniaBtnsUI.Create(GameModule.Instance.CameraUI);
+    WeldeniaBtnsUI btnsUI = WeldeniaBtnsUI.Create(GameModule.Instance.CameraUI);
 
     // Dictionary.Add throws if "BtnUI" is still present, so End must have cleared the UI manager
     // first.
-    WeldeniaUIMgr.Instance.DicUIs.Add("BtnUI", sh);
+    WeldeniaUIMgr.Instance.DicUIs.Add("BtnUI", btnsUI);
 
-    sh.SetDetective(true);
-    sh.depth = 100;
+    btnsUI.SetDetective(true);
+    btnsUI.depth = 100;
 
     WeldeniaSuggest.type = WeldeniaSuggest.StateType.UnSelected;
     

@@ -132,8 +132,8 @@ public class LeActionCollector
 
         foreach (LeAction a in ActionsOf(imgageChangedType))
         {
-            LeActionImageChange appear = (LeActionImageChange)a;
-            string name = appear.GetSavedName;
+            LeActionImageChange change = (LeActionImageChange)a;
+            string name = change.GetSavedName;
 
             if (apprearedDrawableList.Contains(name) == true)
             {
@@ -162,8 +162,8 @@ public class LeActionCollector
 
         foreach (LeAction a in ActionsOf(exitType))
         {
-            LeActionExit appear = (LeActionExit)a;
-            string name = appear.GetSavedName;
+            LeActionExit exit = (LeActionExit)a;
+            string name = exit.GetSavedName;
 
             if (apprearedDrawableList.Contains(name) == true)
             {
@@ -189,8 +189,8 @@ public class LeActionCollector
 
         foreach (LeAction a in ActionsOf(showTextWindowType))
         {
-            LeActionShowTextWindow appear = (LeActionShowTextWindow)a;
-            string name = appear.GetSavedName;
+            LeActionShowTextWindow show = (LeActionShowTextWindow)a;
+            string name = show.GetSavedName;
 
             if (showedTextWindowList.Contains(name) == false)
             {
@@ -200,8 +200,8 @@ public class LeActionCollector
 
         foreach (LeAction a in ActionsOf(showTextWindowSettingType))
         {
-            LeActionShowTextWindowSetting appear = (LeActionShowTextWindowSetting)a;
-            string name = appear.GetSavedName;
+            LeActionShowTextWindowSetting show = (LeActionShowTextWindowSetting)a;
+            string name = show.GetSavedName;
 
             if (showedTextWindowList.Contains(name) == false)
             {
@@ -211,12 +211,12 @@ public class LeActionCollector
 
         // Hides of text windows that were never shown are kept so their action codes can be
         // logged.
-        List<LeActionHideTextWindow> tempList = new List<LeActionHideTextWindow>();
+        List<LeActionHideTextWindow> unshownHideList = new List<LeActionHideTextWindow>();
 
         foreach (LeAction a in ActionsOf(hideTextWindowType))
         {
-            LeActionHideTextWindow appear = (LeActionHideTextWindow)a;
-            string name = appear.GetSavedName;
+            LeActionHideTextWindow hide = (LeActionHideTextWindow)a;
+            string name = hide.GetSavedName;
 
             if (showedTextWindowList.Contains(name) == true)
             {
@@ -229,14 +229,14 @@ public class LeActionCollector
             else
             {
                 exitedTextWindowList.Add(name);
-                tempList.Add(appear);
+                unshownHideList.Add(hide);
             }
         }
 
         hidedTextWindowList.Sort();
         exitedTextWindowList.Sort();
 
-        foreach (var item in tempList)
+        foreach (var item in unshownHideList)
         {
             Debug.Log("_action code : " + item.actionCode);
         }

@@ -207,7 +207,7 @@ public abstract class SaveLoadView : PopScene
 
 		LeSaveManager.SaveInfomation[] saveInfos = LeSaveManager.Instance.GetSaveInfomationList();
 
-		int i0 = 0;
+		int autoSaveIdx = 0;
 		
 		GameObject tbutton = NGUITools.AddChild(twindow.gameObject);
 		tbutton.transform.localPosition = new Vector3(GameModule.Instance.width * 0.1F, 430);
@@ -234,14 +234,14 @@ public abstract class SaveLoadView : PopScene
 		button_button.disabledColor = new Color(44F / 255F, 203F / 255F, 175F / 255F, 127F / 255F);
 		btnSlot[0] = button_button;
 		
-		UILabel offset = NGUITools.AddChild<UILabel>(tbutton);
-		offset.trueTypeFont = gothicFont;
-		offset.fontSize = 30;
-		offset.text = "AutoSave";
-		offset.transform.localPosition = new Vector3(-button.width * 0.45F, 0);
-		offset.width = (int)(button.width * 0.1F);
-		offset.height = 32;
-		offset.depth = 2;
+		UILabel slotName = NGUITools.AddChild<UILabel>(tbutton);
+		slotName.trueTypeFont = gothicFont;
+		slotName.fontSize = 30;
+		slotName.text = "AutoSave";
+		slotName.transform.localPosition = new Vector3(-button.width * 0.45F, 0);
+		slotName.width = (int)(button.width * 0.1F);
+		slotName.height = 32;
+		slotName.depth = 2;
 		
 		UILabel olabel = NGUITools.AddChild<UILabel>(tbutton);
 		olabel.overflowMethod = UILabel.Overflow.ClampContent;
@@ -256,15 +256,15 @@ public abstract class SaveLoadView : PopScene
 		olabel.width = (int)(button.width * 0.55F);
 		olabel.height = 110;
 
-		if (saveInfos[i0] == null)
+		if (saveInfos[autoSaveIdx] == null)
 		{
 			olabel.alignment = NGUIText.Alignment.Center;
 			olabel.text = "EMPTY";
 		}
-		else if (saveInfos[i0].thumbPath == null || saveInfos[i0].thumbPath.Equals(string.Empty))
+		else if (saveInfos[autoSaveIdx].thumbPath == null || saveInfos[autoSaveIdx].thumbPath.Equals(string.Empty))
 		{
 			olabel.alignment = NGUIText.Alignment.Center;
-			switch (saveInfos[i0].chapterIndex)
+			switch (saveInfos[autoSaveIdx].chapterIndex)
 			{
 			case 1:
 				olabel.text = "서막          탐정의 장";
@@ -297,10 +297,10 @@ public abstract class SaveLoadView : PopScene
 		}
 		else
 		{
-			olabel.text = saveInfos[i0].thumbPath;
+			olabel.text = saveInfos[autoSaveIdx].thumbPath;
 		}
 		
-		labelMemoSlot[i0] = olabel;
+		labelMemoSlot[autoSaveIdx] = olabel;
 		
 		UILabel ochapterlabel = NGUITools.AddChild<UILabel>(tbutton);
 		ochapterlabel.overflowMethod = UILabel.Overflow.ShrinkContent;
@@ -311,12 +311,12 @@ public abstract class SaveLoadView : PopScene
 		ochapterlabel.transform.localPosition = new Vector3(0, 0);
 		ochapterlabel.depth = 2;
 		ochapterlabel.spacingX = 4;
-		if (saveInfos[i0] == null)
+		if (saveInfos[autoSaveIdx] == null)
 		{
 		}
 		else
 		{
-			switch (saveInfos[i0].chapterIndex)
+			switch (saveInfos[autoSaveIdx].chapterIndex)
 			{
 			case 1:
 				ochapterlabel.text = "chapter1";
@@ -350,7 +350,7 @@ public abstract class SaveLoadView : PopScene
 
 		ochapterlabel.transform.localPosition = new Vector3(button.width * 0.28F, 0);
 		ochapterlabel.width = (int)(button.width * 0.2F);
-		labelChapterSlot[i0] = ochapterlabel;
+		labelChapterSlot[autoSaveIdx] = ochapterlabel;
 
 		UILabel otimelabel = NGUITools.AddChild<UILabel>(tbutton);
 		otimelabel.overflowMethod = UILabel.Overflow.ResizeFreely;
@@ -363,7 +363,7 @@ public abstract class SaveLoadView : PopScene
 		otimelabel.depth = 2;
 		otimelabel.pivot = UIWidget.Pivot.BottomRight;
 		otimelabel.transform.localPosition = new Vector3(button.width * 0.56F, -30);
-		if (saveInfos[i0] == null)
+		if (saveInfos[autoSaveIdx] == null)
 		{
 			otimelabel.text = string.Empty;
 		}
@@ -371,10 +371,10 @@ public abstract class SaveLoadView : PopScene
 		{
 			// Two-digit year and zero-padded fields, e.g. 2nd of March at 09:05:07 in a year
 			// ending in 24 shows "24년 03월 02일" over "09시 05분 07초".
-			otimelabel.text = saveInfos[i0].time.Year % 100 + "년 " + String.Format("{0:00}", saveInfos[i0].time.Month) + "월 " + String.Format("{0:00}", saveInfos[i0].time.Day) + "일\n" + 
-				String.Format("{0:00}", saveInfos[i0].time.Hour) + "시 " + String.Format("{0:00}", saveInfos[i0].time.Minute) + "분 " + String.Format("{0:00}", saveInfos[i0].time.Second) + "초";
+			otimelabel.text = saveInfos[autoSaveIdx].time.Year % 100 + "년 " + String.Format("{0:00}", saveInfos[autoSaveIdx].time.Month) + "월 " + String.Format("{0:00}", saveInfos[autoSaveIdx].time.Day) + "일\n" + 
+				String.Format("{0:00}", saveInfos[autoSaveIdx].time.Hour) + "시 " + String.Format("{0:00}", saveInfos[autoSaveIdx].time.Minute) + "분 " + String.Format("{0:00}", saveInfos[autoSaveIdx].time.Second) + "초";
 		}
-		labelTimeSlot[i0] = otimelabel;	
+		labelTimeSlot[autoSaveIdx] = otimelabel;	
 
 		// 1번 ~ 45번 슬롯
 
@@ -415,14 +415,14 @@ public abstract class SaveLoadView : PopScene
 				button0_button.disabledColor = new Color(44F / 255F, 203F / 255F, 175F / 255F, 127F / 255F);
 				btnSlot[idx] = button0_button;
 			
-				UILabel offset0 = NGUITools.AddChild<UILabel>(tbutton0);
-				offset0.trueTypeFont = gothicFont;
-				offset0.fontSize = 30;
-				offset0.text = "File. " + String.Format("{0:00}", (i * 5 + j + 1));
-				offset0.transform.localPosition = new Vector3(-button0.width * 0.45F, 0);
-				offset0.width = (int)(button0.width * 0.1F);
-				offset0.height = 32;
-				offset0.depth = 2;
+				UILabel slotName0 = NGUITools.AddChild<UILabel>(tbutton0);
+				slotName0.trueTypeFont = gothicFont;
+				slotName0.fontSize = 30;
+				slotName0.text = "File. " + String.Format("{0:00}", (i * 5 + j + 1));
+				slotName0.transform.localPosition = new Vector3(-button0.width * 0.45F, 0);
+				slotName0.width = (int)(button0.width * 0.1F);
+				slotName0.height = 32;
+				slotName0.depth = 2;
 
 				UILabel olabel0 = NGUITools.AddChild<UILabel>(tbutton0);
 				olabel0.overflowMethod = UILabel.Overflow.ClampContent;

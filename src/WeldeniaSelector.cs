@@ -59,7 +59,7 @@ public class WeldeniaSelector : WeldeniaUI
         // The top button's y, which centres the stack on 150. Each button steps down by its height
         // plus 40, e.g. 3 buttons 100 high start at 150 + 140 = 290 and end at 10. This assumes
         // the placed sprite's height matches the atlas height.
-        float height = 150 + (arrList.Length - 1) * (atlas.GetSprite("selectBtn0").height + 40) * 0.5f;
+        float posY = 150 + (arrList.Length - 1) * (atlas.GetSprite("selectBtn0").height + 40) * 0.5f;
 
         for (int idx = 0; idx < arrList.Length; idx++)
         {
@@ -67,7 +67,7 @@ public class WeldeniaSelector : WeldeniaUI
             arrSpr[idx].atlas = atlas;
             arrSpr[idx].spriteName = "selectBtn0";
             arrSpr[idx].MakePixelPerfect();
-            arrSpr[idx].transform.localPosition = new Vector3(0, height);
+            arrSpr[idx].transform.localPosition = new Vector3(0, posY);
             arrSpr[idx].gameObject.AddComponent<BoxCollider>();
             arrSpr[idx].ResizeCollider();
             arrBtn[idx] = arrSpr[idx].gameObject.AddComponent<UIButton>();
@@ -90,7 +90,7 @@ public class WeldeniaSelector : WeldeniaUI
             label.depth = 1;
             label.text = arrList[idx];
 
-            height -= arrSpr[idx].height + 40;
+            posY -= arrSpr[idx].height + 40;
         }
 
         this.handler = handler;
