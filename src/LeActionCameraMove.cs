@@ -27,12 +27,12 @@ public class LeActionCameraMove : LeAction {
 	if (interpolatorName != null) {
 	    // Easing parameters are resolved to floats each time the action runs, so values backed by
 	    // variables pick up their current values.
-	    List<float> temp = new List<float> ();
+	    List<float> easingValues = new List<float> ();
 	    foreach (var value in interpolatorValue)
-		temp.Add (value.Float);
+		easingValues.Add (value.Float);
 	    interpolator = InterpolatorCreator.Create (
 		    interpolatorName.String,
-		    temp.ToArray ());
+		    easingValues.ToArray ());
 	}
 	LEngine.Instance.HANDLER.OnCameraMoveEvent (
 		x.Float,

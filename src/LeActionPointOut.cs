@@ -35,9 +35,9 @@ public class LeActionPointOut : LeAction
             int count = reader.ReadInt32();
             for (int i = 0; i < count; i++)
             {
-                string question = reader.ReadString();
+                string personName = reader.ReadString();
                 int scriptIndex = reader.ReadInt32();
-                action.pointOutScriptList.Add(question, scriptIndex);
+                action.pointOutScriptList.Add(personName, scriptIndex);
             }
             int returnCount = reader.ReadInt32();
             for (int i = 0; i < returnCount; i++)
@@ -104,9 +104,9 @@ public class LeActionPointOut : LeAction
                     }
                     else
                     {
-                        string question = argument.tokens[0];
+                        string personName = argument.tokens[0];
                         lastScriptIndex = indexer.AddInnerScript(argument.actionList, needRaw);
-                        action.pointOutScriptList.Add(question, lastScriptIndex);
+                        action.pointOutScriptList.Add(personName, lastScriptIndex);
                     }
                 }
             }
@@ -332,11 +332,11 @@ public class LeActionPointOut : LeAction
                 builder.AppendLine();
             }
         }
-        foreach (string question in pointOutScriptList.Keys)
+        foreach (string personName in pointOutScriptList.Keys)
         {
-            int scriptCode = pointOutScriptList[question];
+            int scriptCode = pointOutScriptList[personName];
             builder.Append(inTab);
-            builder.Append(question);
+            builder.Append(personName);
             builder.AppendLine();
             builder.Append(inTab + "{");
             builder.AppendLine();

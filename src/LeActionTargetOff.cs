@@ -25,9 +25,9 @@ public class LeActionTargetOff : LeAction {
         // A null list, not an empty one, means hide everything currently showing.
         if (targetList == null) {
 
-            string[] tmpArr = LeSceneSaveHelper.Instance.GetShowingList();
+            string[] showingList = LeSceneSaveHelper.Instance.GetShowingList();
 
-            foreach (var target in tmpArr) {
+            foreach (var target in showingList) {
 
                 LeDrawable drawable = LeSaveManager.Instance.DrawableSaveHelper.GetLeDrawable(target);
 

@@ -28,7 +28,7 @@ public class LeSaveManager
 		/// Built lazily by saveInfo; afterwards each setter also updates it, so callers holding it
 		/// see later saves.
 		/// </summary>
-		SaveInfomation tmpInfo;
+		SaveInfomation cachedInfo;
 
 		public SaveFileInfomation (string filePath, string thumbPath, int chapterIndex)
 		{
@@ -55,8 +55,8 @@ public class LeSaveManager
 			set {
 				thumbPath = value;
 
-				if (tmpInfo != null) {
-					tmpInfo.thumbPath = ThumbPath;
+				if (cachedInfo != null) {
+					cachedInfo.thumbPath = ThumbPath;
 				}
 			}
 		}
@@ -67,8 +67,8 @@ public class LeSaveManager
 			}
 			set {
 				chapterIndex = value;
-				if (tmpInfo != null) {
-					tmpInfo.chapterIndex = ChapterIndex;
+				if (cachedInfo != null) {
+					cachedInfo.chapterIndex = ChapterIndex;
 				}
 			}
 		}
@@ -77,7 +77,7 @@ public class LeSaveManager
 			get {
 				return filePath;
 			}
-			// Not mirrored into tmpInfo because SaveInfomation has no path field.
+			// Not mirrored into cachedInfo because SaveInfomation has no path field.
 			set {
 				filePath = value;
 			}
@@ -89,21 +89,21 @@ public class LeSaveManager
 			}
 			set {
 				time = value.ToBinary ();
-				if (tmpInfo != null) {
-					tmpInfo.time = value;
+				if (cachedInfo != null) {
+					cachedInfo.time = value;
 				}
 			}
 		}
 
 		public SaveInfomation saveInfo {
 			get {
-				if (tmpInfo == null) {
-					tmpInfo = new SaveInfomation ();
-					tmpInfo.thumbPath = ThumbPath;
-					tmpInfo.time = SaveTime;
-					tmpInfo.chapterIndex = chapterIndex;
+				if (cachedInfo == null) {
+					cachedInfo = new SaveInfomation ();
+					cachedInfo.thumbPath = ThumbPath;
+					cachedInfo.time = SaveTime;
+					cachedInfo.chapterIndex = chapterIndex;
 				}
-				return tmpInfo;
+				return cachedInfo;
 			}
 		}
 

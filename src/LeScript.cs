@@ -31,7 +31,7 @@ public class LeScript
     {
 
         List<LeAction> tempActionList = new List<LeAction>();
-        List<LeAction> settingList = new List<LeAction>();
+        List<LeAction> removeList = new List<LeAction>();
 
         tempActionList.AddRange(actionList);
 
@@ -40,15 +40,15 @@ public class LeScript
             if (action is LeActionScriptSetting)
             {
                 setting = (LeActionScriptSetting)action;
-                settingList.Add(action);
+                removeList.Add(action);
             }
             else if (action == null)
             {
-                settingList.Add(action);
+                removeList.Add(action);
             }
         }
 
-        foreach (LeAction action in settingList)
+        foreach (LeAction action in removeList)
         {
             tempActionList.Remove(action);
         }

@@ -30,7 +30,7 @@ public class SuggestInfoLayer : MonoBehaviour
 	private UIScrollView					scrollItemList		= null;
 	private int								selectdIdx			= 0;
 	private bool							isScrollMove		= false;
-	private float							elapsedPos			= 0f;
+	private float							scrollDistance			= 0f;
 	private float							curTime				= 0f;
 	private float							delayTime			= 0f;
 	// ====================================================================================== //
@@ -54,10 +54,10 @@ public class SuggestInfoLayer : MonoBehaviour
 			curTime += Time.deltaTime;
 
 			float elapsedTime = curTime - delayTime;
-			// Linear ease over effectTime seconds from curPos toward curPos + elapsedPos. For
-			// example, with curPos 271, elapsedPos 320 and 0.1 s elapsed out of 0.2 s, the target
+			// Linear ease over effectTime seconds from curPos toward curPos + scrollDistance. For
+			// example, with curPos 271, scrollDistance 320 and 0.1 s elapsed out of 0.2 s, the target
 			// is 271 + 0.5 * 320 = 431.
-			float targetPos = curPos + ( ( elapsedTime / effectTime ) * elapsedPos );
+			float targetPos = curPos + ( ( elapsedTime / effectTime ) * scrollDistance );
 
 			// Once the time runs out, the position snaps to the exact end value so rounding never
 			// leaves the list short. curPos is then updated so the next ScrollMove starts from
@@ -66,7 +66,7 @@ public class SuggestInfoLayer : MonoBehaviour
 			{
 				isScrollMove = false;
 
-				targetPos = curPos + elapsedPos;
+				targetPos = curPos + scrollDistance;
 				curPos = targetPos;
 			}
 
@@ -355,7 +355,7 @@ public class SuggestInfoLayer : MonoBehaviour
 		curPos = panelItemList.transform.localPosition.y;
 		curTime = .0f;
 		
-		elapsedPos = arrivePos - curPos;
+		scrollDistance = arrivePos - curPos;
 		isScrollMove = true;
 	}
 	

@@ -224,11 +224,11 @@ public class TitleScene : Scene {
         sprChStart.name = "ChStart";
         var chStartObj = sprChStart.gameObject;
         chStartObj.AddComponent<BoxCollider>();
-        var NewScale = chStartObj.AddComponent<UIButtonScale>();
-        NewScale.hover = new Vector3(1.0f, 1.0f);
-        var NewButton = chStartObj.AddComponent<UIButton>();
-        NewButton.hover = new Color(1.0f, 1.0f, 1.0f);
-        NewButton.onClick.Add(new EventDelegate(StartBtnUI));
+        var chStartScale = chStartObj.AddComponent<UIButtonScale>();
+        chStartScale.hover = new Vector3(1.0f, 1.0f);
+        var chStartButton = chStartObj.AddComponent<UIButton>();
+        chStartButton.hover = new Color(1.0f, 1.0f, 1.0f);
+        chStartButton.onClick.Add(new EventDelegate(StartBtnUI));
         sprChStart.atlas = atlas;
         sprChStart.spriteName = "btn_chStart";
         sprChStart.MakePixelPerfect();

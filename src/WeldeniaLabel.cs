@@ -495,18 +495,18 @@ public class WeldeniaLabel : MonoBehaviour
             }
 
             int maxWidth = 0;
-            List<int> listMaxWidth = new List<int>();
+            List<int> listLineWidth = new List<int>();
             for (int i = 0; i < listWordInfo.Count; i++)
             {
-                listMaxWidth.Add(0);
+                listLineWidth.Add(0);
                 foreach(var tempInfo in listWordInfo[i])
                 {
-                    listMaxWidth[i] += tempInfo.width;
+                    listLineWidth[i] += tempInfo.width;
                 }
 
-                if(listMaxWidth[i] > maxWidth)
+                if(listLineWidth[i] > maxWidth)
                 {
-                    maxWidth = listMaxWidth[i];
+                    maxWidth = listLineWidth[i];
                 }
             }
 
@@ -539,7 +539,7 @@ public class WeldeniaLabel : MonoBehaviour
                 switch(alignment)
                 {
                     case Alignment.CENTER:
-                        pos_x = -(listMaxWidth[index] / 2);
+                        pos_x = -(listLineWidth[index] / 2);
                         break;
 
                     case Alignment.LEFT:
@@ -547,7 +547,7 @@ public class WeldeniaLabel : MonoBehaviour
                         break;
 
                     case Alignment.RIGHT:
-                        pos_x = -listMaxWidth[index] + (this.width / 2);
+                        pos_x = -listLineWidth[index] + (this.width / 2);
                         break;
                 }
 
