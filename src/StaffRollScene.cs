@@ -77,7 +77,6 @@ public class StaffRollScene : Scene {
 					// While skipping, reaching the end goes straight to fading out and resets
 					// pitch; otherwise it waits for a click in STAFFROLL_MOVE_END.
 					if (this.isSkip) {
-						this.Skip(false);
 						this.FadeOutAndEnd();
 					} else {
 						this.state = State.STAFFROLL_MOVE_END;
