@@ -44,12 +44,20 @@ public class LeActionCameraMove : LeAction {
 	return ActionState.WaitEnd;
     }
     /// <summary>
-    /// Binary layout: x, y, duration. MakeFromFile reads the same three values in the same order.
+    /// Binary layout: x, y, duration, then the easing flag and, when set, the easing name and its
+    /// values. MakeFromFile reads them in the same order.
     /// </summary>
     protected override void _Save (BinaryWriter writer) {
 	x.Save (writer);
 	y.Save (writer);
 	duration.Save (writer);
+	writer.Write (interpolatorName != null);
+	if (interpolatorName != null) {
+	    interpolatorName.Save (writer);
+	    writer.Write (interpolatorValue.Length);
+	    foreach (var value in interpolatorValue)
+		value.Save (writer);
+	}
     }
     public override string ToString (int depth) {
 	string tab = GetDepthTab (depth);
@@ -120,11 +128,18 @@ public class LeActionCameraMove : LeAction {
     }
     private class ActionMaker : LeAction.LeActionMaker {
 	public override LeAction MakeFromFile (BinaryReader reader) {
-	    return new LeActionCameraMove () {
+	    LeActionCameraMove action = new LeActionCameraMove () {
 	    x = new LeValue (reader),
 		y = new LeValue (reader),
 		    duration = new LeValue (reader)
 		};
+	    if (reader.ReadBoolean ()) {
+		action.interpolatorName = new LeValue (reader);
+		action.interpolatorValue = new LeValue[reader.ReadInt32 ()];
+		for (int i = 0; i < action.interpolatorValue.Length; i++)
+		    action.interpolatorValue[i] = new LeValue (reader);
+	    }
+	    return action;
 	}
 
 	protected override LeAction _MakeFromRawFile (

@@ -53,6 +53,10 @@ public class LeActionFontShadow : LeAction
                 action.b = new LeValue(actionStruct.outerArgList[4]);
                 action.a = new LeValue(actionStruct.outerArgList[5]);
             }
+            else
+            {
+                throw new LeParseError("필요한 인자 수가 많거나 부족합니다.");
+            }
             
             return action;
         }

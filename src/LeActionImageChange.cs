@@ -416,7 +416,7 @@ public class LeActionImageChange: LeAction
                         case "프레임속도":
                             {
                                 LeValue value = new LeValue(argStruct.tokens[1]);
-                                DrawableRepeatChange change = new DrawableRepeatChange(value);
+                                DrawableFrameDelayChange change = new DrawableFrameDelayChange(value);
                                 newAction.changeList.Add(change);
                             }
                             break;
@@ -424,7 +424,7 @@ public class LeActionImageChange: LeAction
                         case "반복":
                             {
                                 LeValue value = new LeValue(argStruct.tokens[1]);
-                                DrawableFrameDelayChange change = new DrawableFrameDelayChange(value);
+                                DrawableRepeatChange change = new DrawableRepeatChange(value);
                                 newAction.changeList.Add(change);
                             }
                             break;

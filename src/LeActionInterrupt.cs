@@ -279,8 +279,8 @@ public class LeActionInterrupt : LeAction
             // -1 marks that the phase is showing a scene rather than running an interrupt or
             // timeout script; LoadState branches on it.
             writer.Write(-1);
-            // Assumes sceneIndex is below sceneList.Length here, otherwise indexing throws.
-            sceneList[sceneIndex].SaveState(writer);
+            // After all scenes have ended sceneIndex is sceneList.Length; the last scene is saved.
+            sceneList[Math.Min(sceneIndex, sceneList.Length - 1)].SaveState(writer);
         }
         else
         {
@@ -320,7 +320,7 @@ public class LeActionInterrupt : LeAction
         }
         else
         {
-            sceneList[sceneIndex].LoadState(reader,version);
+            sceneList[Math.Min(sceneIndex, sceneList.Length - 1)].LoadState(reader,version);
 
             // As OnNextAction reports it: a next scene, or the timeout script after the last one.
             bool hasNext = sceneIndex < sceneList.Length - 1 || HasTimeOut;

@@ -65,8 +65,7 @@ public class LeActionLayerTranslate : LeAction
 
     protected override void _Save(BinaryWriter writer)
     {
-        // The easing name and values are not written, so a layer move loaded from a saved file has
-        // no easing.
+        // The easing flag and, when set, the easing name and values follow the changes.
         savedName.Save(writer);
 
         duration.Save(writer);
@@ -75,6 +74,17 @@ public class LeActionLayerTranslate : LeAction
         foreach (LayerChange change in changeList)
         {
             change.Save(writer);
+        }
+
+        writer.Write(interpolatorName != null);
+        if (interpolatorName != null)
+        {
+            interpolatorName.Save(writer);
+            writer.Write(interpolatorValue.Length);
+            foreach (LeValue value in interpolatorValue)
+            {
+                value.Save(writer);
+            }
         }
     }
 
@@ -140,6 +150,7 @@ public class LeActionLayerTranslate : LeAction
         if (interpolatorName != null && interpolatorName.String != null)
         {
             sb.Append(depthTab1);
+            sb.Append("가속도 ");
             sb.Append(interpolatorName.RawString);
             foreach (LeValue value in interpolatorValue)
             {
@@ -176,6 +187,16 @@ public class LeActionLayerTranslate : LeAction
             {
                 LayerChange change = LayerChange.CreateChage(reader);
                 action.changeList.Add(change);
+            }
+
+            if (reader.ReadBoolean())
+            {
+                action.interpolatorName = new LeValue(reader);
+                action.interpolatorValue = new LeValue[reader.ReadInt32()];
+                for (int i = 0; i < action.interpolatorValue.Length; ++i)
+                {
+                    action.interpolatorValue[i] = new LeValue(reader);
+                }
             }
 
             return action;

@@ -82,11 +82,10 @@ public class LeActionTriggerAdd : LeAction
         }
 
         strBuilder.Append(secondTab + "조건 ");
-        // A camera condition writes no keyword, and neither do its offset and radius, so the
-        // script text does not hold them.
+        // A camera condition writes its keyword with its offset and radius.
         if(this.condition is LeCameraCondition)
         {
-
+            strBuilder.Append(this.condition.ToString());
         }
         else if(this.condition is LeMinimapCondition)
         {

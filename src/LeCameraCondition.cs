@@ -55,6 +55,13 @@ public class LeCameraCondition : LeCondition {
         return false;
     }
 
+    /// <summary>
+    /// The condition as the trigger's script line reads it: the keyword, then x, y, width, height.
+    /// </summary>
+    public override string ToString() {
+        return "카메라 " + x.RawString + " " + y.RawString + " " + width.RawString + " " + height.RawString;
+    }
+
     protected override void _Save(System.IO.BinaryWriter writer) {
         x.Save(writer);
         y.Save(writer);

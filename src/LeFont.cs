@@ -42,13 +42,13 @@ public class LeFont
     }
 
     /// <summary>
-    /// True only when both shadow offsets are zero.
+    /// True when either shadow offset is nonzero.
     /// </summary>
     public bool OnFontShadow
     {
         get
         {
-            return (fontShadowX == 0 && fontShadowY == 0);
+            return !(fontShadowX == 0 && fontShadowY == 0);
         }
     }
 

@@ -1444,7 +1444,7 @@ public class StageAddChange : StageChange
     {
         get
         {
-            return 2;
+            return 12;
         }
     }
 
@@ -1614,7 +1614,7 @@ public abstract class StageChange
     }
 
     /// <summary>
-    /// Same scheme as for sounds: tags 1 to 11 select the stage change class, any other tag throws
+    /// Same scheme as for sounds: tags 1 to 12 select the stage change class, any other tag throws
     /// LeParseError.
     /// </summary>
     public static StageChange CreateChage(BinaryReader reader)
@@ -1665,6 +1665,10 @@ public abstract class StageChange
         else if (index == 11)
         {
             change = new StageLevelChange(reader);
+        }
+        else if (index == 12)
+        {
+            change = new StageAddChange(reader);
         }
 
         if (change == null)

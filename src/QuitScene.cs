@@ -26,16 +26,16 @@ public class QuitScene : PopScene {
 		Font font = Fonts.Instance.Get(Fonts.Type.NANUM_GOTHIC_BOLD);
 
 		UISprite back = NGUITools.AddChild<UISprite>(this.gameObject);
-		// The collider is sized before width and height are set. The full-screen back still
-		// catches taps meant for what is underneath.
-		back.gameObject.AddComponent<BoxCollider> ();
-		back.ResizeCollider ();
 		back.atlas = atlas;
 		back.spriteName = "white";
 		back.color = new Color (0.0f, 0.0f, 0.0f, 0.5f);
 		back.type = UIBasicSprite.Type.Sliced;
 		back.width = GameModule.Instance.width;
 		back.height = GameModule.Instance.height;
+		// The collider is sized after width and height, so the full-screen back catches taps
+		// meant for what is underneath.
+		back.gameObject.AddComponent<BoxCollider> ();
+		back.ResizeCollider ();
 		back.name = "Back";
 		back.depth = 0;
 

@@ -118,6 +118,7 @@ public class SoundModule : MonoBehaviour
 								m_fadeoutTime = 0f;
 								m_isFadeout = false;
 								m_bgmSrc.volume = 0f;
+								m_bgmSrc.Stop ();
 						}
 				}
 		}
@@ -182,6 +183,8 @@ public class SoundModule : MonoBehaviour
 				}
 				
 				m_bgmSrc.Play ();
+				// A fade-out still running would otherwise silence and stop the new play.
+				m_isFadeout = false;
 				
 				if (fadein > 0f) {
 						m_fadeinTime = fadein;
@@ -224,10 +227,10 @@ public class SoundModule : MonoBehaviour
 						m_curFadeTime = 0f;
 						
 						m_bgmSrc.volume = 1f;
+				} else {
+						// With a fade-out, Update stops the source when the fade ends.
+						m_bgmSrc.Stop ();
 				}
-				// Stops at once even when a fade-out was requested, so the fade only changes
-				// volume on a stopped source.
-				m_bgmSrc.Stop ();
 				
 				isBgmChange = true;
 		}

@@ -329,10 +329,10 @@ public class WeldeniaCharacter : WeldeniaGameObject
         {
             UIButton btn = spr.gameObject.AddComponent<UIButton>();
             // With no tween target, the button leaves the sprite's colour alone. The pressed and
-            // hover colours come straight from leObj.color, which may be the -1 marker.
+            // hover colours are the colour applied above, never the -1 marker.
             btn.tweenTarget = null;
-            btn.pressed = leObj.color;
-            btn.hover = leObj.color;
+            btn.pressed = col;
+            btn.hover = col;
 
             // Delegates run in the order they are added, so the camera is reset before OnClick
             // runs.

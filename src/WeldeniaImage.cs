@@ -138,10 +138,10 @@ public class WeldeniaImage : WeldeniaGameObject
 		{
 			UIButton btn = spr.gameObject.AddComponent<UIButton>();
 			// A null tweenTarget stops UIButton from tinting the sprite. Pressed and hover use the
-			// data colour, which may still be the -1 marker.
+			// colour applied above, never the -1 marker.
 			btn.tweenTarget = null;
-			btn.pressed = leObj.color;
-			btn.hover = leObj.color;
+			btn.pressed = orgBeforeApplyColor;
+			btn.hover = orgBeforeApplyColor;
 			// CameraReset is added before OnClick, so the camera resets before the click script
 			// runs.
 			btn.onClick.Add(new EventDelegate(GameModule.Instance, "CameraReset"));

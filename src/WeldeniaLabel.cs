@@ -106,6 +106,7 @@ public class WeldeniaLabel : MonoBehaviour
                     if(!dicFontCharSize.ContainsKey(WeldeniaFont.GOTHIC))
                     {
                         // 폰트 별 글자 크기 dic 초기화
+                        dicCharSize = new Dictionary<char, Vector2>();
                         UILabel tempLabel = NGUITools.AddChild<UILabel>(this.gameObject);
                         tempLabel.bitmapFont = bmFont;
                         tempLabel.fontSize = WeldeniaLabel.baseFontSize;
@@ -113,8 +114,8 @@ public class WeldeniaLabel : MonoBehaviour
                         foreach (var entity in tempLabel.bitmapFont.bmFont.glyphs)
                         {
                             tempLabel.text = string.Empty + (char)entity.index;
-                            // Adds into this instance's dicCharSize, which then becomes the shared
-                            // cached dictionary; Add throws if the dictionary already holds a key.
+                            // Adds into a new dicCharSize, which then becomes the shared cached
+                            // dictionary of this font.
                             this.dicCharSize.Add((char)entity.index, new Vector2(tempLabel.width, tempLabel.height));
                         }
 
@@ -137,6 +138,7 @@ public class WeldeniaLabel : MonoBehaviour
                     if (!dicFontCharSize.ContainsKey(WeldeniaFont.MYEONGJO))
                     {
                         // 폰트 별 글자 크기 dic 초기화
+                        dicCharSize = new Dictionary<char, Vector2>();
                         UILabel tempLabel = NGUITools.AddChild<UILabel>(this.gameObject);
                         tempLabel.bitmapFont = bmFont;
                         tempLabel.fontSize = WeldeniaLabel.baseFontSize;
@@ -254,12 +256,12 @@ public class WeldeniaLabel : MonoBehaviour
             string str = value;
             int lineIdx = 0;
 
-            // If the new text starts with the same character and contains the old text, layout
-            // resumes on the last line and only characters past the existing label count are
-            // added; otherwise everything is destroyed and rebuilt.
+            // If the new text starts with the old text, layout resumes on the last line and only
+            // characters past the existing label count are added; otherwise everything is
+            // destroyed and rebuilt.
             if (value.Length > 0 && this._text.Length > 0)
             {
-                if (value[0].Equals(_text[0]) && value.Contains(_text))
+                if (value[0].Equals(_text[0]) && value.StartsWith(_text, StringComparison.Ordinal))
                 {
                      lineIdx = listWordInfo.Count - 1;
                 }
@@ -387,7 +389,7 @@ public class WeldeniaLabel : MonoBehaviour
                             listWordInfo.Add(new List<WordInfo>());
 
                             // Lowers the working size until all lines fit the fixed height;
-                            // earlier characters keep the size they were given.
+                            // earlier characters take the final size when the lines are measured.
                             while((lineIdx + 1) * (_realFontSize + spacingY) > height)
                             {
                                 _realFontSize--;
@@ -501,6 +503,7 @@ public class WeldeniaLabel : MonoBehaviour
                 listLineWidth.Add(0);
                 foreach(var tempInfo in listWordInfo[i])
                 {
+                    tempInfo.fontSize = _realFontSize;
                     listLineWidth[i] += tempInfo.width;
                 }
 
@@ -528,7 +531,7 @@ public class WeldeniaLabel : MonoBehaviour
                     break;
                     
                 case Anchor.BOTTOM:
-                create_y = this.height - ((maxHeight / 2));
+                create_y = maxHeight - (this.height / 2);
                     break;
             }
 
@@ -563,8 +566,8 @@ public class WeldeniaLabel : MonoBehaviour
 
                 for(int chrIndex = 0; chrIndex < listWordInfo[index].Count; chrIndex++)
 				{
-					// Labels already built for earlier characters are kept as they are; only new
-					// characters get labels, though pos_x still advances over all of them.
+					// Labels already built for earlier characters are kept; only new characters get
+					// labels, and every label takes the working size and its place on the line.
 					if (nCreateObject + 1 > _listBMLabel.Count)
                     {
                         UILabel createdLabel = NGUITools.AddChild<UILabel>(lineObject[index]);
@@ -581,14 +584,14 @@ public class WeldeniaLabel : MonoBehaviour
                         }
 
                         createdLabel.depth = depth;
-                        createdLabel.fontSize = _realFontSize;
                         createdLabel.applyGradient = applyGradient;
                         createdLabel.color = color;
 
-                        createdLabel.transform.localPosition = new Vector3(pos_x + (listWordInfo[index][chrIndex].width / 2), 0, 0);
-
                         _listBMLabel.Add(createdLabel);
                     }
+
+                    _listBMLabel[nCreateObject].fontSize = _realFontSize;
+                    _listBMLabel[nCreateObject].transform.localPosition = new Vector3(pos_x + (listWordInfo[index][chrIndex].width / 2), 0, 0);
 
 					pos_x += listWordInfo[index][chrIndex].width;
 

@@ -84,8 +84,8 @@ public class WeldeniaNinePatchImg : WeldeniaGameObject
 		{
 			UIButton btn = spr.gameObject.AddComponent<UIButton>();
 			btn.tweenTarget = null;
-			btn.pressed = leObj.color;
-			btn.hover = leObj.color;
+			btn.pressed = orgBeforeApplyColor;
+			btn.hover = orgBeforeApplyColor;
 			btn.onClick.Add(new EventDelegate(GameModule.Instance, "CameraReset"));
 			btn.onClick.Add(new EventDelegate(OnClick));
 		}

@@ -56,6 +56,17 @@ public class PlayTests
     }
 
     [Fact]
+    public void MusicFadesOutBeforeItStops()
+    {
+        using var game = new GameRun();
+        game.StartChapterOne();
+        game.TapUntil("음악이 흐르기 시작했다.");
+        game.Find("SoundModule").GetComponent(game.Type("SoundModule")).StopBGM(1f);
+        Assert.Contains("SoundModule <bgm_rain playing, volume 0.50>", game.Do("frames 30", "tree"));
+        Assert.Contains("SoundModule <bgm_rain stopped, volume 0.00>", game.Do("frames 40", "tree"));
+    }
+
+    [Fact]
     public void ATapEndsRunningEffectsBeforeTheStoryGoesOn()
     {
         using var game = new GameRun();
@@ -78,6 +89,8 @@ public class PlayTests
         using var game = new GameRun();
         game.StartChapterOne();
         game.TapUntil("편지를 읽어 볼까?");
+        game.Find("편지").SendMessage("OnPress", true);
+        Assert.DoesNotContain("[letter] (transparent)", game.Tree());
         game.Do("click 편지", "frames 120");
         string opened = game.Tree();
         Assert.Contains("편지에는 단 한 줄이 적혀 있었다.", opened);
@@ -155,5 +168,46 @@ public class PlayTests
         var labels = (System.Array)((object)label).GetType()
             .GetMethod("GetComponentsInChildren").MakeGenericMethod(game.Type("UILabel")).Invoke(label, null);
         Assert.Equal(4, labels.Length);
+    }
+
+    /// <summary>
+    /// A WeldeniaLabel of the given box given the texts in turn, a frame apart; its glyph labels.
+    /// </summary>
+    static dynamic[] Lay(GameRun game, string anchor, int width, int height, params string[] texts)
+    {
+        var go = System.Activator.CreateInstance(game.Type("UnityEngine.GameObject"), "label");
+        dynamic label = ((dynamic)go).AddComponent(game.Type("WeldeniaLabel"));
+        label.width = width;
+        label.height = height;
+        label.fontSize = 40;
+        label.anchor = (dynamic)System.Enum.Parse(game.Type("WeldeniaLabel+Anchor"), anchor);
+        foreach (string text in texts)
+        {
+            label.text = text;
+            game.Do("frames 1");
+        }
+        var labels = (System.Array)((object)label).GetType()
+            .GetMethod("GetComponentsInChildren").MakeGenericMethod(game.Type("UILabel")).Invoke(label, null);
+        return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<dynamic>(labels));
+    }
+
+    static string Placed(dynamic[] labels)
+    {
+        return string.Join(" ", System.Linq.Enumerable.Select(labels, l => (string)l.text + (float)l.transform.localPosition.x + "," + (float)l.transform.parent.localPosition.y));
+    }
+
+    [Fact]
+    public void ALabelPlacesGrownChangedAndShrunkTextAsIfSetAtOnce()
+    {
+        using var game = new GameRun();
+        Assert.Equal(Placed(Lay(game, "MID", 800, 100, "가나다")), Placed(Lay(game, "MID", 800, 100, "가나", "가나다")));
+        Assert.Equal(Placed(Lay(game, "MID", 800, 100, "가가나")), Placed(Lay(game, "MID", 800, 100, "가나", "가가나")));
+
+        // The second line shrinks the font; the first line's glyphs are spaced at the same size.
+        dynamic[] shrunk = Lay(game, "MID", 100, 1000, "가가\n가가가가");
+        Assert.Equal((int)shrunk[0].fontSize, (float)shrunk[1].transform.localPosition.x - (float)shrunk[0].transform.localPosition.x);
+
+        // A bottom-anchored line rests on the box's bottom edge: its middle half a line above it.
+        Assert.Equal(-100f + 20f, (float)Lay(game, "BOTTOM", 800, 200, "가")[0].transform.parent.localPosition.y);
     }
 }

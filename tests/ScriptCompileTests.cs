@@ -65,4 +65,27 @@ public class ScriptCompileTests
         Assert.Equal(2, text.Split("시간 0").Length - 1);
         Assert.Contains("시간 1000", text);
     }
+
+    [Fact]
+    public void EasingsFrameTagsAndCameraConditionsSurviveTheCompile()
+    {
+        using var res = new TempResources();
+        res.Write("scripts/t/start.txt", "/카메라이동 {\n\t위치 1 2\n\t가속도 Ease 3 4\n}\n/레이어이동 배경 {\n\t위치 5 6\n\t가속도 Ease 7\n}\n"
+            + "/교체 편지 {\n\t프레임속도 8\n\t반복 9\n}\n/트리거 길 {\n\t조건 카메라 1 2 3 4\n\t두 {\n\t}\n}\n");
+
+        string text = ReadBack(res, "start").ToString();
+        Assert.Contains("가속도 Ease 3 4", text);
+        Assert.Contains("가속도 Ease 7", text);
+        Assert.Contains("프레임속도 8", text);
+        Assert.Contains("반복 9", text);
+        Assert.Contains("조건 카메라 1 2 3 4", text);
+    }
+
+    [Fact]
+    public void AShadowWithOnlyItsOffsetsIsAParseError()
+    {
+        using var res = new TempResources();
+        res.Write("scripts/t/start.txt", "/글자그림자 2 2\n");
+        Assert.Throws<LeParseError>(() => ReadBack(res, "start"));
+    }
 }

@@ -99,6 +99,8 @@ public class TitleTests
 
         game.Do("key Escape", "frames 5");
         Assert.Contains("WeldeniaLabel \"종료하시겠습니까?\"", game.Tree());
+        // The backdrop's collider covers the screen, so a tap beside the window lands on it.
+        Assert.Equal(1080f, (float)game.Find("QuitScene/Back").GetComponent(game.Type("UnityEngine.BoxCollider")).size.y);
         game.Do("key Escape", "frames 5", "click ChStart", "frames 120");
         Assert.Contains("    StartBtns\n", game.Tree());
 
