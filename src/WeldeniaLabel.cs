@@ -261,7 +261,7 @@ public class WeldeniaLabel : MonoBehaviour
             // destroyed and rebuilt.
             if (value.Length > 0 && this._text.Length > 0)
             {
-                if (value[0].Equals(_text[0]) && value.StartsWith(_text, StringComparison.Ordinal))
+                if (value.StartsWith(_text, StringComparison.Ordinal))
                 {
                      lineIdx = listWordInfo.Count - 1;
                 }
